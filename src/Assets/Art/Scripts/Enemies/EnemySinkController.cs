@@ -1,0 +1,79 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+
+namespace Enemies
+{
+    public class EnemySinkController : EnemyController
+    {
+        private bool isSinking;
+
+        private bool isFalling;
+
+        [SerializeField]
+        private float sinkTime = 2.0f;
+        [SerializeField]
+        private float sinkSpeed = 2.5f;
+
+        public override void Init()
+        {
+            base.Init();
+            isSinking = false;
+            isFalling = true;
+            enabled = false;
+        }
+
+        public void StartSinking()
+        {
+            isSinking = true;
+            enabled = true;
+            StartCoroutine(Sink());
+        }
+
+        public void StartFallingBeforeSinking()
+        {
+            Debug.Log(gameObject.name + " start falling before sinking");
+            GetComponent<NavMeshAgent>().enabled = false;
+            Rigidbody rb = GetComponent<Rigidbody>();
+            rb.isKinematic = false;
+            rb.useGravity = true;
+            isFalling = true;
+        }
+
+        private IEnumerator Sink()
+        {
+            if (gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate != null)
+            {
+                gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate.gameObject.SetActive(false);
+                Rigidbody rid = gameObject.GetComponent<Rigidbody>();
+                if (rid == null)
+                {
+                    rid = gameObject.AddComponent<Rigidbody>();
+                    rid.mass = 40;
+                }
+                try
+                {
+                    rid.constraints = RigidbodyConstraints.None;
+                    GetComponent<NavMeshObstacle>().enabled = false;
+                }
+                catch (System.Exception)
+                {
+                }
+                yield return new WaitForSeconds(sinkTime);
+            }
+            else
+            {
+                float elapsedTime = 0.0f;
+                while (elapsedTime <= sinkTime)
+                {
+                    transform.Translate(-Vector3.up * sinkSpeed * Time.deltaTime);
+                    yield return null;
+                    elapsedTime += Time.deltaTime;
+                }
+            }
+            Destroy(gameObject.GetComponent<Rigidbody>());
+            gameObject.Recycle();
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using PlayerData;
+using GlobalData;
+
+public class LevelRewardsView : MonoBehaviour {
+    [SerializeField] tk2dSprite icon;
+    [SerializeField] GameObject[] stageObjects;
+
+    ConditionState state;
+    int levelId;
+    int hardness;
+    int rewardOrder;
+    BoxElement rewardBox;
+
+    public void Display(LevelData levelData, int hardness, int order, ConditionState conditionState)
+    {
+        BoxElement[] itemRewards = levelData.ItemRewards;
+        if(itemRewards[order] == null || itemRewards[order].id == 0)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
+        gameObject.SetActive(true);
+
+        state = conditionState;
+        levelId = levelData.ID;
+        this.hardness = hardness;
+        rewardOrder = order;
+        rewardBox = levelData.ItemRewards[order];
+
+        if(rewardBox.id == 10000)
+        {
+            icon.SetSprite(((ItemType)levelData.ItemRewards[order].id).ToString());
+        }
+        else if(rewardBox.id >= 1000)
+        {
+            ItemHelper.SetItemIcon(icon, (ItemType)rewardBox.id);
+        }
+        else
+        {
+            icon.SetSprite(levelData.ItemRewards[order].id.ToString());
+        }
+
+        DisplayState();
+    }
+
+    public void OnClickCollect()
+    {
+        if(state == ConditionState.Completed)
+        {
+            PlayerDataHandler.Instance.Data.PlayerProgress.CollectLevelConditionReward(levelId, hardness, rewardOrder);
+            state = ConditionState.Collected;
+            DisplayState();
+
+            RewardTools.CollectReward(rewardBox);
+            Debug.Log("@@@@@@@@@@@@@@@@@@@@@@@@ : " + rewardBox.id + "-----------------" + rewardBox.quantity);
+
+            FindObjectOfType<LevelView>().SetLevelsDisplay(PlayerData.LevelState.ExtractLevelNumber(this.levelId)-1);
+            
+        }
+    }
+
+    void DisplayState()
+    {
+        for (int i = 0; i < stageObjects.Length; i++)
+        {
+            stageObjects[i].SetActive(i == (int)state);
+            
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Enemies
+{
+    public class EliteBombSkinMesh : MonoBehaviour
+    {
+        [SerializeField]
+        private SkinnedMeshRenderer bombSkinMesh;
+
+        public void EnableBomb()
+        {
+
+        }
+
+        public void DisableBomb()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Bullets;
+using ApplicationCore;
+using Enemies;
+using ApplicationCore.HelperComponent;
+
+namespace Enemies
+{
+    public class HarmPlayerWhenCollide : BulletController
+    {
+        public int damageToPlayer;
+        private SpawnEffect explodeEffect;
+        private void Awake()
+        {
+            explodeEffect = GetComponent<SpawnEffect>();
+        }
+
+        public override void Activate()
+        {
+            base.Activate();
+        }
+
+        private void OnTriggerEnter(Collider col)
+        {
+            if (m_TargetTags.Contains(col.gameObject.tag))
+            {
+                HarmPlayer();
+                Deactivate();
+                explodeEffect.Spawn();
+                GameObject.Destroy(this.gameObject);
+            }
+        }
+
+        private void HarmPlayer()
+        {
+            MapManager.Instance.AttackTarget.TakeHarm(damageToPlayer, HarmEffects.BrokenGlass);
+        }
+    }
+    public class SpawnWhenExplode : MonoBehaviour
+    {
+        [SerializeField]
+        private int enemyToSpawn;
+        [SerializeField]
+        private int number;
+        private SpawnEffect explodeEffect;
+        private void Awake()
+        {
+            explodeEffect = GetComponent<SpawnEffect>();
+        }
+        private void OnTriggerEnter(Collider col)
+        {
+            if (col.gameObject.tag == "Terrain" || col.gameObject.name == "Terrain")
+            {
+                for (int i = 0; i < number; i++)
+                {
+                    StartCoroutine(Spawn(transform.position, 0.1f));
+                }
+                explodeEffect.Spawn();
+            }
+        }
+        private IEnumerator Spawn(Vector3 position, float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            ScaledField scales = new ScaledField(1, 1, 1);
+            GameObject enemy = GameController.Instance.EnemyFactory.SpawnChildEnemy(enemyToSpawn, scales
+            , position, this.transform.rotation, null);
+            EnemyMoveController moveController = enemy.GetComponent<EnemyMoveController>();
+            moveController.MoveWithNoise = false;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+public class SubcriptionPopupMediator : strange.extensions.mediation.impl.Mediator
+{
+    [Inject]
+    public SubcriptionPopup view { get; set; }
+
+    [Inject]
+    public Signals.RefreshSubcriptionPopupSignal refreshSignal { get; set; }
+
+    public override void OnRegister()
+    {
+        refreshSignal.AddListener(view.Refresh);
+    }
+
+    public override void OnRemove()
+    {
+        refreshSignal.RemoveListener(view.Refresh);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class IBossSkill : MonoBehaviour 
+{
+	public virtual void CastSkill()
+	{
+	}
+}

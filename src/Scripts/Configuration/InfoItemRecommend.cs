@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class InfoItemRecommend
+{
+    public int idItem;
+}

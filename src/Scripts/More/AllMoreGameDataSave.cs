@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+/// <summary>
+/// Class save du lieu moud game , bản này áp dụng dùng cho tất cả các game có [moregame
+/// </summary>
+public class AllMoreGameDataSave
+{
+	public Dictionary<string, DataSaveMoreGame> hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+
+	private const char ch = '!';
+
+	public AllMoreGameDataSave()
+	{
+
+	}
+
+	//get data save mà string;
+	public string getStrData()
+	{
+		System.Text.StringBuilder builder = new System.Text.StringBuilder();
+		bool start = true;
+		foreach (string key in hashExtendClipSave.Keys)
+		{
+			if (start)
+			{
+				start = false;
+			}
+			else
+			{
+				builder.Append(ch);
+
+			}
+			builder.Append(hashExtendClipSave[key].getStrData());
+		}
+		return builder.ToString();
+	}
+
+	public void setInfoData(string strData)
+	{
+		string[] arrStrExtendSave = strData.Split(ch);
+
+		if (hashExtendClipSave == null)
+		{
+			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+		}
+
+		for (int i = 0; i < arrStrExtendSave.Length; i++)
+		{
+			DataSaveMoreGame dataStat = new DataSaveMoreGame();
+			dataStat.setInfoData(arrStrExtendSave[i]);
+			hashExtendClipSave.Add(dataStat.name, dataStat);
+		}
+	}
+
+
+	/// <summary>
+	/// Đánh dấu more game đã hiển thị
+	/// </summary>
+	/// <param name="name">Tên game.</param>
+	public void ShowMoreGameSave(string name)
+	{
+		//save game
+		if (hashExtendClipSave.ContainsKey(name))
+		{
+			hashExtendClipSave[name].showMoreGame();
+		}
+		else
+		{
+			DataSaveMoreGame dataStat = new DataSaveMoreGame(name, true);
+			hashExtendClipSave.Add(name, dataStat);
+		}
+	}
+
+	/// <summary>
+	/// Thêm luôn object moregame vào dòng dữ liệu nếu chưa có trước đó
+	/// </summary>
+	public void setFirstInfoData(DataSaveMoreGame[] arrExtendSave)
+	{
+		if (hashExtendClipSave == null)
+		{
+			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+		}
+
+		foreach (DataSaveMoreGame save in arrExtendSave)
+		{
+			//Kiểm tra 1 dòng nếu nó chưa xuất hiện trước đó mới tạo giá trị
+			if (!hashExtendClipSave.ContainsKey(save.name))
+			{
+				hashExtendClipSave.Add(save.name, save);
+			}
+		}
+	}
+}

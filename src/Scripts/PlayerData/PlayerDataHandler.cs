@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using UnityEngine;
+using ApplicationCore.Singletons;
+using GlobalData;
+
+namespace PlayerData
+{
+public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
+{
+	[SerializeField]
+	private PlayerData playerData;
+
+	private const string SAVE_FILE_NAME = "Save.duum";
+	private string GetSaveFileName()
+	{
+		return Application.persistentDataPath + "/" + SAVE_FILE_NAME;
+	}
+
+	//game version & reset data
+	private const int curentResetData = 134;
+
+	public PlayerData Data { get { return playerData; } }
+
+    private System.Action OnAllow, OnDeny;
+	public void SaveData()
+	{
+		GlobalData.Serializer.Serialize(playerData, GetSaveFileName());
+
+		Debug.Log("PlayerDataHandler: Current data is saved into file " + GetSaveFileName());
+	}
+
+	public void LoadData()
+	{
+		// if the file still doesn't exist.
+		if (PlayerPrefs.GetInt("FirstDuumRunTime", 9) == 9 || !File.Exists(GetSaveFileName()))
+		{
+			PlayerPrefs.SetInt("FirstDuumRunTime", 10);
+			Debug.Log("PlayerDataHandler: There is no existing player data, creating one.");
+
+			playerData = new PlayerData();
+		}
+		else
+		{
+			playerData = (PlayerData)GlobalData.Serializer.Deserialize(GetSaveFileName(), typeof(PlayerData));
+
+			CheckAddNewData();
+
+            ApplicationCore.Singletons.SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.PlayerProgress.CheckLockMapChoMayBanCu(210,1);
+
+			Debug.Log("PlayerDataHandler: Current data is loaded from file " + GetSaveFileName() + " into memory");
+		}
+	}
+	private void CheckAddNewData()
+	{
+		if (playerData.PlayerProgress.chapters.Length < 3) {
+			ChapterState[] chapterStates = new ChapterState[3];
+			for (int i = 0; i < playerData.PlayerProgress.chapters.Length; i++) {
+				chapterStates [i] = playerData.PlayerProgress.chapters[i];
+			}
+			int xp = 3 - playerData.PlayerProgress.chapters.Length;
+			for (int j = 0; j < xp; j++) {
+				chapterStates[playerData.PlayerProgress.chapters.Length+j] = new ChapterState(10);
+
+				for (int k = 0; k < 10; k++) {
+					int LevelID = LevelState.GetLevelID(playerData.PlayerProgress.chapters.Length + j+1, k);
+					chapterStates [playerData.PlayerProgress.chapters.Length + j].SetLevel (k, new LevelState (LevelID, 0));
+				}
+			}
+			playerData.PlayerProgress.chapters = chapterStates;
+		}
+	}
+
+    public void ResetPlayerData()
+    {
+        this.playerData = new PlayerData();
+    }
+
+	void Awake ()
+	{
+#if UNITY_IOS
+        setupLoadData();
+#endif
+
+    #if UNITY_ANDROID
+			if(UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE))
+			{
+				setupLoadData();
+			}
+			else
+			{
+			Language result = Language.English;
+			if (Application.systemLanguage == SystemLanguage.Vietnamese)
+			{
+				result = Language.Vietnamese;
+			}
+			else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified)
+			{
+				result = Language.TQ_GianThe;
+			}
+			else if (Application.systemLanguage == SystemLanguage.ChineseTraditional)
+			{
+				result = Language.TQ_PhonThe;
+			}
+			else if (Application.systemLanguage == SystemLanguage.Thai)
+			{
+				result = Language.Thai;
+			}
+			else if (Application.systemLanguage == SystemLanguage.Indonesian)
+			{
+				result = Language.Indo;
+			}
+			else if (Application.systemLanguage == SystemLanguage.Japanese)
+			{
+				result = Language.Japanese;
+			}
+			else if (Application.systemLanguage == SystemLanguage.Korean)
+			{
+				result = Language.Korea;
+			}
+			else
+			{
+				result = Language.English;
+			}
+
+			LanguageControl.defaultLanguage = result;
+
+
+			LanguageManager.LoadLanguageFile(result);
+
+			//tạo thông báo xin quyền android
+			GameObject prefabPopup = Instantiate(Resources.Load("UiGame/thongbaoxinquyen") as GameObject);
+
+				prefabPopup.transform.position = new Vector3(240, 140, -10);
+				PopupXinQuyen script = prefabPopup.GetComponent<PopupXinQuyen>();
+
+
+				script.actionAllow += clickAllowQuyen;
+				script.actionDeny += clickDenyQuyen;
+			}
+	#endif
+
+
+
+	}
+
+	void OnDestroy()
+	{
+
+		SaveData();
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveData();
+	}
+
+	void setupLoadData()
+	{
+
+
+
+		LoadData();
+		this.GetComponent<GlobalData.DataLoadingTracker>().SetDataLoadedSuccessfully();
+	}
+
+	void clickAllowQuyen()
+	{
+		OnAllow += setupLoadData;
+		OnDeny+= clickDenyQuyen;
+
+		UniAndroidPermission.RequestPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE, OnAllow, OnDeny);
+	}
+	void clickDenyQuyen()
+	{
+		Application.Quit();
+	}
+}
+}

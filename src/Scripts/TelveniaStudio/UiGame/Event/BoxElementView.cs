@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class BoxElementView : MonoBehaviour
+{
+    [SerializeField]
+    private tk2dSprite icon;
+    [SerializeField]
+    private tk2dTextMesh quantity;
+
+    public void Show(BoxElement box)
+    {
+        gameObject.SetActive(true);
+        if (box.id >= 10000)
+        {
+            icon.SetSprite(((ItemType)box.id).ToString());
+        }
+        else if (box.id >= 1000)
+        {
+            ItemHelper.SetItemIcon(icon, (ItemType)box.id);
+        }
+        else
+        {
+            icon.SetSprite(box.id.ToString());
+        }
+        quantity.text = box.quantity.ToString();
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EnemyEffectController : MonoBehaviour {
+
+    [SerializeField]
+    UnityEngine.Events.UnityEvent onEnemyHitGround;
+
+    public void OnEnemyHitGround() {
+        onEnemyHitGround.Invoke();
+    }
+}
