@@ -1,0 +1,50 @@
+using GlobalData;
+using PlayerData;
+using UnityEngine;
+
+namespace Host.Scenes
+{
+    /// <summary>
+    /// FirstScreen, the scene the game starts in: the data handlers, each with its DataLoadingTracker, under the
+    /// GlobalDataLoadingHandler that keeps them across scenes and goes on once all are loaded.
+    /// </summary>
+    public static class FirstScreen
+    {
+        public static void Build()
+        {
+            Transform root = Inspector.Child(null, "GlobalData").transform;
+            Tracked<ShopDataHandler>(root, "ShopData");
+            Tracked<GunDataHandler>(root, "GunData");
+            Tracked<LootBoxDataHandler>(root, "LootBoxData");
+            Tracked<EventDataHandler>(root, "EventData");
+            Tracked<EnemyDataHandler>(root, "EnemyData");
+            Inspector.Child<LevelDataHandler>(root, "LevelData");
+            Inspector.Set(Inspector.Child<GoldRewardHandler>(root, "GoldRewardData"), "config", GoldRewards());
+            Tracked<PlayerDataHandler>(root, "PlayerData");
+            root.gameObject.AddComponent<GlobalDataLoadingHandler>();
+        }
+
+        private static void Tracked<T>(Transform root, string name) where T : Component
+        {
+            GameObject go = Inspector.Child(root, name);
+            go.AddComponent<DataLoadingTracker>();
+            go.AddComponent<T>();
+        }
+
+        /// <summary>The bonus gold of a won level, as the scene sets it on GoldRewardHandler.</summary>
+        private static GoldRewardConfig GoldRewards()
+        {
+            return new GoldRewardConfig
+            {
+                bonusGoldPercentByHpRemain = 20,
+                bonusGoldPercentPerKill = 1,
+                bonusGoldByTime = new[]
+                {
+                    new GoldRewardConfig.BonusGoldByTime { timeThreshold = 60, bonusGoldPercent = 30 },
+                    new GoldRewardConfig.BonusGoldByTime { timeThreshold = 120, bonusGoldPercent = 15 },
+                    new GoldRewardConfig.BonusGoldByTime { timeThreshold = 180, bonusGoldPercent = 5 }
+                }
+            };
+        }
+    }
+}

@@ -1,0 +1,248 @@
+// Stand-in for UnityEngine.Transform: the hierarchy (parent, ordered children, Find by relative path)
+// and local/world position, rotation and scale.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        private Transform parentTransform;
+        private Vector3 localPos = Vector3.zero;
+        private Quaternion localRot = Quaternion.identity;
+        private Vector3 localScl = Vector3.one;
+
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t.parentTransform != null) t = t.parentTransform;
+                return t;
+            }
+        }
+
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index) { return children[index]; }
+
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+        public void SetParent(Transform newParent) { SetParent(newParent, true); }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            if (newParent == parentTransform) return;
+            Vector3 worldPos = position;
+            Quaternion worldRot = rotation;
+            Vector3 worldScale = lossyScale;
+            bool wasActive = gameObject.activeInHierarchy;
+            UnityEngine.SceneManagement.Scene oldScene = gameObject.scene;
+            if (parentTransform != null) parentTransform.children.Remove(this);
+            parentTransform = newParent;
+            if (newParent != null) newParent.children.Add(this);
+            else gameObject.sceneOfRoot = oldScene;
+            if (worldPositionStays)
+            {
+                position = worldPos;
+                rotation = worldRot;
+                Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+                localScl = new Vector3(Div(worldScale.x, parentScale.x), Div(worldScale.y, parentScale.y), Div(worldScale.z, parentScale.z));
+            }
+            bool isActive = gameObject.activeInHierarchy;
+            if (!wasActive && isActive) Engine.Activate(gameObject);
+            else if (wasActive && !isActive) Engine.Deactivate(gameObject);
+        }
+
+        private static float Div(float a, float b) { return b == 0f ? a : a / b; }
+
+        internal void DetachForDestroy()
+        {
+            if (parentTransform != null) parentTransform.children.Remove(this);
+            parentTransform = null;
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            Transform t = this;
+            while (t != null)
+            {
+                if (t == parent) return true;
+                t = t.parentTransform;
+            }
+            return false;
+        }
+
+        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (parentTransform == null) return;
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
+        }
+
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in children.ToArray()) child.SetParent(null, true);
+        }
+
+        /// <summary>Finds a child by name, or by a path of names ("A/B/C") below this transform; inactive children too.</summary>
+        public Transform Find(string n)
+        {
+            Transform current = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (Transform child in current.children)
+                {
+                    if (child.name == part && !child.destroyed)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null) return null;
+                current = next;
+            }
+            return current;
+        }
+
+        [System.Obsolete] public Transform FindChild(string n) { return Find(n); }
+
+        // ---- local space ----
+        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value.normalized; } }
+        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+
+        // ---- world space ----
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
+            set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
+            set { localRot = (parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value).normalized; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+        public Vector3 lossyScale
+        {
+            get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        }
+
+        public void SetPositionAndRotation(Vector3 p, Quaternion r)
+        {
+            position = p;
+            rotation = r;
+        }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 local = Quaternion.Inverse(rotation) * (p - position);
+            Vector3 s = lossyScale;
+            return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+
+        public void Translate(Vector3 translation, Transform relativeTo)
+        {
+            position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
+        }
+
+        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
+        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir.sqrMagnitude > 1E-10f) rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        public bool hasChanged { get; set; }
+    }
+
+    public enum Space
+    {
+        World = 0,
+        Self = 1
+    }
+}
