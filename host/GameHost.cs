@@ -31,6 +31,23 @@ namespace Host
 
         public static void Quit() { Engine.Quit(); }
 
+        /// <summary>Taps the tk2d button at a path, as a finger would, and runs a frame.</summary>
+        public static bool Click(string path)
+        {
+            GameObject target = GameObject.Find(path);
+            tk2dUIItem button = target == null ? null : target.GetComponent<tk2dUIItem>();
+            bool clicked = button != null && button.SimulateClick();
+            Frames(1);
+            return clicked;
+        }
+
+        /// <summary>Presses the Android back key and runs the frame that reads it.</summary>
+        public static void Back()
+        {
+            Input.PressKey(KeyCode.Escape);
+            Frames(1);
+        }
+
         /// <summary>The active objects under a path (all scenes when empty), one a line, with their texts and sprites.</summary>
         public static string Show(string path)
         {
@@ -98,6 +115,15 @@ namespace Host
                     break;
                 case "wait":
                     Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                    if (!Click(argument))
+                    {
+                        output.WriteLine("no active button at " + argument);
+                    }
+                    break;
+                case "back":
+                    Back();
                     break;
                 case "show":
                     output.Write(Show(argument));

@@ -9,6 +9,7 @@ namespace Host.Scenes
         {
             Engine.RegisterScene("FirstScreen", FirstScreen.Build);
             Engine.RegisterScene("LoadingScene", LoadingSceneBuilder.Build);
+            Engine.RegisterScene("SplashScreen", SplashScreenBuilder.Build);
         }
     }
 }

@@ -23,7 +23,22 @@ public class AnalyticsClient
         }
     }
 
+    public void setAnalyticValue(string category, string key)
+    {
+        this.Record(category + "/" + key);
+    }
+
     public void setAnalyticValue(string category, string key, string value)
+    {
+        this.Record(category + "/" + key + "=" + value);
+    }
+
+    public void setAnalyticValue(string category, string key, int value)
+    {
+        this.Record(category + "/" + key + "=" + value);
+    }
+
+    public void setAnalyticValue(string category, string key, float value)
     {
         this.Record(category + "/" + key + "=" + value);
     }

@@ -5,5 +5,5 @@ using System;
 public class BoxElement
 {
     public int id;
-    public int quantity;
+    public int quantity = 1;
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using UnityEngine;
 
 /// <summary>Time helpers: epoch seconds of the local clock, and a wait in real time.</summary>
 public static class TimeUtilites
@@ -13,5 +15,15 @@ public static class TimeUtilites
     public static DateTime ConvertEpochTimeToDateTime(long epochTime)
     {
         return EpochStart.AddSeconds(epochTime);
+    }
+
+    /// <summary>Waits the given seconds of real time, whatever the time scale.</summary>
+    public static IEnumerator WaitForRealTime(float delay)
+    {
+        float end = Time.realtimeSinceStartup + delay;
+        while (Time.realtimeSinceStartup < end)
+        {
+            yield return null;
+        }
     }
 }

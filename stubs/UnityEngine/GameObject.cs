@@ -83,7 +83,12 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             if (destroyed) return null;
-            if (componentType == typeof(Transform)) return transformComponent;
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                // a RectTransform replaces the Transform, as in Unity
+                if (!componentType.IsInstanceOfType(transformComponent)) transformComponent = transformComponent.ReplaceWith(componentType);
+                return transformComponent;
+            }
             foreach (object attribute in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 RequireComponent rc = (RequireComponent)attribute;

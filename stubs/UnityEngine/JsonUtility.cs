@@ -34,6 +34,8 @@ namespace UnityEngine
             if (obj is Object)
             {
                 // an engine object at the root is written by its fields; below the root it is a reference
+                ISerializationCallbackReceiver receiver = obj as ISerializationCallbackReceiver;
+                if (receiver != null) receiver.OnBeforeSerialize();
                 JsonSerializer serializer = JsonSerializer.Create(settings);
                 JObject fields = new JObject();
                 foreach (FieldInfo f in Serialization.SerializedFields(obj.GetType()))
@@ -73,6 +75,11 @@ namespace UnityEngine
                 JsonObjectContract contract = base.CreateObjectContract(objectType);
                 contract.DefaultCreator = () => Serialization.Create(objectType);
                 contract.DefaultCreatorNonPublic = false;
+                if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType))
+                {
+                    contract.OnSerializingCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());
+                    contract.OnDeserializedCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
+                }
                 return contract;
             }
 

@@ -64,6 +64,26 @@ namespace UnityEngine
 
         private static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
+        /// <summary>Swaps this transform for one of a subclass (a RectTransform), keeping its place in the hierarchy.</summary>
+        internal Transform ReplaceWith(System.Type type)
+        {
+            Transform t = (Transform)System.Activator.CreateInstance(type, true);
+            t.gameObjectRef = gameObjectRef;
+            t.isAssetFlag = isAssetFlag;
+            t.awoken = awoken;
+            t.localPos = localPos;
+            t.localRot = localRot;
+            t.localScl = localScl;
+            t.parentTransform = parentTransform;
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = t;
+            foreach (Transform child in children) child.parentTransform = t;
+            t.children.AddRange(children);
+            children.Clear();
+            gameObjectRef.components[gameObjectRef.components.IndexOf(this)] = t;
+            destroyed = true;
+            return t;
+        }
+
         internal void DetachForDestroy()
         {
             if (parentTransform != null) parentTransform.children.Remove(this);

@@ -14,7 +14,7 @@ namespace Duum.Tests
     public class BootTests : GameTest
     {
         [Fact]
-        public void FirstLaunchCreatesFreshDataLoadsEveryConfigAndGoesToTheLoadingScene()
+        public void FirstLaunchCreatesFreshDataLoadsEveryConfigAndGoesOnToTheSplashScreen()
         {
             Launch();
 
@@ -29,8 +29,7 @@ namespace Duum.Tests
             Assert.NotNull(EnemyDataHandler.Instance.GetEnemyByID(101));
             Assert.NotNull(EventDataHandler.Instance.Subcription);
             Assert.True(Logged("There is no existing player data, creating one."));
-            Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
-            Assert.Equal("SplashScreen", LoadingScene.nameNextScene);
+            Assert.Equal("SplashScreen", SceneManager.GetActiveScene().name);
             NoExceptions();
         }
 

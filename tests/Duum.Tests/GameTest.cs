@@ -24,7 +24,7 @@ namespace Duum.Tests
         }
 
         /// <summary>Starts the game at its first scene and runs frames until the data is loaded.</summary>
-        protected void Launch(int frames = 3)
+        protected void Launch(int frames = 2)
         {
             GameHost.Start(DataDir);
             GameHost.Frames(frames);

@@ -33,6 +33,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>Steps the stand-in systems (physics, animation) hook into.</summary>
         public static readonly List<Action> FixedStepHooks = new List<Action>();
+        /// <summary>Run once a frame right after the scripts' Update (navigation agents).</summary>
+        public static readonly List<Action> UpdateHooks = new List<Action>();
         public static readonly List<Action> AnimationHooks = new List<Action>();
         /// <summary>Called by Reset, so that the stand-ins clear their static state.</summary>
         public static readonly List<Action> ResetHooks = new List<Action>();
@@ -76,6 +78,7 @@ namespace UnityEngine.StandIn
             assetCache.Clear();
             loadedScenes.Clear();
             FixedStepHooks.Clear();
+            UpdateHooks.Clear();
             AnimationHooks.Clear();
             Log.Clear();
             Exceptions.Clear();
@@ -91,7 +94,7 @@ namespace UnityEngine.StandIn
             Time.ResetClock();
             Random.InitState(20171);
             PlayerPrefs.Reload();
-            foreach (Action hook in ResetHooks) hook();
+            foreach (Action hook in ResetHooks.ToArray()) hook();
         }
 
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; }
@@ -573,6 +576,7 @@ namespace UnityEngine.StandIn
             {
                 if (mb.started && ShouldRun(mb) && mb.Messages.Update != null) mb.Messages.Update();
             }
+            foreach (Action hook in UpdateHooks.ToArray()) hook();
             RunCoroutines(Coroutine.Phase.Update);
             RunInvokes();
             foreach (Action hook in AnimationHooks.ToArray()) hook();

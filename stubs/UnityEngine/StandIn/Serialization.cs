@@ -251,6 +251,8 @@ namespace UnityEngine.StandIn
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
             GameObject clone = new GameObject(source.name);
+            RectTransform rect = source.transform as RectTransform;
+            if (rect != null) ((RectTransform)clone.AddComponent(typeof(RectTransform))).CopyLayoutFrom(rect);
             clone.activeSelfFlag = source.activeSelfFlag;
             clone.tag = source.tag;
             clone.layer = source.layer;

@@ -29,7 +29,7 @@ namespace Enemies
 		public void ActiveWeakSpot()
 		{
 			gameObject.SetActive(true);
-            TelveniaEventManager.Instance.SendMessage(new TelveniaMessage(TelveniaMessageType.OnTutorialEventFire, new[]{1000}));
+            DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnTutorialEventFire, new[]{1000}));
         }
 
 		public void TakeHarm(int damage, HarmEffects effect)

@@ -83,7 +83,7 @@ public class MenuController : MonoBehaviour
     void Start()
     {
 
-        TelveniaEventManager.Instance.SendMessage(new TelveniaMessage(TelveniaMessageType.OnMasteryPointChange, new int[] { PlayerDataHandler.Instance.Data.PlayerProgress.MasteryPoint, 0 }));
+        DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnMasteryPointChange, new int[] { PlayerDataHandler.Instance.Data.PlayerProgress.MasteryPoint, 0 }));
 
         if (AdsCtr.Instance.checkVideoReadyAddGold())
         {
@@ -160,7 +160,7 @@ public class MenuController : MonoBehaviour
         LevelState levelState = PlayerDataHandler.Instance.Data.PlayerProgress.GetNewestLevel(currentChapterIndex);
         LevelDataHandler.Instance.CurrentLevel = LevelDataHandler.LoadLevelDataFromFirebase(levelState.LevelID, levelState.State);
 
-        TelveniaEventManager.Instance.SendMessage(new TelveniaMessage(TelveniaMessageType.OnTutorialEventFire, new int[] { levelState.LevelID, levelState.State }));
+        DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnTutorialEventFire, new int[] { levelState.LevelID, levelState.State }));
 
         if (PlayerPrefs.GetInt("phaseTut5", 0) == 1)
         {

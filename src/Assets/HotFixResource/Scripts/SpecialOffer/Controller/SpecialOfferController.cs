@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ApplicationCore.Singletons;
 using GlobalData;
 using PlayerData;
 using UnityEngine;

@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace Signals
+{
+    /// <summary>The recharge bonus event changed.</summary>
+    public class RefreshRechargeEventPopupSignal : Signal
+    {
+    }
+}
