@@ -17,11 +17,19 @@ namespace Host
     {
         public const string FirstScene = "FirstScreen";
 
+        /// <summary>The address the game names for its more-game list, never called: the network setting points it here.</summary>
+        public const string MoreGameAddress = "http://203.0.113.10/resources/cpn/";
+
+        /// <summary>Where the more-game list is served on this machine (host option --more-game).</summary>
+        public static string MoreGameFolder = "file://" + Path.Combine(AppContext.BaseDirectory, "MoreGame") + "/";
+
         /// <summary>Starts the game afresh on a data folder, at its first scene.</summary>
         public static void Start(string dataDir)
         {
             Engine.Reset(dataDir);
+            WWW.Redirects[MoreGameAddress] = MoreGameFolder;
             SceneRegistry.RegisterAll();
+            Assets.Register();
             Engine.LoadSceneNow(FirstScene, LoadSceneMode.Single);
         }
 
@@ -39,6 +47,40 @@ namespace Host
             bool clicked = button != null && button.SimulateClick();
             Frames(1);
             return clicked;
+        }
+
+        /// <summary>A finger swipes a tk2d item by dx pixels (positive: to the left) over ten frames, and lifts.</summary>
+        public static bool Swipe(string path, float dx)
+        {
+            GameObject target = GameObject.Find(path);
+            tk2dUIItem item = target == null ? null : target.GetComponent<tk2dUIItem>();
+            Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            if (item == null || !item.Press(new tk2dUITouch(start)))
+            {
+                return false;
+            }
+            for (int i = 1; i <= 10; i++)
+            {
+                item.UpdateTouch(new tk2dUITouch(start - new Vector2(dx * i / 10f, 0f)));
+                Frames(1);
+            }
+            item.Release();
+            Frames(1);
+            return true;
+        }
+
+        /// <summary>Drags a tk2d slider (scrollbar) to a value between 0 and 1, and runs a frame.</summary>
+        public static bool Slide(string path, float value)
+        {
+            GameObject target = GameObject.Find(path);
+            tk2dUIScrollbar slider = target == null ? null : target.GetComponent<tk2dUIScrollbar>();
+            if (slider == null)
+            {
+                return false;
+            }
+            slider.Value = value;
+            Frames(1);
+            return true;
         }
 
         /// <summary>Presses the Android back key and runs the frame that reads it.</summary>
@@ -120,6 +162,16 @@ namespace Host
                     if (!Click(argument))
                     {
                         output.WriteLine("no active button at " + argument);
+                    }
+                    break;
+                case "swipe":
+                case "slide":
+                    string[] parts = argument.Split(' ');
+                    float amount = float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture);
+                    string path = argument.Substring(0, argument.LastIndexOf(' '));
+                    if (!(words[0] == "swipe" ? Swipe(path, amount) : Slide(path, amount)))
+                    {
+                        output.WriteLine("nothing to " + words[0] + " at " + path);
                     }
                     break;
                 case "back":

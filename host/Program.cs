@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 namespace Host
 {
     /// <summary>
-    /// dotnet run --project host -- [--data DIR] [--language NAME] [--deny-storage] [--deny-permission]
+    /// dotnet run --project host -- [--data DIR] [--language NAME] [--deny-storage] [--deny-permission] [--more-game URL]
     /// Starts the game at its first scene, then reads commands from standard input, one a line.
     /// </summary>
     public static class Program
@@ -22,6 +22,9 @@ namespace Host
                         break;
                     case "--language":
                         Engine.SystemLanguage = (UnityEngine.SystemLanguage)Enum.Parse(typeof(UnityEngine.SystemLanguage), args[++i]);
+                        break;
+                    case "--more-game":
+                        GameHost.MoreGameFolder = args[++i];
                         break;
                     case "--deny-storage":
                         UniAndroidPermission.StorageGranted = false;

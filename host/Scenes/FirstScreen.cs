@@ -22,6 +22,19 @@ namespace Host.Scenes
             Inspector.Set(Inspector.Child<GoldRewardHandler>(root, "GoldRewardData"), "config", GoldRewards());
             Tracked<PlayerDataHandler>(root, "PlayerData");
             root.gameObject.AddComponent<GlobalDataLoadingHandler>();
+
+            // what the game keeps across scenes, under the same root that GlobalDataLoadingHandler keeps
+            Inspector.Child<DuumEventManager>(root, "DuumEventManager");
+            Inspector.Child<QuanLyScene>(root, "QuanLyScene");
+            Inspector.Child<DataSaveThem>(root, "DataSaveThem");
+            Inspector.Child<MoreGame>(root, "MoreGame");
+            Inspector.Child<AdsCtr>(root, "AdsCtr");
+            Inspector.Child<InAppPurchaseMain>(root, "InAppPurchaseMain");
+            Inspector.Child<TutorialController>(root, "TutorialController").registerTutorials = new System.Collections.Generic.List<Tutorial>();
+            Inspector.Set(Inspector.Child<AmbientMusicPlayer>(root, "AmbientMusicPlayer"), "audioClip", UnityEngine.AudioClip.Create("music_menu", 120f));
+            GameObject context = Inspector.Child(root, "GameContext");
+            context.AddComponent<SignalManager>();
+            context.AddComponent<GameContext>();
         }
 
         private static void Tracked<T>(Transform root, string name) where T : Component

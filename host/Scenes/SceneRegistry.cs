@@ -10,6 +10,9 @@ namespace Host.Scenes
             Engine.RegisterScene("FirstScreen", FirstScreen.Build);
             Engine.RegisterScene("LoadingScene", LoadingSceneBuilder.Build);
             Engine.RegisterScene("SplashScreen", SplashScreenBuilder.Build);
+            Engine.RegisterScene("MenuScreen", MenuScreenBuilder.Build);
+            Engine.RegisterAsset("UiGame/Popups/ReceiveRewardPopup", Popups.ReceiveRewardPopup);
+            Engine.RegisterAsset("UiGame/thongbaoxinquyen", Popups.PermissionPrompt);
         }
     }
 }

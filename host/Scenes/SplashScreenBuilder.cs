@@ -7,6 +7,10 @@ namespace Host.Scenes
     {
         public static void Build()
         {
+            GameObject language = Inspector.Child(null, "LanguageControl");
+            language.AddComponent<ObjDontDestroy>();
+            language.AddComponent<LanguageControl>();
+
             GameObject root = Inspector.Child(null, "SplashScreen");
             SplashScreen splash = root.AddComponent<SplashScreen>();
             Inspector.Child<tk2dTextMesh>(root.transform, "Title").text = "DUUM";
@@ -19,20 +23,7 @@ namespace Host.Scenes
             Inspector.Set(story, "duration", 3f);
             Inspector.Set(splash, "storyPopup", story);
 
-            Button(root.transform, "TapToPlay", "Tap to play", root, "clickTapToPlay");
-        }
-
-        /// <summary>A tk2d button whose click sends a message by name, as the inspector wires it.</summary>
-        public static tk2dUIItem Button(Transform parent, string name, string label, GameObject target, string method)
-        {
-            tk2dUIItem item = Inspector.Child<tk2dUIItem>(parent, name);
-            item.sendMessageTarget = target;
-            item.SendMessageOnClickMethodName = method;
-            if (label != null)
-            {
-                Inspector.Child<tk2dTextMesh>(item.transform, "Text").text = label;
-            }
-            return item;
+            Ui.Button(root.transform, "TapToPlay", "Tap to play", splash, "clickTapToPlay");
         }
     }
 }

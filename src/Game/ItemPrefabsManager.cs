@@ -1,16 +1,18 @@
-using System;
 using UnityEngine;
 
-/// <summary>The item buttons' prefabs and the items' data. (Comes with the items issue.)</summary>
+/// <summary>The items' data and their in-level button prefabs, loaded from Resources by the item's name.</summary>
 public static class ItemPrefabsManager
 {
+    public const string ITEM_DATA_FOLDER = "Items/Data/";
+    public const string ITEM_PREFAB_FOLDER = "Items/Prefabs/";
+
     public static GameObject GetPrefab(ItemType type)
     {
-        throw new NotImplementedException();
+        return Resources.Load<GameObject>(ITEM_PREFAB_FOLDER + type);
     }
 
     public static BaseItemData GetItemData(ItemType type)
     {
-        throw new NotImplementedException();
+        return Resources.Load<BaseItemData>(ITEM_DATA_FOLDER + type);
     }
 }

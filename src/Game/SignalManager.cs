@@ -1,10 +1,11 @@
 using strange.extensions.signal.impl;
+using UnityEngine;
 
 /// <summary>
-/// The game's signals, one instance each, reached from anywhere; the game's context injects the same instances
-/// into the mediators and binds the commands that listen to them.
+/// The game's signals, one instance each, reached from anywhere; it sits on the game's context object, which
+/// injects the same instances into the mediators and binds the commands that listen to them.
 /// </summary>
-public class SignalManager
+public class SignalManager : MonoBehaviour
 {
     private static SignalManager instance;
 
@@ -14,7 +15,7 @@ public class SignalManager
         {
             if (instance == null)
             {
-                instance = new SignalManager();
+                instance = FindObjectOfType<SignalManager>();
             }
             return instance;
         }
@@ -36,4 +37,8 @@ public class SignalManager
     public Signals.OnInventorySelectGunSignal onInventorySelectGunSignal = new Signals.OnInventorySelectGunSignal();
     public Signals.RefreshSubcriptionPopupSignal refreshSubcriptionPopupSignal = new Signals.RefreshSubcriptionPopupSignal();
     public Signals.RefreshRechargeEventPopupSignal refreshRechargeEventPopupSignal = new Signals.RefreshRechargeEventPopupSignal();
+    public Signals.GunInventoryRefreshSignal gunInventoryRefreshSignal = new Signals.GunInventoryRefreshSignal();
+    public Signals.OnInventoryEquipGunSignal onInventoryEquipGunSignal = new Signals.OnInventoryEquipGunSignal();
+    public Signals.OnInventoryEquipItemSignal onInventoryEquipItemSignal = new Signals.OnInventoryEquipItemSignal();
+    public Signals.ShowBuySpecialOfferPackSuccessSignal showBuySpecialOfferPackSuccessSignal = new Signals.ShowBuySpecialOfferPackSuccessSignal();
 }

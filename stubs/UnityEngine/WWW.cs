@@ -2,8 +2,10 @@
 // for file:// ones. The request starts in the constructor on a worker thread; the first time the game asks
 // whether it is done (or reads a result), it waits for the answer (15 seconds at most), so a coroutine that
 // yields the WWW resumes in the next frame, whatever the network's timing. A failure gives an error string,
-// never an exception.
+// never an exception. The host's network setting (Redirects, like a hosts file) points an address the game names
+// at this machine.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -24,9 +26,16 @@ namespace UnityEngine
             public string error;
         }
 
+        /// <summary>Address prefixes and what they stand for on this machine (a folder's file:// URL or a loopback server).</summary>
+        public static readonly Dictionary<string, string> Redirects = new Dictionary<string, string>();
+
         public WWW(string url)
         {
             urlValue = url ?? string.Empty;
+            foreach (KeyValuePair<string, string> redirect in Redirects)
+            {
+                if (urlValue.StartsWith(redirect.Key)) urlValue = redirect.Value + urlValue.Substring(redirect.Key.Length);
+            }
             request = Task.Run(() => Fetch(urlValue));
         }
 

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using GlobalData;
 using Host;
+using PlayerData;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -29,6 +33,46 @@ namespace Duum.Tests
             GameHost.Start(DataDir);
             GameHost.Frames(frames);
         }
+
+        protected static Progress Progress { get { return PlayerDataHandler.Instance.Data.PlayerProgress; } }
+
+        /// <summary>Wins a level through Progress's own rule, with its data loaded as the game loads it.</summary>
+        protected static void Win(int levelId, int hardness, params bool[] conditions)
+        {
+            LevelDataHandler.Instance.CurrentLevel = LevelDataHandler.LoadLevelDataFromFirebase(levelId, hardness);
+            Progress.FinishCurrentLevel(levelId, hardness, conditions.Length == 0 ? new[] { true, true, true } : conditions);
+        }
+
+        /// <summary>Opens levels up to (and including) the given one of its chapter at a difficulty.</summary>
+        protected static void OpenLevelsTo(int levelId, int state)
+        {
+            for (int i = 0; i < levelId % 100; i++)
+            {
+                Progress.chapters[levelId / 100 - 1].Level(i).UpdateLevelState(state);
+            }
+        }
+
+        /// <summary>From the splash screen, taps to play and runs the frames the menu needs to open.</summary>
+        protected static void TapToPlay()
+        {
+            Assert.True(GameHost.Click("SplashScreen/TapToPlay"));
+            GameHost.Frames(4);
+        }
+
+        protected static T At<T>(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            Assert.True(go != null, "no active object at " + path);
+            return go.GetComponent<T>();
+        }
+
+        protected static string TextAt(string path) { return At<tk2dTextMesh>(path).text; }
+
+        protected static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+        protected static void Click(string path) { Assert.True(GameHost.Click(path), "no button at " + path); }
+
+        protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 
         protected static bool Logged(string text)
         {

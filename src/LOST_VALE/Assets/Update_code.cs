@@ -287,6 +287,7 @@ public class LanguageButtonController : MonoBehaviour
 	public void OnClickOk()
 	{
 		flagCollectionPanel.SetActive(false);
+		QuanLyScene.Instance.removeInfoAction(this.gameObject);
 		SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.Config.CurrentLanguage = (Language)currentLanguage;
 		flagSprite.SetSprite(((Language)currentLanguage).ToString());
 		languageControl.ChangeLanguage((Language)currentLanguage);

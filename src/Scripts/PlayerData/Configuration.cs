@@ -48,7 +48,7 @@ namespace PlayerData
         {
             get
             {
-                return Language.TQ_GianThe;
+                return this.language;
             }
             set { this.language = value; }
         }

@@ -82,7 +82,7 @@ namespace PlayerData
             do
             {
                 levelToPick = ((Random.Range(0, 1) + 1) * bossChapterID) + (chapter * 100);
-            } while (levelToPick > newestPlayingLevel);
+            } while (levelToPick > newestPlayingLevel && --chapter > 0);
 
             return GlobalData.LevelDataHandler.LoadWaveInfo(GlobalData.LevelDataHandler.GetWaveInfoFirebaseKey(levelToPick, difficulty)).ToArray();
         }

@@ -252,7 +252,7 @@ public class LuckyDrawPanelController : MonoBehaviour
         reward[1] = luckyDrawData.quantities[luckyDrawData.ids.Length - 1];
         for (int i = 0; i < luckyDrawData.ids.Length; ++i)
         {
-            if (randValue <= currentProbability)
+            if (randValue < currentProbability)
             {
                 reward[0] = luckyDrawData.ids[i - 1];
                 reward[1] = luckyDrawData.quantities[i - 1];

@@ -15,8 +15,8 @@ public class SettingPanelController : MonoBehaviour
     void OnEnable()
     {
         UpdateUI();
-        GameObject.Find("MenuScene/SettingPanel/bg/Support").SetActive(false);
-        GameObject.Find("MenuScene/SettingPanel/bg/Rate us").SetActive(false);
+        transform.Find("bg/Support").gameObject.SetActive(false);
+        transform.Find("bg/Rate us").gameObject.SetActive(false);
 
         GameObject.Find("MenuScene/SettingPanel/bg/CloseBtn/ButtonGraphic/TextMesh1").GetComponent<tk2dTextMesh>().text = "确定";
 

@@ -15,7 +15,8 @@ public class LevelRewardsView : MonoBehaviour {
     public void Display(LevelData levelData, int hardness, int order, ConditionState conditionState)
     {
         BoxElement[] itemRewards = levelData.ItemRewards;
-        if(itemRewards[order] == null || itemRewards[order].id == 0)
+        int index = (hardness - 1) * 3 + order;
+        if(itemRewards[index] == null || itemRewards[index].id == 0)
         {
             gameObject.SetActive(false);
             return;
@@ -26,11 +27,11 @@ public class LevelRewardsView : MonoBehaviour {
         levelId = levelData.ID;
         this.hardness = hardness;
         rewardOrder = order;
-        rewardBox = levelData.ItemRewards[order];
+        rewardBox = levelData.ItemRewards[index];
 
         if(rewardBox.id == 10000)
         {
-            icon.SetSprite(((ItemType)levelData.ItemRewards[order].id).ToString());
+            icon.SetSprite(((ItemType)levelData.ItemRewards[index].id).ToString());
         }
         else if(rewardBox.id >= 1000)
         {
@@ -38,7 +39,7 @@ public class LevelRewardsView : MonoBehaviour {
         }
         else
         {
-            icon.SetSprite(levelData.ItemRewards[order].id.ToString());
+            icon.SetSprite(levelData.ItemRewards[index].id.ToString());
         }
 
         DisplayState();

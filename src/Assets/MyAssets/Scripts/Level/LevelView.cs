@@ -137,23 +137,26 @@ public class LevelView : MonoBehaviour
             conditionTexts[1].text = string.Format(LanguageManager.GetText("objective_3"), levelData.HpRemainCons[this.state-1]);
             conditionTexts[2].text = LanguageManager.GetText("objective_1");
 
-            if (levelData.SuggestedItems[0] != 0)
+            if (levelData.SuggestedItems[(this.state-1)*3] != 0)
             {
+                suggestSprites[0].transform.parent.gameObject.SetActive(true);
                 suggestSprites[0].SetSprite(levelData.SuggestedItems[ (this.state-1)*3].ToString());
             }else
             {
                 suggestSprites[0].transform.parent.gameObject.SetActive(false);
             }
-            if (levelData.SuggestedItems[1] != 0)
+            if (levelData.SuggestedItems[(this.state-1)*3 + 1] != 0)
             {
+                suggestSprites[1].transform.parent.gameObject.SetActive(true);
                 ItemHelper.SetItemIcon(suggestSprites[1], (ItemType)levelData.SuggestedItems[ (this.state-1)*3 + 1]);
             }
             else
             {
                 suggestSprites[1].transform.parent.gameObject.SetActive(false);
             }
-            if (levelData.SuggestedItems[2] != 0)
+            if (levelData.SuggestedItems[(this.state-1)*3 + 2] != 0)
             {
+                suggestSprites[2].transform.parent.gameObject.SetActive(true);
                 ItemHelper.SetItemIcon(suggestSprites[2], (ItemType)levelData.SuggestedItems[ (this.state-1)*3 + 2]);
             }
             else

@@ -103,7 +103,7 @@ public class MenuController : MonoBehaviour
                     {
                         if (MoreGame.Instance.CheckOpenMoreGame())
                         {
-                            StartCoroutine(popupMoreGame.loadBgImage(MoreGame.Instance.allMoreGame.listgame[0].name));
+                            StartCoroutine(popupMoreGame.loadBgImage(MoreGame.Instance.allMoreGame.listgame[MoreGame.Instance.indexMoreGame].name));
                         }
                     }
                 }
