@@ -18,6 +18,7 @@ namespace Host.Scenes
             menu.btnStart = Ui.Button(root, "BtnStart", "Play", menu, "OnClickStartLevel").gameObject;
             menu.btnShop = Ui.Button(root, "BtnShop", "Shop", menu, "ClickShopScreen").gameObject;
             menu.btnArmony = Ui.Button(root, "BtnArmory", "Armory", menu, "ClickInventoryScreen").gameObject;
+            menu.btnArmony.AddComponent<BtnInventory>().notiNewGun = Ui.Sprite(menu.btnArmony.transform, "NewGun", "new").gameObject;
             menu.btnLuckyDraw = Ui.Button(root, "BtnLuckyDraw", "Lucky draw", menu, "OnClickLuckyDrawButton").gameObject;
             BtnShowVideo video = Ui.Add<BtnShowVideo>(root, "BtnVideo");
             video.objIcon = Ui.Sprite(video.transform, "Icon", "video").gameObject;

@@ -34,5 +34,70 @@ namespace Host.Scenes
             Ui.Button(popup.transform, "BtnOk", "OK", popup, "Hide");
             return popup.gameObject;
         }
+
+        public static GameObject ConfirmPopup()
+        {
+            ConfirmPopup popup = Ui.Add<ConfirmPopup>(null, "ConfirmPopup");
+            popup.textContent = Ui.Text(popup.transform, "Text", "");
+            Ui.Button(popup.transform, "BtnConfirm", "OK", popup, "Confirm");
+            Ui.Button(popup.transform, "BtnCancel", "Cancel", popup, "Hide");
+            return popup.gameObject;
+        }
+
+        public static GameObject ErrorPopup()
+        {
+            ErrorPopup popup = Ui.Add<ErrorPopup>(null, "ErrorPopup");
+            popup.textContent = Ui.Text(popup.transform, "Text", "");
+            popup.closeBtn = Ui.Button(popup.transform, "BtnClose", "OK", null, null);
+            return popup.gameObject;
+        }
+
+        /// <summary>The open-box popup: the box opens, the gun shows (with its upgrade), then the close button.</summary>
+        public static GameObject OpenBoxPopup()
+        {
+            OpenBoxPopup popup = Ui.Add<OpenBoxPopup>(null, "OpenBoxPopup");
+            popup.gameObject.SetActive(false);
+            popup.boxAnimation = Ui.Add<Spine.Unity.SkeletonAnimation>(popup.transform, "Box");
+            popup.animator = popup.gameObject.AddComponent<Animator>();
+            popup.animator.AddClip("idle", 0.1f, true);
+            foreach (string clip in new[] { "showGun", "upgradeGun", "reset" })
+            {
+                popup.animator.AddClip(clip, 0.5f, false);
+                popup.animator.BindParameter(clip, clip);
+            }
+            popup.bgContainer = Ui.Go(popup.transform, "Background");
+            Ui.Sprite(popup.bgContainer.transform, "Glow", "glow");
+            popup.gunName = Ui.Text(popup.transform, "GunName", "");
+            popup.gunUpgradeDescription = Ui.Text(popup.transform, "Upgrade", "");
+            popup.gunIcon = new[] { Ui.Sprite(popup.transform, "GunIcon", "") };
+            popup.rightDecoObject = Decoration(popup.transform, "DecoRight");
+            popup.leftDecoObject = Decoration(popup.transform, "DecoLeft");
+            popup.flashDecoObject = Decoration(popup.transform, "Flash");
+            popup.decoPositions = new[] { new Vector3(100f, 0f, 0f), new Vector3(120f, 0f, 0f), new Vector3(140f, 0f, 0f) };
+            popup.tierColors = new[] { Color.gray, new Color(1f, 0.6f, 0f, 1f), Color.red };
+            popup.buttonContainer = Ui.Go(popup.transform, "Buttons");
+            Ui.Add<ParticleSystem>(popup.buttonContainer.transform, "Sparkle");
+            popup.closeBtn = Ui.Button(popup.buttonContainer.transform, "BtnNext", "OK", null, null);
+            popup.steps = new[]
+            {
+                new global::OpenBoxPopup.Step { state = global::OpenBoxPopup.StepState.OpenBox, time = 0.2f },
+                new global::OpenBoxPopup.Step { state = global::OpenBoxPopup.StepState.ShowGun, time = 0.8f },
+                new global::OpenBoxPopup.Step { state = global::OpenBoxPopup.StepState.UpgradeGun, time = 1.2f },
+                new global::OpenBoxPopup.Step { state = global::OpenBoxPopup.StepState.Idle, time = 1.6f }
+            };
+            return popup.gameObject;
+        }
+
+        private static OpenBoxDecoration Decoration(Transform parent, string name)
+        {
+            OpenBoxDecoration deco = Ui.Add<OpenBoxDecoration>(parent, name);
+            deco.timeStep = 0.1f;
+            deco.isUnscaleTime = true;
+            for (int i = 0; i < 3; i++)
+            {
+                Ui.Sprite(deco.transform, "Star" + (i + 1), "star").gameObject.AddComponent<MeshRenderer>();
+            }
+            return deco;
+        }
     }
 }

@@ -13,6 +13,15 @@ namespace Host.Scenes
             Engine.RegisterScene("MenuScreen", MenuScreenBuilder.Build);
             Engine.RegisterAsset("UiGame/Popups/ReceiveRewardPopup", Popups.ReceiveRewardPopup);
             Engine.RegisterAsset("UiGame/thongbaoxinquyen", Popups.PermissionPrompt);
+            Engine.RegisterScene("Shop", ShopBuilder.Build);
+            Engine.RegisterAsset("UiGame/Shop/ShopRow", ShopBuilder.ShopRow);
+            Engine.RegisterAsset("UiGame/Popups/ConfirmPopup", Popups.ConfirmPopup);
+            Engine.RegisterAsset("UiGame/Popups/ErrorPopup", Popups.ErrorPopup);
+            Engine.RegisterAsset("UiGame/Popups/OpenBoxPopup", Popups.OpenBoxPopup);
+            Engine.RegisterScene("InventoryScreen", InventoryScreenBuilder.Build);
+            Engine.RegisterAsset("UiGame/Inventory/GunInventoryRow", InventoryScreenBuilder.GunInventoryRow);
+            Engine.RegisterAsset("UiGame/Inventory/ItemInventoryRow", InventoryScreenBuilder.ItemInventoryRow);
+            InventoryScreenBuilder.RegisterGunModels();
         }
     }
 }

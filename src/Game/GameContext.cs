@@ -1,3 +1,5 @@
+using Guns;
+using PlayerData;
 using strange.extensions.injector.impl;
 using strange.extensions.mediation.impl;
 using UnityEngine;
@@ -9,6 +11,9 @@ using UnityEngine;
 public class GameContext : MonoBehaviour
 {
     private const string RECEIVE_REWARD_POPUP = "UiGame/Popups/ReceiveRewardPopup";
+    private const string OPEN_BOX_POPUP = "UiGame/Popups/OpenBoxPopup";
+    private const string CONFIRM_POPUP = "UiGame/Popups/ConfirmPopup";
+    private const string ERROR_POPUP = "UiGame/Popups/ErrorPopup";
 
     private SignalManager signals;
 
@@ -49,12 +54,55 @@ public class GameContext : MonoBehaviour
 
     private void BindCommands()
     {
-        signals.showReceiveRewardPopupSignal.AddListener(ShowReceiveRewardPopup);
+        signals.showReceiveRewardPopupSignal.AddListener(p => Spawn<ReceiveRewardPopup>(RECEIVE_REWARD_POPUP).Show(p));
+        signals.showOpenBoxPopupSignal.AddListener(p => Spawn<OpenBoxPopup>(OPEN_BOX_POPUP).Show(p));
+        signals.showConfirmPopupSignal.AddListener(p => Spawn<ConfirmPopup>(CONFIRM_POPUP).Show(p));
+        signals.showErrorPopupSignal.AddListener(p => Spawn<ErrorPopup>(ERROR_POPUP).Show(p));
+        signals.buyGunSignal.AddListener(BuyGun);
+        signals.buyItemSignal.AddListener(BuyItem);
+        signals.equipItemSignal.AddListener(EquipItem);
+        signals.createDefaultItemsSignal.AddListener(CreateDefaultItems);
     }
 
-    private static void ShowReceiveRewardPopup(ReceiveRewardParameters parameters)
+    private static T Spawn<T>(string prefabPath) where T : Component
     {
-        GameObject popup = Instantiate(Resources.Load<GameObject>(RECEIVE_REWARD_POPUP));
-        popup.GetComponent<ReceiveRewardPopup>().Show(parameters);
+        return Instantiate(Resources.Load<GameObject>(prefabPath)).GetComponent<T>();
+    }
+
+    /// <summary>A gun bought: added when not owned, upgraded when owned; the open-box popup shows it.</summary>
+    private void BuyGun(int gunId)
+    {
+        bool owned = GunInventoryTools.GetGun(gunId).CollectId >= 0;
+        if (owned)
+        {
+            GunInventoryTools.UpgradeGun(gunId);
+        }
+        else
+        {
+            GunInventoryTools.AddGun(gunId);
+        }
+        LootBoxReward reward = new LootBoxReward(gunId, owned ? GunUpgradeType.Upgrade : GunUpgradeType.None);
+        signals.showOpenBoxPopupSignal.Dispatch(new ShowOpenBoxParameters(new[] { reward }));
+        signals.gunInventoryRefreshSignal.Dispatch();
+    }
+
+    private void EquipItem(ItemType type, ItemSlot slot)
+    {
+        PlayerDataHandler.Instance.Data.ItemInventory.EquipItem(type, slot);
+        PlayerDataHandler.Instance.SaveData();
+        signals.onInventoryEquipItemSignal.Dispatch();
+    }
+
+    /// <summary>The tutorial is won: the player gets the default items (the attack booster and heal, equipped).</summary>
+    private static void CreateDefaultItems()
+    {
+        PlayerDataHandler.Instance.Data.ItemInventory.CreateDefaultItems();
+        PlayerDataHandler.Instance.SaveData();
+    }
+
+    private static void BuyItem(ItemType type, int quantity)
+    {
+        PlayerDataHandler.Instance.Data.ItemInventory.AddItem(type, quantity);
+        PlayerDataHandler.Instance.SaveData();
     }
 }

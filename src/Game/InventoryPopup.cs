@@ -1,16 +1,19 @@
-using System;
 using UnityEngine;
 
-/// <summary>The armory's gun page. (Comes with the armory issue.)</summary>
+/// <summary>The armory's gun page: the list of guns, with the selected gun's stats and equip button.</summary>
 public class InventoryPopup : MonoBehaviour
 {
+    [SerializeField]
+    private GunInventoryView gunInventory;
+
     public void Show()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(true);
+        gunInventory.Show();
     }
 
     public void Hide()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(false);
     }
 }

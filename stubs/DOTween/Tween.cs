@@ -1,5 +1,5 @@
-// Stand-in for DOTween's tweens (DG.Tweening Tween, Tweener, Sequence): visual only. A tween keeps its target,
-// id, loops and delay, and finishes at once when it plays (its end value applied), unless it loops forever, in
+// Stand-in for DOTween's tweens (DG.Tweening Tween, Tweener, Sequence): visual only. A tween keeps its target
+// and loops, and finishes at once when it plays (its end value applied), unless it loops forever, in
 // which case it stays playing.
 using System;
 using System.Collections.Generic;
@@ -9,15 +9,13 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object target;
-        internal object id;
         internal int loops = 1;
-        internal float delay;
         internal bool isPlaying;
         internal bool isComplete;
         internal Sequence parent;
 
         /// <summary>The id that DOTween.Play and Restart look for.</summary>
-        internal virtual object Id { get { return id; } }
+        internal virtual object Id { get { return null; } }
 
         internal virtual bool LoopsForever { get { return loops < 0; } }
 

@@ -22,10 +22,6 @@ namespace DG.Tweening
 
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
-            if (t != null)
-            {
-                t.delay = delay;
-            }
             return t;
         }
 

@@ -108,27 +108,7 @@ namespace SimpleJSON
             }
         }
 
-        public virtual double AsDouble
-        {
-            get
-            {
-                double d;
-                return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0d;
-            }
-        }
-
-        public virtual bool AsBool
-        {
-            get
-            {
-                bool b;
-                if (bool.TryParse(Value, out b)) return b;
-                return !string.IsNullOrEmpty(Value) && Value != "0";
-            }
-        }
-
         public virtual JSONArray AsArray { get { return this as JSONArray; } }
-        public virtual JSONClass AsObject { get { return this as JSONClass; } }
 
         public virtual IEnumerable<JSONNode> Children { get { yield break; } }
 

@@ -7,13 +7,11 @@ namespace Spine
 {
     public class TrackEntry
     {
-        internal readonly int trackIndex;
         internal readonly string animationName;
         internal readonly bool loop;
 
-        internal TrackEntry(int trackIndex, string animationName, bool loop)
+        internal TrackEntry(string animationName, bool loop)
         {
-            this.trackIndex = trackIndex;
             this.animationName = animationName;
             this.loop = loop;
         }
@@ -27,7 +25,7 @@ namespace Spine
         /// <summary>Plays the animation on the track at once, dropping what was queued there.</summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry(trackIndex, animationName, loop);
+            TrackEntry entry = new TrackEntry(animationName, loop);
             current[trackIndex] = entry;
             Queue(trackIndex).Clear();
             return entry;
@@ -36,7 +34,7 @@ namespace Spine
         /// <summary>Queues the animation after the track's current one (at once if the track is empty).</summary>
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry entry = new TrackEntry(trackIndex, animationName, loop);
+            TrackEntry entry = new TrackEntry(animationName, loop);
             if (!current.ContainsKey(trackIndex))
             {
                 current[trackIndex] = entry;

@@ -5,8 +5,7 @@ using System;
 
 public enum AndroidPermission
 {
-    WRITE_EXTERNAL_STORAGE,
-    READ_EXTERNAL_STORAGE
+    WRITE_EXTERNAL_STORAGE
 }
 
 public static class UniAndroidPermission

@@ -25,13 +25,11 @@ namespace UnityEngine
         public float time
         {
             get { return m_Time; }
-            set { m_Time = value; }
         }
 
         public float value
         {
             get { return m_Value; }
-            set { m_Value = value; }
         }
     }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
 
         public Keyframe[] keys
         {
-            get { return (Keyframe[])m_Curve.Clone(); }
             set
             {
                 m_Curve = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();

@@ -7,43 +7,11 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get { return Engine.DataPath; } }
-        public static string dataPath { get { return Engine.DataPath; } }
-        public static string temporaryCachePath { get { return Engine.DataPath; } }
-        public static string streamingAssetsPath { get { return Engine.ResourcesRoot; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isFocused { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return Engine.SystemLanguage; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static string version { get { return "1.0"; } }
-        public static string identifier { get { return "com.galaxy.duum"; } }
-        public static string productName { get { return "DUUM"; } }
-        public static string companyName { get { return "Telvenia Studio"; } }
-        public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
 
         public static void Quit() { Engine.RequestQuit(); }
         public static void OpenURL(string url) { Engine.OpenUrl(url); }
-    }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
     }
 
     public enum SystemLanguage

@@ -9,25 +9,20 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         private bool enabledValue = true;
-        private bool isTriggerValue;
-        private PhysicMaterial materialValue;
 
         public bool enabled
         {
-            get { return enabledValue; }
             set { enabledValue = value; }
         }
 
         public bool isTrigger
         {
-            get { return isTriggerValue; }
-            set { isTriggerValue = value; }
+            get { return false; }
         }
 
         public PhysicMaterial material
         {
-            get { return materialValue; }
-            set { materialValue = value; }
+            set { }
         }
 
         /// <summary>The Rigidbody on this object or the nearest parent that has one.</summary>
@@ -43,9 +38,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        /// <summary>The world-space box around the collider.</summary>
-        public Bounds bounds { get { return WorldShape().Bounds; } }
 
         internal abstract Shape WorldShape();
 
@@ -68,12 +60,6 @@ namespace UnityEngine
     {
         private Vector3 centerValue = Vector3.zero;
         private float radiusValue = 0.5f;
-
-        public Vector3 center
-        {
-            get { return centerValue; }
-            set { centerValue = value; }
-        }
 
         public float radius
         {
@@ -103,20 +89,11 @@ namespace UnityEngine
         public float radius
         {
             get { return radiusValue; }
-            set { radiusValue = value; }
         }
 
         public float height
         {
             get { return heightValue; }
-            set { heightValue = value; }
-        }
-
-        /// <summary>The axis of the capsule: 0 X, 1 Y, 2 Z.</summary>
-        public int direction
-        {
-            get { return directionValue; }
-            set { directionValue = value; }
         }
 
         internal override Shape WorldShape()
@@ -136,16 +113,9 @@ namespace UnityEngine
         private Vector3 centerValue = Vector3.zero;
         private Vector3 sizeValue = Vector3.one;
 
-        public Vector3 center
-        {
-            get { return centerValue; }
-            set { centerValue = value; }
-        }
-
         public Vector3 size
         {
             get { return sizeValue; }
-            set { sizeValue = value; }
         }
 
         internal override Shape WorldShape()
@@ -166,6 +136,5 @@ namespace UnityEngine
     public class PhysicMaterial : Object
     {
         public PhysicMaterial() { }
-        public PhysicMaterial(string name) { this.name = name; }
     }
 }

@@ -25,42 +25,19 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObjectRef.tag; }
-            set { gameObjectRef.tag = value; }
         }
 
         public bool CompareTag(string tag) { return gameObjectRef.tag == tag; }
 
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return gameObjectRef.TryGetComponent(out component); }
-        public Component[] GetComponents(Type type) { return gameObjectRef.GetComponents(type); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { gameObjectRef.GetComponents(results); }
-        public Component GetComponentInChildren(Type t) { return gameObjectRef.GetComponentInChildren(t); }
-        public Component GetComponentInChildren(Type t, bool includeInactive) { return gameObjectRef.GetComponentInChildren(t, includeInactive); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type t) { return gameObjectRef.GetComponentInParent(t); }
         public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
         public T GetComponentInParent<T>(bool includeInactive) { return gameObjectRef.GetComponentInParent<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type t) { return gameObjectRef.GetComponentsInChildren(t); }
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return gameObjectRef.GetComponentsInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(List<T> results) { gameObjectRef.GetComponentsInChildren(results); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObjectRef.GetComponentsInChildren(includeInactive, result); }
-        public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return gameObjectRef.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObjectRef.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { gameObjectRef.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObjectRef.BroadcastMessage(methodName, parameter, options); }
-        public void SendMessageUpwards(string methodName) { gameObjectRef.SendMessageUpwards(methodName); }
 
         /// <summary>The engine calls these when the component wakes, is enabled, disabled and destroyed.</summary>
         internal virtual void EngineAwake() { }
@@ -94,8 +71,6 @@ namespace UnityEngine
         internal MessageSet messages;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         internal MessageSet Messages
         {
             get
@@ -120,8 +95,6 @@ namespace UnityEngine
             if (awoken) Messages.Call("OnDestroy");
         }
 
-        public static void print(object message) { Debug.Log(message); }
-
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
 
@@ -138,19 +111,12 @@ namespace UnityEngine
             return Coroutine.Start(this, routine, methodName);
         }
 
-        [Obsolete] public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.root == routine) c.Stop();
             }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.Stop();
         }
 
         public void StopCoroutine(string methodName)
@@ -168,10 +134,5 @@ namespace UnityEngine
 
         // ---- Invoke ----
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 }

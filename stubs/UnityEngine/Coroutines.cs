@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutines and yield instructions: yield null, WaitForSeconds (scaled time),
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil/WaitWhile, nested IEnumerator
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, nested IEnumerator
 // and Coroutine, AsyncOperation. A coroutine stops when its object is deactivated or destroyed.
 using System;
 using System.Collections;
@@ -146,27 +146,10 @@ namespace UnityEngine
 
         public WaitForSecondsRealtime(float time)
         {
-            waitTime = time;
             waitUntil = Time.realtimeSinceStartup + time;
         }
 
-        public float waitTime { get; set; }
-
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < waitUntil; } }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -175,8 +158,6 @@ namespace UnityEngine
         private bool allowActivation = true;
 
         public bool isDone { get { return finished; } }
-        public float progress { get { return finished ? 1f : 0.9f; } }
-        public int priority { get; set; }
 
         public bool allowSceneActivation
         {

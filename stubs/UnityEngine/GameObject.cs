@@ -31,7 +31,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return transformComponent; } }
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return activeSelfFlag; } }
 
@@ -45,10 +44,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
-        public bool isStatic { get; set; }
-
         public string tag
         {
             get { return tagValue; }
@@ -58,8 +53,6 @@ namespace UnityEngine
         public int layer { get; set; }
 
         public Scene scene { get { return transform.root.gameObject.sceneOfRoot; } }
-
-        public bool CompareTag(string tag) { return tagValue == tag; }
 
         public void SetActive(bool value)
         {
@@ -117,31 +110,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && c.GetType().Name == type) return c;
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && type.IsInstanceOfType(c)) result.Add(c);
-            }
-            return result.ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
@@ -151,14 +119,6 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -174,9 +134,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
@@ -205,21 +162,10 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             CollectInChildren(typeof(T), includeInactive, results);
-        }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> result = new List<Component>();
-            CollectInChildren(type, includeInactive, result);
-            return result.ToArray();
         }
 
         private void CollectInChildren<T>(Type type, bool includeInactive, List<T> result)
@@ -235,77 +181,11 @@ namespace UnityEngine
             }
         }
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> result = new List<T>();
-            Transform t = transformComponent;
-            while (t != null)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                {
-                    result.AddRange(t.gameObject.GetComponents<T>());
-                }
-                t = t.parent;
-            }
-            return result.ToArray();
-        }
-
-        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!activeInHierarchy) return;
-            Messages.Send(this, methodName, parameter, parameter != null, SendMessageOptions.DontRequireReceiver);
-            for (int i = 0; i < transformComponent.childCount; i++)
-            {
-                transformComponent.GetChild(i).gameObject.BroadcastMessage(methodName, parameter, options);
-            }
-        }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            Transform t = transformComponent;
-            while (t != null)
-            {
-                Messages.Send(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-                t = t.parent;
-            }
-        }
-
         // ---- static lookups over the active objects of the loaded scenes ----
         public static GameObject Find(string name) { return Engine.FindGameObject(name); }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag) return go;
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag) result.Add(go);
-            }
-            return result.ToArray();
-        }
     }
 
     public enum SendMessageOptions

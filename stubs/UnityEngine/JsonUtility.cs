@@ -26,8 +26,6 @@ namespace UnityEngine
             Converters = { new UnityObjectConverter() }
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return string.Empty;

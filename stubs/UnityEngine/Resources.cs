@@ -40,8 +40,6 @@ namespace UnityEngine
             op.Finish();
             return op;
         }
-
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     public class TextAsset : Object
@@ -62,8 +60,6 @@ namespace UnityEngine
                 return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
             }
         }
-
-        public byte[] bytes { get { return data; } }
 
         public override string ToString() { return text; }
     }

@@ -18,16 +18,6 @@ namespace UnityEngine
             return so;
         }
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(className);
-                if (t != null) return CreateInstance(t);
-            }
-            return null;
-        }
-
         internal void WakeUp()
         {
             CallMessage("Awake");
@@ -51,7 +41,5 @@ namespace UnityEngine
                 return;
             }
         }
-
-        public void SetDirty() { }
     }
 }

@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.WWW: a real download, through System.Net.Http for http(s) addresses and a file read
 // for file:// ones. The request starts in the constructor on a worker thread; the first time the game asks
 // whether it is done (or reads a result), it waits for the answer (15 seconds at most), so a coroutine that
-// yields the WWW resumes in the next frame, whatever the network's timing. A failure gives an error string,
-// never an exception. The host's network setting (Redirects, like a hosts file) points an address the game names
-// at this machine.
+// yields the WWW resumes in the next frame, whatever the network's timing. A failure is never an exception. The
+// host's network setting (Redirects, like a hosts file) points an address the game names at this machine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +22,6 @@ namespace UnityEngine
         private sealed class Result
         {
             public byte[] bytes = new byte[0];
-            public string error;
         }
 
         /// <summary>Address prefixes and what they stand for on this machine (a folder's file:// URL or a loopback server).</summary>
@@ -49,9 +47,6 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !isDone; } }
-
-        /// <summary>The error, or null when the download succeeded.</summary>
-        public string error { get { return Wait().error; } }
 
         public byte[] bytes { get { return Wait().bytes; } }
 
@@ -97,7 +92,7 @@ namespace UnityEngine
             catch (AggregateException)
             {
             }
-            return new Result { error = "Request timeout" };
+            return new Result();
         }
 
         private static Result Fetch(string url)
@@ -106,37 +101,23 @@ namespace UnityEngine
             try
             {
                 Uri uri;
-                if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
-                {
-                    result.error = "<url> malformed";
-                    return result;
-                }
+                if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) return result;
                 if (uri.IsFile)
                 {
                     string path = uri.LocalPath;
-                    if (!File.Exists(path))
-                    {
-                        result.error = "Cannot open file " + path + ": not found";
-                        return result;
-                    }
+                    if (!File.Exists(path)) return result;
                     result.bytes = File.ReadAllBytes(path);
                     return result;
                 }
-                if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
-                {
-                    result.error = "Unsupported protocol: " + uri.Scheme;
-                    return result;
-                }
+                if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps) return result;
                 using (HttpResponseMessage response = client.GetAsync(uri).GetAwaiter().GetResult())
                 {
                     result.bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                    if (!response.IsSuccessStatusCode) result.error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 result.bytes = new byte[0];
-                result.error = e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host (" + e.Message + ")";
             }
             return result;
         }

@@ -9,7 +9,6 @@ public class tk2dClippedSprite : tk2dBaseSprite
 
     public Rect ClipRect
     {
-        get { return clipRectValue; }
         set { clipRectValue = value; }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's text mesh: the text, colour and font are kept so that the host can print them.
+// Stand-in for 2D Toolkit's text mesh: the text and colour are kept so that the host can print them.
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -6,7 +6,6 @@ public class tk2dTextMesh : MonoBehaviour, IDescribed
 {
     [SerializeField] private string textValue = string.Empty;
     [SerializeField] private Color colorValue = Color.white;
-    [SerializeField] private tk2dFontData fontValue;
 
     public string text
     {
@@ -22,11 +21,9 @@ public class tk2dTextMesh : MonoBehaviour, IDescribed
 
     public tk2dFontData font
     {
-        get { return fontValue; }
-        set { fontValue = value; }
+        set { }
     }
 
     public void Commit() { }
     public string Describe() { return "\"" + textValue.Replace("\n", "\\n") + "\""; }
-    public void ForceBuild() { }
 }

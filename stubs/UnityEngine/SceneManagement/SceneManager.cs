@@ -17,14 +17,8 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return -1; } }
-        public bool isLoaded { get { return IsValid(); } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public bool IsValid() { return handle != 0; }
-        public GameObject[] GetRootGameObjects() { return Engine.RootsOf(this); }
 
-        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object other) { return other is Scene && ((Scene)other).handle == handle; }
         public override int GetHashCode() { return handle; }
     }
@@ -39,21 +33,12 @@ namespace UnityEngine.SceneManagement
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount { get { return Engine.LoadedScenes.Length; } }
-
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.QueueSceneLoad(sceneName, mode, false); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Engine.QueueSceneLoad(sceneName, mode, true); }
 
         public static Scene GetActiveScene() { return Engine.ActiveScene; }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.IsValid()) return false;
-            Engine.ActiveScene = scene;
-            return true;
-        }
 
         public static Scene GetSceneByName(string name)
         {
@@ -63,8 +48,6 @@ namespace UnityEngine.SceneManagement
             }
             return default(Scene);
         }
-
-        public static Scene GetSceneAt(int index) { return Engine.LoadedScenes[index]; }
 
         internal static void RaiseSceneLoaded(Scene scene, LoadSceneMode mode)
         {

@@ -99,12 +99,8 @@ namespace UnityEngine.StandIn
 
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; }
 
-        public static bool HasScene(string name) { return sceneBuilders.ContainsKey(name); }
-
         /// <summary>A prefab (or other asset) that Resources.Load returns for a path; built once, on first load.</summary>
         public static void RegisterAsset(string path, Func<Object> builder) { assetBuilders[path] = builder; }
-
-        public static IEnumerable<string> AssetPaths { get { return assetBuilders.Keys; } }
 
         internal static Object LoadAsset(string path)
         {
@@ -158,14 +154,6 @@ namespace UnityEngine.StandIn
             if (c.gameObject.activeInHierarchy) ActivateComponent(c);
         }
 
-        internal static IEnumerable<GameObject> LiveGameObjects()
-        {
-            foreach (GameObject go in liveObjects.ToArray())
-            {
-                if (!go.destroyed) yield return go;
-            }
-        }
-
         internal static IEnumerable<Object> FindObjects(Type type)
         {
             bool wantGameObject = type == typeof(GameObject);
@@ -214,16 +202,6 @@ namespace UnityEngine.StandIn
             foreach (GameObject go in liveObjects)
             {
                 if (!go.destroyed && go.transform.parent == null) roots.Add(go);
-            }
-            return roots.ToArray();
-        }
-
-        internal static GameObject[] RootsOf(Scene scene)
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in Roots())
-            {
-                if (go.sceneOfRoot.handle == scene.handle) roots.Add(go);
             }
             return roots.ToArray();
         }
@@ -429,11 +407,6 @@ namespace UnityEngine.StandIn
             invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => e.owner == (object)owner && (method == null || e.method == method));
-        }
-
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToArray())
@@ -494,7 +467,6 @@ namespace UnityEngine.StandIn
                     if (root.sceneOfRoot.handle != DontDestroyScene.handle) DestroyNow(root);
                 }
                 loadedScenes.Clear();
-                Time.timeSinceLevelLoadStart = Time.time;
             }
             Scene scene = new Scene(nextSceneHandle++, name);
             loadedScenes.Add(scene);
@@ -617,15 +589,6 @@ namespace UnityEngine.StandIn
             }
             foreach (GameObject root in Roots()) DestroyNow(root);
             PlayerPrefs.Save();
-        }
-
-        /// <summary>The app goes to the background (true) or comes back (false).</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (!mb.destroyed && mb.awoken) mb.Messages.Call("OnApplicationPause", true, paused);
-            }
         }
 
         internal static void OpenUrl(string url)

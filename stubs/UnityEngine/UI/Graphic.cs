@@ -44,7 +44,6 @@ namespace UnityEngine.UI
 
         public Sprite sprite
         {
-            get { return spriteValue; }
             set { spriteValue = value; }
         }
 
@@ -76,7 +75,6 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution
         {
             get { return referenceResolutionValue; }
-            set { referenceResolutionValue = value; }
         }
     }
 }

@@ -40,7 +40,7 @@ public class ShopMultipleBuyPanel : View
     void DisplayProduct()
     {
         ItemHelper.SetItemIcon(iconSprite, (ItemType)productData.productID);
-        textName.text = productData.name;
+        textName.text = LanguageManager.GetText(productData.name);
 
         UpdateGoldAndQuantity();
     }
