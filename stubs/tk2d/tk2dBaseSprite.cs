@@ -27,14 +27,21 @@ public abstract class tk2dBaseSprite : MonoBehaviour, IDescribed
         return new Bounds(Vector3.zero, Vector3.zero);
     }
 
-    /// <summary>The sprite's name in brackets.</summary>
+    /// <summary>The sprite's name in brackets, with its colour when it is tinted.</summary>
     public virtual string Describe() { return DescribeWith(null); }
 
-    /// <summary>The sprite's name and what a kind of sprite adds (its size, its clip), in brackets.</summary>
+    /// <summary>The sprite's name, what a kind of sprite adds (its size, its clip) and its tint, in brackets.</summary>
     internal string DescribeWith(string extra)
     {
-        if (string.IsNullOrEmpty(extra)) return "[" + spriteNameValue + "]";
-        if (spriteNameValue.Length == 0) return "[" + extra + "]";
-        return "[" + spriteNameValue + " " + extra + "]";
+        string tint = colorValue.Equals(Color.white) ? null : "#" + ColorUtilityHex(colorValue);
+        string text = string.Join(" ", new[] { spriteNameValue, extra, tint }).Trim();
+        return "[" + System.Text.RegularExpressions.Regex.Replace(text, " +", " ") + "]";
     }
+
+    private static string ColorUtilityHex(Color c)
+    {
+        return Hex(c.r) + Hex(c.g) + Hex(c.b) + (c.a >= 1f ? "" : Hex(c.a));
+    }
+
+    private static string Hex(float channel) { return Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f).ToString("X2"); }
 }
