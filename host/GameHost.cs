@@ -69,6 +69,42 @@ namespace Host
             return true;
         }
 
+        /// <summary>A finger goes down on the tk2d button at a path and stays (hold), or is lifted (release); then a frame runs.</summary>
+        public static bool Hold(string path, bool down)
+        {
+            GameObject target = GameObject.Find(path);
+            tk2dUIItem button = target == null ? null : target.GetComponent<tk2dUIItem>();
+            if (button == null || (down && !button.Press(new tk2dUITouch(new Vector2(Screen.width / 2f, Screen.height / 2f)))))
+            {
+                return false;
+            }
+            if (!down)
+            {
+                button.Release();
+            }
+            Frames(1);
+            return true;
+        }
+
+        /// <summary>A finger drags the touch pad or joystick at a path by (dx, dy) over ten frames, and lifts.</summary>
+        public static bool Drag(string path, float dx, float dy)
+        {
+            GameObject target = GameObject.Find(path);
+            ETCBase control = target == null ? null : target.GetComponent<ETCBase>();
+            if (control == null)
+            {
+                return false;
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                control.SimulateDrag(new Vector2(dx / 10f, dy / 10f));
+                Frames(1);
+            }
+            control.SimulateRelease();
+            Frames(1);
+            return true;
+        }
+
         /// <summary>Drags a tk2d slider (scrollbar) to a value between 0 and 1, and runs a frame.</summary>
         public static bool Slide(string path, float value)
         {
@@ -172,6 +208,21 @@ namespace Host
                     if (!(words[0] == "swipe" ? Swipe(path, amount) : Slide(path, amount)))
                     {
                         output.WriteLine("nothing to " + words[0] + " at " + path);
+                    }
+                    break;
+                case "hold":
+                case "release":
+                    if (!Hold(argument, words[0] == "hold"))
+                    {
+                        output.WriteLine("no active button at " + argument);
+                    }
+                    break;
+                case "drag":
+                    string[] move = argument.Split(' ');
+                    string control = string.Join(" ", move, 0, move.Length - 2);
+                    if (!Drag(control, float.Parse(move[move.Length - 2], CultureInfo.InvariantCulture), float.Parse(move[move.Length - 1], CultureInfo.InvariantCulture)))
+                    {
+                        output.WriteLine("nothing to drag at " + control);
                     }
                     break;
                 case "back":

@@ -447,7 +447,7 @@ namespace Guns
 
 		protected int consumedBullet;
 
-		private int consumedMagazine;
+		private int consumedMagazine = 1;
 
 		protected bool isOutOfBullet;
 
@@ -465,7 +465,7 @@ namespace Guns
 		protected ShotGenerate shotGenerate;
 
 		[HideInInspector]
-		public bool hasReleasedShotBtn;
+		public bool hasReleasedShotBtn = true;
 
 		public float CurrentSpread
 		{
@@ -493,7 +493,7 @@ namespace Guns
 				{
 					isOutOfBullet = true;
 					ResetCanFireState();
-					if (consumedMagazine < gunData.Magazine && !isReloading)
+					if (consumedMagazine < gunData.Magazine + DataSaveThem.getExntendClip(gunData.GunId) && !isReloading)
 					{
 						StartCoroutine(_Reload(gunData.ReloadTime));
 					}

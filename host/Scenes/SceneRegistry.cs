@@ -22,6 +22,12 @@ namespace Host.Scenes
             Engine.RegisterAsset("UiGame/Inventory/GunInventoryRow", InventoryScreenBuilder.GunInventoryRow);
             Engine.RegisterAsset("UiGame/Inventory/ItemInventoryRow", InventoryScreenBuilder.ItemInventoryRow);
             InventoryScreenBuilder.RegisterGunModels();
+            Engine.RegisterScene("GameplayLogic", GameplayBuilder.Build);
+            foreach (string terrain in new[] { "Level0", "C1Terrain0", "C2Terrain0", "C3Terrain0" })
+            {
+                Engine.RegisterScene(terrain, GameplayBuilder.BuildTerrain);
+            }
+            GameplayPrefabs.Register();
         }
     }
 }

@@ -1,14 +1,82 @@
-using System;
+using Enemies;
+using PlayerMinions;
 using UnityEngine;
 
 namespace AI
 {
-    /// <summary>An enemy's or minion's brain, each frame. (Comes with the gameplay issue.)</summary>
+    /// <summary>
+    /// The brain of an enemy or a player's minion, each frame while enabled. An enemy in its attack range attacks
+    /// whenever it can, and one that wanders (a wander time) moves about in front of the player between attacks;
+    /// out of range it walks on toward the player whenever it has stopped (at a waypoint, or after a hit).
+    /// A minion goes for the closest enemy within its spot range and attacks it when in reach, and wanders
+    /// about its place when none is near.
+    /// </summary>
     public class DecisionMakingComponent : MonoBehaviour
     {
+        private BaseEnemy baseEnemy;
+        private EnemyAttackController attack;
+        private EnemyMoveController move;
+        private MinionAttackController minionAttack;
+        private MinionMoveController minionMove;
+        private UnityEngine.AI.NavMeshAgent nav;
+        private float nextWanderTime;
+
+        private void Awake()
+        {
+            baseEnemy = GetComponent<BaseEnemy>();
+            attack = GetComponent<EnemyAttackController>();
+            move = GetComponent<EnemyMoveController>();
+            minionAttack = GetComponent<MinionAttackController>();
+            minionMove = GetComponent<MinionMoveController>();
+            nav = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        }
+
         private void Update()
         {
-            throw new NotImplementedException();
+            if (baseEnemy.IsDead())
+            {
+                return;
+            }
+            if (baseEnemy.MonsterType == MonsterType.PlayerMinion)
+            {
+                DecideAsMinion();
+            }
+            else if (attack.IsTargetInRange())
+            {
+                if (attack.CanAttack())
+                {
+                    attack.AttackTarget();
+                    nextWanderTime = Time.time + move.WanderTime;
+                }
+                else if (move.WanderTime > 0f && Time.time >= nextWanderTime)
+                {
+                    move.WanderAround();
+                    nextWanderTime = Time.time + move.WanderTime;
+                }
+            }
+            else if (!nav.enabled || move.HasArrived(nav.stoppingDistance + 0.5f))
+            {
+                move.MoveToTargetPoint();
+            }
+        }
+
+        private void DecideAsMinion()
+        {
+            if (!minionAttack.IsEnemyInSpotRange())
+            {
+                if (!nav.hasPath || nav.remainingDistance < 0.5f)
+                {
+                    minionMove.WanderAround();
+                }
+            }
+            else if (!minionAttack.IsEnemyInAttackRange())
+            {
+                minionAttack.MoveToAttackPos();
+            }
+            else if (minionAttack.CanAttackEnemy())
+            {
+                minionAttack.AttackEnemy();
+            }
         }
     }
 }

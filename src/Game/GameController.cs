@@ -1,9 +1,16 @@
-using System;
+using System.Collections;
 using System.Collections.Generic;
+using ApplicationCore.Singletons;
 using Enemies;
+using GlobalData;
+using PlayerData;
 using UnityEngine;
 
-/// <summary>The level flow: waves, kills, score, time, the end of the level. (Its logic comes with the gameplay issue.)</summary>
+/// <summary>
+/// The level flow. The level's timeline starts the game and its timer; the waves of the level's data come one
+/// after another, each enemy at its time, gate and scales; kills are counted (and told on the event bus) and
+/// scored; the time runs on the time panel. All waves killed is a win; the player's health gone is a loss.
+/// </summary>
 public class GameController : MonoBehaviour
 {
     public static GameController Instance;
@@ -13,58 +20,186 @@ public class GameController : MonoBehaviour
     public int countEnemyFull;
     public LevelData testShow;
 
+    [SerializeField] private EnemyFactory enemyFactory;
+    [SerializeField] private TimelineSystem timeline;
+    [SerializeField] private TimePanelController timePanel;
+
+    private readonly List<BaseEnemy> enemies = new List<BaseEnemy>();
+    private readonly List<BaseEnemy> playerMinions = new List<BaseEnemy>();
+    private UiGameplayController gameplayUI;
+    private int currentWave = -1;
+    private int wavesSpawning;
+    private int killedEnemies;
+    private int score;
+    private float gameTime;
+    private bool isTimerRunning;
+    private bool isStarted;
+    private bool isEnded;
+
     public LevelData CurrentLevelData
     {
-        get { throw new NotImplementedException(); }
+        get { return SingletonMonoBehaviour<LevelDataHandler>.Instance.CurrentLevel; }
     }
 
     public List<BaseEnemy> Enemies
     {
-        get { throw new NotImplementedException(); }
+        get { return enemies; }
     }
 
     public List<BaseEnemy> PlayerMinions
     {
-        get { throw new NotImplementedException(); }
+        get { return playerMinions; }
     }
 
     public EnemyFactory EnemyFactory
     {
-        get { throw new NotImplementedException(); }
+        get { return enemyFactory; }
     }
 
-    public void updateUICountEnemy()
+    private void Awake()
     {
-        throw new NotImplementedException();
+        Instance = this;
+        testShow = CurrentLevelData;
+        death_count = 0;
     }
 
-    public void OnKillEnemy(int enemyId)
+    private void Start()
     {
-        throw new NotImplementedException();
-    }
-
-    public void Score(int score)
-    {
-        throw new NotImplementedException();
+        gameplayUI = FindObjectOfType<UiGameplayController>();
+        timeline.Events = new TimelineConfigReader(CurrentLevelData.Timeline).ReadFile();
+        DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnTutorialEventFire, new int[] { CurrentLevelData.ID, CurrentLevelData.currentHardness }));
+        timeline.TriggerEvent(TimelineEventType.GameStart, 0);
     }
 
     public void StartGame()
     {
-        throw new NotImplementedException();
+        enemyFactory.PoolEnemy();
+        countEnemyFull = 0;
+        foreach (WaveInfo wave in CurrentLevelData.ListInfoWave)
+        {
+            countEnemyFull += wave.TotalEnemy();
+        }
+        updateUICountEnemy();
+        isStarted = true;
     }
 
     public void StartGameTimer()
     {
-        throw new NotImplementedException();
+        isTimerRunning = true;
     }
 
     public void GenerateNewWave()
     {
-        throw new NotImplementedException();
+        if (currentWave + 1 >= CurrentLevelData.ListInfoWave.Length)
+        {
+            return;
+        }
+        currentWave++;
+        StartCoroutine(SpawnWave(CurrentLevelData.ListInfoWave[currentWave]));
+        timeline.TriggerEvent(TimelineEventType.WaveStart, currentWave);
+    }
+
+    private IEnumerator SpawnWave(WaveInfo wave)
+    {
+        wavesSpawning++;
+        float waveStart = Time.time;
+        List<int> order = new List<int>();
+        for (int i = 0; i < wave.enemyIDs.Length; i++)
+        {
+            order.Add(i);
+        }
+        order.Sort((a, b) => wave.spawnTimeValues[a].CompareTo(wave.spawnTimeValues[b]));
+        foreach (int i in order)
+        {
+            while (Time.time - waveStart < wave.spawnTimeValues[i])
+            {
+                yield return null;
+            }
+            for (int n = 0; n < wave.numbers[i]; n++)
+            {
+                ScaledField scale = new ScaledField(wave.hpScales[i], wave.speedScales[i], wave.sizeScales[i]);
+                enemyFactory.SpawnEnemy(wave.enemyIDs[i], scale, wave.spawningGates[i]);
+                if (EnemyFactory.GetType(wave.enemyIDs[i]) == EnemyType.BOSS)
+                {
+                    timeline.TriggerEvent(TimelineEventType.BossAppear, 0);
+                }
+            }
+        }
+        wavesSpawning--;
+    }
+
+    private void Update()
+    {
+        if (isTimerRunning)
+        {
+            gameTime += Time.deltaTime;
+            timePanel.DisplayTime(gameTime);
+        }
+        if (isStarted && !isEnded && wavesSpawning == 0 && enemies.Count == 0)
+        {
+            OnWaveCleared();
+        }
+    }
+
+    private void OnWaveCleared()
+    {
+        if (currentWave >= CurrentLevelData.ListInfoWave.Length - 1)
+        {
+            Win();
+        }
+        else if (!timeline.TriggerEvent(TimelineEventType.WaveCleared, currentWave))
+        {
+            GenerateNewWave();
+        }
+    }
+
+    public void updateUICountEnemy()
+    {
+        gameplayUI.textCountEnemy.text = killedEnemies + "/" + countEnemyFull;
+    }
+
+    public void OnKillEnemy(int enemyId)
+    {
+        killedEnemies++;
+        updateUICountEnemy();
+        DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnKillEnemy, new int[] { enemyId }));
+    }
+
+    public void Score(int amount)
+    {
+        score += amount;
     }
 
     public void SpawnAMinion()
     {
-        throw new NotImplementedException();
+    }
+
+    /// <summary>The player's health is gone: the level is lost.</summary>
+    public void OnPlayerDead()
+    {
+        death_count++;
+        Lose();
+    }
+
+    private void Win()
+    {
+        EndLevel();
+        WinPopupController winPopup = gameplayUI.winPopup;
+        winPopup.Init();
+        winPopup.SetBonusFactor((int)gameTime, killedEnemies, MapManager.Instance.AttackTarget.HealthPercent);
+        winPopup.Open();
+    }
+
+    private void Lose()
+    {
+        EndLevel();
+        gameplayUI.losePopup.Open();
+    }
+
+    private void EndLevel()
+    {
+        isEnded = true;
+        isTimerRunning = false;
+        StopAllCoroutines();
     }
 }

@@ -1,16 +1,17 @@
-using System;
 using UnityEngine;
 
-/// <summary>The spawn gates of a terrain. (Comes with the gameplay issue.)</summary>
+/// <summary>The spawn gates of a terrain.</summary>
 public class PathsNoisesController : MonoBehaviour
 {
+    [SerializeField] private PathNoisesController[] pathNoises;
+
     public int GetPathNoiseCount()
     {
-        throw new NotImplementedException();
+        return pathNoises.Length;
     }
 
     public PathNoisesController GetPathNoise(int index)
     {
-        throw new NotImplementedException();
+        return pathNoises[index];
     }
 }

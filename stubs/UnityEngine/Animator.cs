@@ -29,10 +29,22 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return controller; }
+            set
+            {
+                controller = value;
+                Rebind();
+            }
+        }
+
+        public float speed
+        {
+            get { return speedValue; }
+            set { speedValue = value; }
         }
 
         public AnimatorUpdateMode updateMode
         {
+            get { return updateModeValue; }
             set { updateModeValue = value; }
         }
 
@@ -93,8 +105,8 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (clip == null) return new AnimatorStateInfo(0f);
-            return new AnimatorStateInfo(clip.length);
+            if (clip == null) return new AnimatorStateInfo(null, 0f, 0f);
+            return new AnimatorStateInfo(clip.name, clip.length, clip.length > 0f ? laps + clipTime / clip.length : 0f);
         }
 
         // ---- for the host (the art's part) ----
@@ -121,6 +133,16 @@ namespace UnityEngine
             if (controller == null) controller = new RuntimeAnimatorController();
             controller.Declare(parameter, type, clipName);
         }
+
+        /// <summary>For the host: a state name that plays a clip of another name.</summary>
+        public void BindState(string stateName, string clipName)
+        {
+            if (controller == null) controller = new RuntimeAnimatorController();
+            controller.stateClips[stateName] = clipName;
+        }
+
+        /// <summary>For the host and tests: the name of the clip playing now (null: none).</summary>
+        public string PlayingClipName { get { return clip == null ? null : clip.name; } }
 
         // ---- the engine's part ----
 
@@ -221,6 +243,7 @@ namespace UnityEngine
         internal readonly List<AnimationClip> clips = new List<AnimationClip>();
         internal readonly List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
         internal readonly Dictionary<string, string> parameterClips = new Dictionary<string, string>();
+        internal readonly Dictionary<string, string> stateClips = new Dictionary<string, string>();
 
         public AnimationClip[] animationClips { get { return clips.ToArray(); } }
 
@@ -264,6 +287,8 @@ namespace UnityEngine
 
         internal AnimationClip StateClip(string stateName)
         {
+            string clipName;
+            if (stateClips.TryGetValue(stateName, out clipName)) return ClipNamed(clipName);
             return ClipNamed(stateName);
         }
     }
@@ -284,15 +309,24 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
+        private readonly string stateName;
         private readonly float lengthValue;
+        private readonly float normalizedTimeValue;
 
-        internal AnimatorStateInfo(float length)
+        internal AnimatorStateInfo(string stateName, float length, float normalizedTime)
         {
+            this.stateName = stateName;
             lengthValue = length;
+            normalizedTimeValue = normalizedTime;
         }
 
         /// <summary>The playing clip's length in seconds.</summary>
         public float length { get { return lengthValue; } }
+
+        /// <summary>The time played over the length: past 1 after the first lap of a looping clip.</summary>
+        public float normalizedTime { get { return normalizedTimeValue; } }
+
+        public bool IsName(string name) { return stateName != null && stateName == name; }
     }
 
     public class AnimatorControllerParameter
@@ -304,6 +338,8 @@ namespace UnityEngine
 
     public enum AnimatorControllerParameterType
     {
+        Float = 1,
+        Int = 3,
         Bool = 4,
         Trigger = 9
     }
@@ -311,6 +347,7 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
+        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 }
@@ -323,5 +360,14 @@ namespace UnityEngine.StandIn
         public readonly float time;
         public readonly string functionName;
         public readonly object argument;
+
+        public AnimationEventSpec(float time, string functionName) : this(time, functionName, null) { }
+
+        public AnimationEventSpec(float time, string functionName, object argument)
+        {
+            this.time = time;
+            this.functionName = functionName;
+            this.argument = argument;
+        }
     }
 }

@@ -31,16 +31,19 @@ namespace UnityEngine
         public float fieldOfView
         {
             get { return fieldOfViewValue; }
+            set { fieldOfViewValue = value; }
         }
 
         public float nearClipPlane
         {
             get { return nearClipPlaneValue; }
+            set { nearClipPlaneValue = value; }
         }
 
         public float farClipPlane
         {
             get { return farClipPlaneValue; }
+            set { farClipPlaneValue = value; }
         }
 
         /// <summary>Width over height: the screen's.</summary>
@@ -74,6 +77,7 @@ namespace UnityEngine
         }
 
         public Vector3 normal { get { return normalValue; } }
+        public float distance { get { return distanceValue; } }
 
         public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(normalValue, point) + distanceValue; }
     }
@@ -117,7 +121,7 @@ namespace UnityEngine
     /// <summary>Editor drawing aids: nothing is drawn.</summary>
     public static class Gizmos
     {
-        public static Color color { set { } }
+        public static Color color { get; set; }
 
         public static void DrawWireSphere(Vector3 center, float radius) { }
     }

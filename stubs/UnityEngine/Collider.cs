@@ -9,20 +9,25 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         private bool enabledValue = true;
+        private bool isTriggerValue;
+        private PhysicMaterial materialValue;
 
         public bool enabled
         {
+            get { return enabledValue; }
             set { enabledValue = value; }
         }
 
         public bool isTrigger
         {
-            get { return false; }
+            get { return isTriggerValue; }
+            set { isTriggerValue = value; }
         }
 
         public PhysicMaterial material
         {
-            set { }
+            get { return materialValue; }
+            set { materialValue = value; }
         }
 
         /// <summary>The Rigidbody on this object or the nearest parent that has one.</summary>
@@ -38,6 +43,9 @@ namespace UnityEngine
                 return null;
             }
         }
+
+        /// <summary>The world-space box around the collider.</summary>
+        public Bounds bounds { get { return WorldShape().Bounds; } }
 
         internal abstract Shape WorldShape();
 
@@ -60,6 +68,12 @@ namespace UnityEngine
     {
         private Vector3 centerValue = Vector3.zero;
         private float radiusValue = 0.5f;
+
+        public Vector3 center
+        {
+            get { return centerValue; }
+            set { centerValue = value; }
+        }
 
         public float radius
         {
@@ -89,11 +103,20 @@ namespace UnityEngine
         public float radius
         {
             get { return radiusValue; }
+            set { radiusValue = value; }
         }
 
         public float height
         {
             get { return heightValue; }
+            set { heightValue = value; }
+        }
+
+        /// <summary>The axis of the capsule: 0 X, 1 Y, 2 Z.</summary>
+        public int direction
+        {
+            get { return directionValue; }
+            set { directionValue = value; }
         }
 
         internal override Shape WorldShape()
@@ -113,9 +136,16 @@ namespace UnityEngine
         private Vector3 centerValue = Vector3.zero;
         private Vector3 sizeValue = Vector3.one;
 
+        public Vector3 center
+        {
+            get { return centerValue; }
+            set { centerValue = value; }
+        }
+
         public Vector3 size
         {
             get { return sizeValue; }
+            set { sizeValue = value; }
         }
 
         internal override Shape WorldShape()
@@ -136,5 +166,6 @@ namespace UnityEngine
     public class PhysicMaterial : Object
     {
         public PhysicMaterial() { }
+        public PhysicMaterial(string name) { this.name = name; }
     }
 }

@@ -5,6 +5,7 @@ using GlobalData;
 using Host;
 using PlayerData;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -37,8 +38,8 @@ namespace Duum.Tests
             GameHost.Wait(3.5f);
 
             Assert.Equal(0, LevelDataHandler.Instance.CurrentLevel.ID);
-            Assert.True(Logged("Scene 'Level0' couldn't be loaded"));
-            Assert.True(Logged("Scene 'GameplayLogic' couldn't be loaded"));
+            Assert.Equal("Level0", ActiveScene);
+            Assert.True(SceneManager.GetSceneByName("GameplayLogic").IsValid());
         }
 
         [Fact]
@@ -119,7 +120,8 @@ namespace Duum.Tests
             GameHost.Frames(3);
             Assert.Equal("C1Terrain0", LoadingScene.nameNextScene);
             Assert.True(LoadingScene.isGameplayScene);
-            Assert.True(Logged("Scene 'C1Terrain0' couldn't be loaded"));
+            Assert.Equal("C1Terrain0", ActiveScene);
+            Assert.Equal(102, GameController.Instance.CurrentLevelData.ID);
         }
 
         [Fact]

@@ -35,12 +35,12 @@ public class AimAssist : MonoBehaviour
 	{
 		gameplayUI = FindObjectOfType<UiGameplayController>();
 		touchpad = gameplayUI.touchpad;
-		if (touchpadR)
+		if (gameplayUI.touchpadR)
 		{
-			touchpadR = gameplayUI.touchpad;
+			touchpadR = gameplayUI.touchpadR;
 		}
 
-		if (joystick)
+		if (gameplayUI.joystick)
 		{
 			joystick = gameplayUI.joystick;
 		}

@@ -48,6 +48,7 @@ namespace Guns
             gameplayUI = FindObjectOfType<UiGameplayController>();
             touchpad = gameplayUI.touchpad;
             touchpadR = gameplayUI.touchpadR;
+            joystick = gameplayUI.joystick;
             crosshair = gameplayUI.crosshair;
             usingJoystick = false;
             InitJoystickEvents();

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AI.NavMeshAgent, NavMeshObstacle, NavMeshPath and NavMeshPathStatus: the whole ground
 // is the nav mesh and there are no obstacles to go round. An enabled agent on an active object is on the mesh;
 // each frame, after Update, it walks straight (on the ground plane, keeping its height) toward its destination at
-// its speed, stops within its stopping distance, and turns toward where it goes at its angular speed.
+// its speed, stops once within its stopping distance (the last step may end inside it), and turns toward where it goes at its angular speed.
 using System;
 using UnityEngine.StandIn;
 
@@ -19,23 +19,44 @@ namespace UnityEngine.AI
         [NonSerialized] private bool hasPathValue;
         [NonSerialized] private Vector3 destinationValue;
         [NonSerialized] private bool stopped;
+        [NonSerialized] private Vector3 velocityValue;
 
         public float speed
         {
+            get { return speedValue; }
             set { speedValue = value; }
+        }
+
+        /// <summary>Degrees per second.</summary>
+        public float angularSpeed
+        {
+            get { return angularSpeedValue; }
+            set { angularSpeedValue = value; }
         }
 
         public float stoppingDistance
         {
+            get { return stoppingDistanceValue; }
             set { stoppingDistanceValue = value; }
         }
 
         public bool updateRotation
         {
+            get { return updateRotationValue; }
             set { updateRotationValue = value; }
         }
 
         public bool isOnNavMesh { get { return isActiveAndEnabled && !destroyed; } }
+
+        public bool isStopped
+        {
+            get { return stopped; }
+            set { stopped = value; }
+        }
+
+        public bool hasPath { get { return hasPathValue; } }
+
+        public Vector3 velocity { get { return velocityValue; } }
 
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
 
@@ -62,6 +83,8 @@ namespace UnityEngine.AI
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
             if (!OnMesh("CalculatePath")) return false;
+            Vector3 start = transform.position;
+            path.corners = new[] { start, new Vector3(targetPosition.x, start.y, targetPosition.z) };
             path.status = NavMeshPathStatus.PathComplete;
             return true;
         }
@@ -79,6 +102,14 @@ namespace UnityEngine.AI
         public void ResetPath()
         {
             hasPathValue = false;
+            velocityValue = Vector3.zero;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            ResetPath();
+            return true;
         }
 
         private bool OnMesh(string what)
@@ -111,15 +142,15 @@ namespace UnityEngine.AI
 
         private void Move(float dt)
         {
+            velocityValue = Vector3.zero;
             if (!hasPathValue || stopped || dt <= 0f) return;
             Transform t = transform;
             Vector3 toGo = Flat(destinationValue - t.position);
             float distance = toGo.magnitude;
             if (distance <= stoppingDistanceValue || distance == 0f) return;
-            float travel = Math.Min(speedValue * dt, distance - stoppingDistanceValue);
-            if (travel <= 0f) return;
+            float travel = Math.Min(speedValue * dt, distance);
             Vector3 direction = toGo / distance;
-            if (stoppingDistanceValue <= 0f && travel >= distance - 1E-04f)
+            if (travel >= distance - 1E-04f)
             {
                 // arrived: exactly on the destination, so that remainingDistance is 0
                 t.position = new Vector3(destinationValue.x, t.position.y, destinationValue.z);
@@ -128,6 +159,7 @@ namespace UnityEngine.AI
             {
                 t.position += direction * travel;
             }
+            velocityValue = direction * (travel / dt);
             if (updateRotationValue)
             {
                 t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(direction), angularSpeedValue * dt);
@@ -141,12 +173,21 @@ namespace UnityEngine.AI
 
     public sealed class NavMeshPath
     {
+        private Vector3[] cornersValue = new Vector3[0];
+
+        public Vector3[] corners
+        {
+            get { return cornersValue; }
+            internal set { cornersValue = value; }
+        }
+
         public NavMeshPathStatus status { get; internal set; }
     }
 
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1
+        PathPartial = 1,
+        PathInvalid = 2
     }
 }

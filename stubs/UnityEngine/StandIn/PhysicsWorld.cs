@@ -89,8 +89,9 @@ namespace UnityEngine.StandIn
                 {
                     Vector3 from = contact.first.shape.center;
                     Vector3 point = contact.second.shape.ClosestPoint(from);
-                    Deliver(a, b, "OnCollisionEnter", new Collision(b, new[] { new ContactPoint(point) }));
-                    Deliver(b, a, "OnCollisionEnter", new Collision(a, new[] { new ContactPoint(point) }));
+                    Vector3 normal = (from - point).normalized;
+                    Deliver(a, b, "OnCollisionEnter", new Collision(b, new[] { new ContactPoint(point, normal) }));
+                    Deliver(b, a, "OnCollisionEnter", new Collision(a, new[] { new ContactPoint(point, -normal) }));
                 }
             }
         }

@@ -35,5 +35,9 @@ namespace UnityEngine.StandIn
             items.RemoveAll(c => c.destroyed);
             return items.ToArray();
         }
+
+        public int Count { get { return items.Count; } }
+
+        public T this[int index] { get { return items[index]; } }
     }
 }

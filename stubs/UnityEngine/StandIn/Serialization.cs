@@ -93,6 +93,12 @@ namespace UnityEngine.StandIn
             return IsSerializableType(t);
         }
 
+        private static bool IsPlainClass(Type t)
+        {
+            return !t.IsValueType && t != typeof(string) && !t.IsArray && !typeof(Object).IsAssignableFrom(t)
+                && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>));
+        }
+
         /// <summary>A new instance the way Unity's serializer makes one: the parameterless constructor if any.</summary>
         public static object Create(Type type)
         {
@@ -172,7 +178,7 @@ namespace UnityEngine.StandIn
                 return copy;
             }
             UnityEventBase unityEvent = value as UnityEventBase;
-            if (unityEvent != null) return unityEvent.CloneEmpty();
+            if (unityEvent != null) return unityEvent.CloneWith(remap);
             if (t.Assembly == typeof(object).Assembly) return value;
             if (!standIn && !IsSerializableType(t)) return null;
             object result = t.IsValueType ? value : Create(t);

@@ -57,8 +57,10 @@ namespace Guns
         void Update()
         {
             if (currentSpread > 0)
+            {
                 Shrink();
-            crosshair.transform.localScale = Vector3.one + new Vector3(currentSpread / 2f, currentSpread / 2f, 0);
+                crosshair.transform.localScale = Vector3.one + new Vector3(currentSpread / 2f, currentSpread / 2f, 0);
+            }
         }
     }
 }
