@@ -30,6 +30,8 @@ namespace Host.Scenes
             Inspector.Child<MoreGame>(root, "MoreGame");
             Inspector.Child<AdsCtr>(root, "AdsCtr");
             Inspector.Child<InAppPurchaseMain>(root, "InAppPurchaseMain");
+            Inspector.Set(Inspector.Child<SpecialOffer.SpecialOfferController>(root, "SpecialOfferController"), "config", RewardsBuilder.SpecialOffers());
+            Inspector.Child<LuckyDrawTimeHandler>(root, "LuckyDrawTimeHandler");
             Inspector.Child<TutorialController>(root, "TutorialController").registerTutorials = new System.Collections.Generic.List<Tutorial>();
             Inspector.Set(Inspector.Child<AmbientMusicPlayer>(root, "AmbientMusicPlayer"), "audioClip", UnityEngine.AudioClip.Create("music_menu", 120f));
             GameObject context = Inspector.Child(root, "GameContext");

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host.Scenes
@@ -28,8 +27,9 @@ namespace Host.Scenes
             menu.btnVideo.SetActive(false);
             Ui.Button(root, "BtnSetting", "Settings", menu, "OnClickSettingBtn");
             Ui.Button(root, "BtnFanpage", "Fanpage", menu, "OpenFanpage");
-            Ui.Button(root, "BtnLootPoint", "Mastery", menu, "OnClickLootPoinBar");
-            Ui.Button(root, "BtnRechargeBonus", "Recharge bonus", menu, "OnClickRechargeBonusButton");
+            MasteryPointDisplayBar mastery = Ui.Button(root, "BtnLootPoint", null, menu, "OnClickLootPoinBar").gameObject.AddComponent<MasteryPointDisplayBar>();
+            Inspector.Set(mastery, "label", Ui.Text(mastery.transform, "Points", ""));
+            Inspector.Set(mastery, "bar", Ui.Add<tk2dClippedSprite>(mastery.transform, "Bar"));
             menu.btnEventNoen = Ui.Button(root, "BtnEvent", "Event", menu, "clickBtnEvent").gameObject;
 
             CharacterInfoView info = Ui.Add<CharacterInfoView>(root, "CharacterInfo");
@@ -44,8 +44,7 @@ namespace Host.Scenes
             Inspector.Set(menu, "freeAdsPopup", FreeAdsPopup(root, menu));
             Inspector.Set(menu, "dailyMissionBtn", DailyMissions(root));
             Inspector.Set(menu, "settingPanel", Settings(root));
-            Inspector.Set(menu, "luckyDrawController", Ui.Go(root, "LuckyDrawPanel", false).AddComponent<LuckyDrawPanelController>());
-            Inspector.Set(menu, "rechargeBonusPopup", Ui.Go(root, "RechargeBonusPopup", false).AddComponent<RechargeBonusPopup>());
+            RewardsBuilder.Build(root, menu);
 
             PopupMoreGame moreGame = Ui.Add<PopupMoreGame>(root, "PopupMoreGame");
             moreGame.spriteBg = Ui.Add<SpriteRenderer>(moreGame.transform, "Image");
@@ -214,21 +213,30 @@ namespace Host.Scenes
         private static DailyMissionBtn DailyMissions(Transform root)
         {
             DailyMissionController controller = Ui.Add<DailyMissionController>(root, "DailyMissionController");
-            controller.registerMissions = new List<DailyMission>();
-            int[] thresholds = { 60, 120, 180, 240 };
-            for (int i = 0; i < thresholds.Length; i++)
-            {
-                EndlessChallenge mission = ScriptableObject.CreateInstance<EndlessChallenge>();
-                mission.name = "Endless Challenge " + (i + 1);
-                mission.id = i + 1;
-                mission.description = "Survive * seconds in the endless level";
-                mission.masteryPointReward = 100 * (i + 1);
-                Inspector.Set(mission, "timeSurvivalThreshold", thresholds[i]);
-                Inspector.Set(mission, "unlockLevel", 100);
-                controller.registerMissions.Add(mission);
-            }
-            ListDailyMissionPanel panel = Ui.Go(root, "ListDailyMissionPanel", false).AddComponent<ListDailyMissionPanel>();
+            controller.registerMissions = RewardsBuilder.DailyMissions();
+            ListDailyMissionPanel panel = Ui.Add<ListDailyMissionPanel>(root, "ListDailyMissionPanel");
             DailyMissionBtn button = Ui.Add<DailyMissionBtn>(root, "DailyMissionBtn");
+            GameObject[] rows = new GameObject[3];
+            tk2dTextMesh[] descriptions = new tk2dTextMesh[3];
+            tk2dTextMesh[] rewards = new tk2dTextMesh[3];
+            tk2dUIItem[] claims = new tk2dUIItem[3];
+            GameObject[] claimed = new GameObject[3];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i] = Ui.Go(panel.transform, "Mission" + (i + 1));
+                descriptions[i] = Ui.Text(rows[i].transform, "Description", "");
+                rewards[i] = Ui.Text(rows[i].transform, "Reward", "");
+                claims[i] = Ui.Button(rows[i].transform, "BtnClaim", "Claim", null, null);
+                claimed[i] = Ui.Sprite(rows[i].transform, "Claimed", "check").gameObject;
+            }
+            Inspector.Set(panel, "rows", rows);
+            Inspector.Set(panel, "descriptions", descriptions);
+            Inspector.Set(panel, "rewards", rewards);
+            Inspector.Set(panel, "claimButtons", claims);
+            Inspector.Set(panel, "claimedMarks", claimed);
+            Inspector.Set(panel, "dailyMissionBtn", button.gameObject);
+            Ui.Button(panel.transform, "BtnClose", "x", panel, "Close");
+            panel.gameObject.SetActive(false);
             Ui.Button(button.transform, "Button", "Missions", button, "OnClickDailyMissionBtn");
             Inspector.Set(button, "redDotSprite", Ui.Sprite(button.transform, "RedDot", "red_dot"));
             Inspector.Set(button, "yellowDotSprite", Ui.Sprite(button.transform, "YellowDot", "yellow_dot"));

@@ -22,6 +22,7 @@ namespace Host.Scenes
             Engine.RegisterAsset("UiGame/Inventory/GunInventoryRow", InventoryScreenBuilder.GunInventoryRow);
             Engine.RegisterAsset("UiGame/Inventory/ItemInventoryRow", InventoryScreenBuilder.ItemInventoryRow);
             InventoryScreenBuilder.RegisterGunModels();
+            RewardsBuilder.RegisterAssets();
         }
     }
 }

@@ -1,5 +1,6 @@
-using Guns;
+using GlobalData;
 using PlayerData;
+using SpecialOffer;
 using strange.extensions.injector.impl;
 using strange.extensions.mediation.impl;
 using UnityEngine;
@@ -60,6 +61,9 @@ public class GameContext : MonoBehaviour
         signals.showErrorPopupSignal.AddListener(p => Spawn<ErrorPopup>(ERROR_POPUP).Show(p));
         signals.buyGunSignal.AddListener(BuyGun);
         signals.buyItemSignal.AddListener(BuyItem);
+        signals.openBoxSignal.AddListener(OpenBox);
+        signals.showLootPointPopupSignal.AddListener(ShowLootPoints);
+        signals.buySpecialOfferPackSignal.AddListener(BuySpecialOfferPack);
         signals.equipItemSignal.AddListener(EquipItem);
         signals.createDefaultItemsSignal.AddListener(CreateDefaultItems);
     }
@@ -72,18 +76,28 @@ public class GameContext : MonoBehaviour
     /// <summary>A gun bought: added when not owned, upgraded when owned; the open-box popup shows it.</summary>
     private void BuyGun(int gunId)
     {
-        bool owned = GunInventoryTools.GetGun(gunId).CollectId >= 0;
-        if (owned)
-        {
-            GunInventoryTools.UpgradeGun(gunId);
-        }
-        else
-        {
-            GunInventoryTools.AddGun(gunId);
-        }
-        LootBoxReward reward = new LootBoxReward(gunId, owned ? GunUpgradeType.Upgrade : GunUpgradeType.None);
-        signals.showOpenBoxPopupSignal.Dispatch(new ShowOpenBoxParameters(new[] { reward }));
+        signals.showOpenBoxPopupSignal.Dispatch(new ShowOpenBoxParameters(new[] { LootBoxTools.GrantGun(gunId) }));
         signals.gunInventoryRefreshSignal.Dispatch();
+    }
+
+    /// <summary>Loot boxes to open (by box id): the guns they give are granted, then shown one after another.</summary>
+    private void OpenBox(OpenBoxParameter param)
+    {
+        signals.showOpenBoxPopupSignal.Dispatch(new ShowOpenBoxParameters(LootBoxTools.OpenBoxes(param.boxIds), param.callback));
+    }
+
+    /// <summary>The mastery point bar was tapped: a popup tells the points and what the next loot box takes.</summary>
+    private void ShowLootPoints()
+    {
+        Progress progress = PlayerDataHandler.Instance.Data.PlayerProgress;
+        int threshold = LootBoxDataHandler.Instance.Config.GetLpThreshold(progress.CurrentBox);
+        signals.showErrorPopupSignal.Dispatch(new ErrorPopupParameter(string.Format(LanguageManager.GetText("loot_point_info"), progress.MasteryPoint, threshold)));
+    }
+
+    /// <summary>A special offer pack is bought through the store; a paid one is delivered by its sku (InAppPurchaseMain).</summary>
+    private static void BuySpecialOfferPack(int packId)
+    {
+        InAppPurchaseMain.Instance.BuyItemInApp(SpecialOfferController.Instance.GetPackById(packId).sku);
     }
 
     private void EquipItem(ItemType type, ItemSlot slot)
@@ -102,6 +116,11 @@ public class GameContext : MonoBehaviour
 
     private static void BuyItem(ItemType type, int quantity)
     {
+        if (type == ItemType.Gold)
+        {
+            GoldHelper.AddGold(quantity);
+            return;
+        }
         PlayerDataHandler.Instance.Data.ItemInventory.AddItem(type, quantity);
         PlayerDataHandler.Instance.SaveData();
     }

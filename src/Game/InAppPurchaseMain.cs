@@ -3,13 +3,14 @@ using ApplicationCore.Singletons;
 using GlobalData;
 using Guns;
 using PlayerData;
+using SpecialOffer;
 using UnityEngine;
 
 /// <summary>
 /// The game's in-app purchases over the store: it registers what it sells with the store, shows the store's
 /// prices, and asks the store to buy. A purchase the store answers as paid is delivered by its sku (shop
-/// products, guns and gun upgrades, subscription boards), counted for the recharge bonus and saved; the
-/// shop's result popups are told either way.
+/// products, subscription boards, special offer packs, guns and gun upgrades), counted for the recharge bonus
+/// and saved; the shop's result popups are told either way.
 /// </summary>
 public class InAppPurchaseMain : MonoBehaviour
 {
@@ -43,6 +44,10 @@ public class InAppPurchaseMain : MonoBehaviour
             {
                 Store.AddProduct(board.sku, board.price);
             }
+        }
+        foreach (SpecialOfferPack pack in SpecialOfferController.Instance.GetAllPacks())
+        {
+            Store.AddProduct(pack.sku, pack.price);
         }
         Store.AddProduct(REVIVE_SKU, REVIVE_PRICE);
     }
@@ -83,6 +88,7 @@ public class InAppPurchaseMain : MonoBehaviour
     {
         ShopProductData product = SingletonMonoBehaviour<ShopDataHandler>.Instance.Config.GetProductBySku(sku);
         SignboardData board = SingletonMonoBehaviour<EventDataHandler>.Instance.Subcription.GetBoardBySku(sku);
+        SpecialOfferPack pack = SpecialOfferController.Instance.GetPackByProductId(sku);
         if (product != null)
         {
             if (product.type == ShopProductType.Gun)
@@ -99,6 +105,10 @@ public class InAppPurchaseMain : MonoBehaviour
             SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.EventProgress.Subcription.UnlockBoard(board.id);
             SignalManager.Instance.refreshSubcriptionPopupSignal.Dispatch();
         }
+        else if (pack != null)
+        {
+            DeliverSpecialOffer(pack);
+        }
         else if (GunHelper.IsGunProductId(sku))
         {
             GunInventoryTools.AddGun(GunHelper.GetGunIdFromProductId(sku));
@@ -111,6 +121,18 @@ public class InAppPurchaseMain : MonoBehaviour
                 GunInventoryTools.UpgradeGun(gun.GunId);
             }
         }
+    }
+
+    /// <summary>A special offer pack: claimed, its items given, its boxes opened; the offer popup shows what it gave.</summary>
+    private static void DeliverSpecialOffer(SpecialOfferPack pack)
+    {
+        SpecialOfferController.Instance.ClaimPack(pack.id);
+        foreach (ItemOffer item in pack.items)
+        {
+            SignalManager.Instance.buyItemSignal.Dispatch(item.type, item.quantity);
+        }
+        LootBoxReward[] rewards = LootBoxTools.OpenBoxes(pack.boxIds);
+        SignalManager.Instance.showBuySpecialOfferPackSuccessSignal.Dispatch(new Signals.ShowBuySpecialOfferPackSuccessParameters(pack.id, rewards));
     }
 
     private static string GetProductName(string sku)

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The loot boxes ("Data/LootBoxConfig"): the box the player earns next, by the number of boxes earned so far
-/// (Progress.CurrentBox), with the mastery points it takes; and each box's odds of giving a gun of each tier.
+/// The loot boxes ("Data/LootBoxConfig"): the boxes in the order the player earns them (by Progress.CurrentBox,
+/// the number earned so far), each with the mastery points it takes; and each box's odds (percent) of giving a gun
+/// of each tier.
 /// Past the end of the list the last box and threshold repeat.
 /// </summary>
 [Serializable]
@@ -38,13 +39,19 @@ public class LootBoxConfig
         }
     }
 
+    /// <summary>The box just earned: the callers ask once the exchange has moved the counter on.</summary>
     public int GetBoxId(int currentBox)
     {
-        return this.boxOrder[Mathf.Min(currentBox, this.boxOrder.Length - 1)];
+        return this.boxOrder[Mathf.Clamp(currentBox - 1, 0, this.boxOrder.Length - 1)];
     }
 
     public int GetLpThreshold(int currentBox)
     {
         return this.lpThresholds[Mathf.Min(currentBox, this.lpThresholds.Length - 1)];
+    }
+
+    public LootBox GetBox(int boxId)
+    {
+        return this.boxesById[boxId];
     }
 }

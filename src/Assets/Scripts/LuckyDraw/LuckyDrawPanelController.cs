@@ -101,6 +101,8 @@ public class LuckyDrawPanelController : MonoBehaviour
 
     public void OnClickClosePanel()
     {
+        if (isSpinning)
+            return;
         this.gameObject.SetActive(false);
         QuanLyScene.Instance.removeInfoAction(this.gameObject);
     }

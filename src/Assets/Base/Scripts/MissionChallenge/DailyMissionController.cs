@@ -12,13 +12,16 @@ public class DailyMissionController : MonoBehaviour
     public const int UNLOCK_LEVEL = 3;
     public const int TIME_RESET = 4;
     public const string LAST_TIME_RESET = "Last_Time_Reset";
+    private const string UNLOCKED = "Daily_Mission_Unlocked";
     public List<DailyMission> dailyMissions = new List<DailyMission>();
     public List<DailyMission> registerMissions;
     private ShowOpenBoxParameters openBoxParam;
 
     public bool FirstTimeUnlockDailyMission()
     {
-        return dailyMissions.Count < 3;
+        bool firstTime = PlayerPrefs.GetInt(UNLOCKED, 0) == 0;
+        PlayerPrefs.SetInt(UNLOCKED, 1);
+        return firstTime;
     }
 
     private IEnumerator Start()
@@ -121,7 +124,7 @@ public class DailyMissionController : MonoBehaviour
 
                     if (dupplicate == false) randomMissions.Add(mission);
                 }
-            } while (randomMissions.Count < 3);
+            } while (randomMissions.Count < Mathf.Min(3, registerMissions.FindAll(m => m.MeetUnlockRequirement()).Count));
 
             foreach (var regMission in registerMissions) regMission.Deactive();
 

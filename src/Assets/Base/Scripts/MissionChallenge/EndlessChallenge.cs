@@ -14,7 +14,6 @@ public class EndlessChallenge : DailyMission
 
     public override void Register()
     {
-        Reset();
         type = DuumMessageType.EndlessLevelCompleted;
         DuumEventManager.Instance.AddSubcriber(type, this);
     }
@@ -29,7 +28,7 @@ public class EndlessChallenge : DailyMission
 
     public void OnEnlessLevelEnd(int timeSurvival)
     {
-        this.timeSurvival = timeSurvival;
+        this.timeSurvival = Mathf.Max(this.timeSurvival, timeSurvival);
     }
 
     public override bool IsCompleted()
@@ -45,6 +44,7 @@ public class EndlessChallenge : DailyMission
     public override void Handler(DuumMessage message)
     {
         OnEnlessLevelEnd(message.data[0]);
+        SaveToJson();
     }
 
     public override string Description()

@@ -340,12 +340,13 @@ public class MenuController : MonoBehaviour
         yield return null;
         if (DailyMissionController.IsDailyMissionUnlocked())
         {
-            dailyMissionBtn.gameObject.SetActive(true);
             DailyMissionController dailyMissionController = GameObject.FindObjectOfType<DailyMissionController>();
+            bool firstTime = dailyMissionController.FirstTimeUnlockDailyMission();
+            yield return StartCoroutine(dailyMissionController.RegisterAllMission());
+            dailyMissionBtn.gameObject.SetActive(true);
 
-            if (dailyMissionController.FirstTimeUnlockDailyMission())
+            if (firstTime)
             {
-                yield return StartCoroutine(dailyMissionController.RegisterAllMission());
                 OnFirstTimeUnlockDailyMision();
             }
         }

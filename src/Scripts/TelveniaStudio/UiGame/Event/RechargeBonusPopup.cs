@@ -28,7 +28,7 @@ public class RechargeBonusPopup : View
     public void Show()
     {
         container.SetActive(true);
-        totalRecharge.text = String.Format(TOTAL_RECHARGE_FORMAT, PlayerDataHandler.Instance.Data.EventProgress.RechargeEvent.TotalRecharge.ToString("##.00"));
+        totalRecharge.text = String.Format(TOTAL_RECHARGE_FORMAT, PlayerDataHandler.Instance.Data.EventProgress.RechargeEvent.TotalRecharge.ToString("0.00"));
         DisplayTime();
         contentView.Show();
     }

@@ -26,7 +26,7 @@ public class RechargeBonusRewardView : BaseInventoryItemView
 
     protected override string GetName()
     {
-        return String.Format(PROGRESS_FORMAT, PlayerDataHandler.Instance.Data.EventProgress.RechargeEvent.TotalRecharge.ToString("##.00"), rewardData.threshold);
+        return String.Format(PROGRESS_FORMAT, PlayerDataHandler.Instance.Data.EventProgress.RechargeEvent.TotalRecharge.ToString("0.00"), rewardData.threshold);
     }
     //Override . Because boxView display all reward here
     protected override void SetIcon()

@@ -47,13 +47,14 @@ public static class RewardTools
             if (itemRewards.Count > 0)
             {
                 callback = new UnityEvent();
-                callback.AddListener(ShowItemRewards);
+                List<BoxElement> items = itemRewards;
+                callback.AddListener(() => ShowItemRewards(items));
             }
             CollectGunBox(gunRewards.ToArray(), callback);
         }
         else
         {
-            ShowItemRewards();
+            ShowItemRewards(itemRewards);
         }
     }
 
@@ -120,7 +121,7 @@ public static class RewardTools
         SignalManager.Instance.openBoxSignal.Dispatch(new OpenBoxParameter(gunIds.ToArray(), callback));
     }
 
-    private static void ShowItemRewards()
+    private static void ShowItemRewards(List<BoxElement> itemRewards)
     {
         ItemReceiveUnit[] itemUnits = new ItemReceiveUnit[itemRewards.Count];
         for (int i = 0; i < itemUnits.Length; i++)

@@ -182,7 +182,7 @@ namespace SpecialOffer
         private long GetExpirationTime(SpecialOfferPack pack)
         {
             DateTime date = System.DateTime.Now;
-            DateTime activationTime = new DateTime(date.Year, date.Month, date.Day, pack.targetHourOfTheDay, 0, 0);
+            DateTime activationTime = new DateTime(date.Year, date.Month, date.Day, pack.targetHourOfTheDay < 0 ? date.Hour : pack.targetHourOfTheDay, 0, 0);
             DateTime expirationTime = activationTime.AddHours(pack.existTimeByHour);
            
             return (long)(expirationTime - TimeUtilites.EpochStart).TotalSeconds;
@@ -191,7 +191,7 @@ namespace SpecialOffer
         private long GetActivationTime(SpecialOfferPack pack)
         {
             DateTime date = System.DateTime.Now;
-            DateTime activationTime = new DateTime(date.Year, date.Month, date.Day, pack.targetHourOfTheDay, 0, 0);
+            DateTime activationTime = new DateTime(date.Year, date.Month, date.Day, pack.targetHourOfTheDay < 0 ? date.Hour : pack.targetHourOfTheDay, 0, 0);
 
             return (long)(activationTime - TimeUtilites.EpochStart).TotalSeconds;
         }
