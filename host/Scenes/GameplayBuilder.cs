@@ -271,6 +271,8 @@ namespace Host.Scenes
                 Inspector.Set(popup.battleStatsContainer, stat, bar);
             }
             popup.mpDisplayBar = Ui.Add<MasteryPointDisplayBar>(fg, "MasteryPoints");
+            Inspector.Set(popup.mpDisplayBar, "label", Ui.Text(popup.mpDisplayBar.transform, "Points", string.Empty));
+            Inspector.Set(popup.mpDisplayBar, "bar", Ui.Add<tk2dClippedSprite>(popup.mpDisplayBar.transform, "Bar"));
             popup.goldView = Ui.Add<EndGameGoldView>(fg, "Gold");
             Inspector.Set(popup.goldView, "labelGold", Ui.Text(popup.goldView.transform, "Value", string.Empty));
             Transform buttons = Ui.Go(fg, "Buttons").transform;

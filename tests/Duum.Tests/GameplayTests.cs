@@ -371,6 +371,7 @@ namespace Duum.Tests
 
             Assert.True(Shown("UIGroup/Tk2dBundle/WinPopup"));
             Assert.Equal(1, Progress.GetLevelState(102));
+            NoExceptions();
         }
     }
 }
