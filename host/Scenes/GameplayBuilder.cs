@@ -71,6 +71,7 @@ namespace Host.Scenes
             Inspector.Set(game, "enemyFactory", enemies);
             Inspector.Set(game, "timeline", controller.AddComponent<TimelineSystem>());
             Inspector.Set(game, "timePanel", hud.GetComponentInChildren<TimePanelController>());
+            Inspector.Set(game, "minionId", 501);
             EnemyIntroductionController introduction = controller.AddComponent<EnemyIntroductionController>();
             GameObject panel = Ui.Go(bundle, "EnemyIntroduction", false);
             Inspector.Set(introduction, "panel", panel);
@@ -129,6 +130,7 @@ namespace Host.Scenes
             Inspector.Set(hud.crosshair, "hit", Ui.Add<Image>(hud.crosshair.transform, "Hit").gameObject);
             Inspector.Set(hud.crosshair, "outerRing", Ui.Add<Image>(hud.crosshair.transform, "OuterRing").gameObject);
             Inspector.Set(hud.crosshair, "crosshairElements", hud.crosshair.GetComponentsInChildren<Image>());
+            Inspector.Set(hud.crosshair, "attackBoostColor", Color.red);
 
             hud.ammoPanelController = Bar(t, "AmmoPanel").gameObject.AddComponent<AmmoPanelController>();
             Inspector.Set(hud.ammoPanelController, "ammoStateText", Ui.Add<Text>(hud.ammoPanelController.transform, "Ammo"));
@@ -181,7 +183,9 @@ namespace Host.Scenes
             hud.switchGunButton = Ui.Button(actions, "BtnSwitch", "Switch", hud, "OnClickButtonSwitch").gameObject;
             hud.pauseButton = Ui.Add<PauseButtonController>(t, "BtnPause");
             Ui.Button(hud.pauseButton.transform, "Button", "||", hud.pauseButton, "OnClick");
-            Inspector.Set(hud, "itemOverlay", Ui.Add<ItemOverlay>(t, "ItemOverlay"));
+            ItemOverlay overlay = Ui.Add<ItemOverlay>(t, "ItemOverlay");
+            Inspector.Set(hud, "itemOverlay", overlay);
+            overlay.gameObject.AddComponent<ItemButtonsInitializer>().itemButtonSlots = new[] { Ui.Go(overlay.transform, "Slot1").transform, Ui.Go(overlay.transform, "Slot2").transform };
 
             hud.tutorial = Ui.Add<TutorialPopupController>(canvas, "TutorialPopup");
             hud.tutorial.gameObject.SetActive(false);

@@ -17,7 +17,7 @@ namespace Host.Scenes
     /// </summary>
     public static class GameplayPrefabs
     {
-        public static readonly int[][] EnemyIds = { new[] { 101, 102, 103, 104, 105, 106 }, new[] { 201, 202, 203, 204 }, new int[0], new int[0] };
+        public static readonly int[][] EnemyIds = { new[] { 101, 102, 103, 104, 105, 106 }, new[] { 201, 202, 203, 204 }, new[] { 301, 302, 303 }, new[] { 401 }, new[] { 501 } };
         public static readonly int[] GunIds = { 111, 112, 121, 122, 131, 211, 212, 221, 231, 311, 321 };
 
         public static void Register()
@@ -137,7 +137,8 @@ namespace Host.Scenes
             Animator animator = go.AddComponent<Animator>();
             animator.AddClip("idle", 1f, true);
             animator.AddClip("run", 0.8f, true);
-            animator.AddClip("attack", 0.8f, false, new AnimationEventSpec(0.1f, "OnStartAnimationAttack"), new AnimationEventSpec(0.4f, "TriggerAttackEvents"));
+            bool throws = id == 203 || id == 303;
+            animator.AddClip("attack", 0.8f, false, new AnimationEventSpec(0.1f, "OnStartAnimationAttack"), new AnimationEventSpec(0.4f, throws ? "SingleAttack" : "TriggerAttackEvents"));
             animator.AddClip("hit", 0.3f, false);
             animator.AddClip("die", 1f, false);
             animator.BindParameter("Attack", "attack");
@@ -153,12 +154,17 @@ namespace Host.Scenes
             body.radius = 0.5f;
             EnemyHealthController health = go.AddComponent<EnemyHealthController>();
             Inspector.Set(health, "damagePrefab", Load<DamageEffect>("DamageEffect"));
-            go.AddComponent<EnemyMoveController>();
-            go.AddComponent<EnemyAnimationController>().onDieAnimComplete.AddPersistentListener(health, "Recycle");
-            go.AddComponent<EnemyAttackController>().harmEffect = id / 100 == 2 ? HarmEffects.BrokenGlass : HarmEffects.Blood;
+            EnemyAnimationController animation = id == 302 ? go.AddComponent<BossAnimationController>() : id == 303 ? go.AddComponent<BossSummonAnimationController>() : go.AddComponent<EnemyAnimationController>();
+            animation.onDieAnimComplete.AddPersistentListener(health, "Recycle");
             go.AddComponent<DecisionMakingComponent>().enabled = false;
             Sounds(go, "hit", "die");
             Ui.Add<SkinnedMeshRenderer>(go.transform, "Body");
+            if (id / 100 != 5)
+            {
+                go.AddComponent<EnemyMoveController>();
+                go.AddComponent<EnemyAttackController>().harmEffect = id / 100 == 2 ? HarmEffects.BrokenGlass : HarmEffects.Blood;
+            }
+            FightPrefabs.Special(go, id, animator);
             return go;
         }
     }

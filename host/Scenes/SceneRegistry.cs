@@ -28,6 +28,7 @@ namespace Host.Scenes
                 Engine.RegisterScene(terrain, GameplayBuilder.BuildTerrain);
             }
             GameplayPrefabs.Register();
+            FightPrefabs.Register();
             RewardsBuilder.RegisterAssets();
         }
     }

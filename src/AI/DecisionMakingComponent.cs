@@ -5,11 +5,12 @@ using UnityEngine;
 namespace AI
 {
     /// <summary>
-    /// The brain of an enemy or a player's minion, each frame while enabled. An enemy in its attack range attacks
+    /// The brain of an enemy, a boss or a player's minion, each frame while enabled. An enemy in its attack range attacks
     /// whenever it can, and one that wanders (a wander time) moves about in front of the player between attacks;
     /// out of range it walks on toward the player whenever it has stopped (at a waypoint, or after a hit).
     /// A minion goes for the closest enemy within its spot range and attacks it when in reach, and wanders
-    /// about its place when none is near.
+    /// about its place when none is near. A boss in range (a final boss from where it stands) casts its skills in
+    /// turn at its attack rate, and opens its weak spot after each round of them.
     /// </summary>
     public class DecisionMakingComponent : MonoBehaviour
     {
@@ -20,6 +21,9 @@ namespace AI
         private MinionMoveController minionMove;
         private UnityEngine.AI.NavMeshAgent nav;
         private float nextWanderTime;
+        private IBossSkill[] skills;
+        private BossWeakSpot weakSpot;
+        private int nextSkill;
 
         private void Awake()
         {
@@ -29,6 +33,8 @@ namespace AI
             minionAttack = GetComponent<MinionAttackController>();
             minionMove = GetComponent<MinionMoveController>();
             nav = GetComponent<UnityEngine.AI.NavMeshAgent>();
+            skills = GetComponents<IBossSkill>();
+            weakSpot = GetComponentInChildren<BossWeakSpot>(true);
         }
 
         private void Update()
@@ -40,6 +46,13 @@ namespace AI
             if (baseEnemy.MonsterType == MonsterType.PlayerMinion)
             {
                 DecideAsMinion();
+            }
+            else if (skills.Length > 0 && (baseEnemy.Type == EnemyType.FINAL || attack.IsTargetInRange()))
+            {
+                if (attack.CanAttack())
+                {
+                    CastNextSkill();
+                }
             }
             else if (attack.IsTargetInRange())
             {
@@ -60,11 +73,28 @@ namespace AI
             }
         }
 
+        private void CastNextSkill()
+        {
+            attack.AttackTarget();
+            IBossSkill skill = skills[nextSkill];
+            nextSkill = (nextSkill + 1) % skills.Length;
+            BossSummonAnimationController summonAnimation = GetComponent<BossSummonAnimationController>();
+            if (skill is SummonSkill && summonAnimation != null)
+            {
+                summonAnimation.PlayAnimationAttacking();
+            }
+            skill.CastSkill();
+            if (nextSkill == 0 && weakSpot != null)
+            {
+                weakSpot.ActiveWeakSpot();
+            }
+        }
+
         private void DecideAsMinion()
         {
             if (!minionAttack.IsEnemyInSpotRange())
             {
-                if (!nav.hasPath || nav.remainingDistance < 0.5f)
+                if (nav.isStopped || !nav.hasPath || nav.remainingDistance < 0.5f)
                 {
                     minionMove.WanderAround();
                 }

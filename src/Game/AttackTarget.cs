@@ -36,6 +36,13 @@ public class AttackTarget : MonoBehaviour, IHarmable
         UpdateBars();
     }
 
+    /// <summary>Gives back a share (in percent) of the full health.</summary>
+    public void Heal(int percent)
+    {
+        health = Mathf.Min(maxHealth, health + maxHealth * percent / 100);
+        UpdateBars();
+    }
+
     public void TakeHarm(int damage, HarmEffects effect)
     {
         if (health <= 0)

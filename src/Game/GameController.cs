@@ -23,6 +23,9 @@ public class GameController : MonoBehaviour
     [SerializeField] private EnemyFactory enemyFactory;
     [SerializeField] private TimelineSystem timeline;
     [SerializeField] private TimePanelController timePanel;
+    [SerializeField] private int minionId;
+
+    private const int REVIVE_VIDEO = 5;
 
     private readonly List<BaseEnemy> enemies = new List<BaseEnemy>();
     private readonly List<BaseEnemy> playerMinions = new List<BaseEnemy>();
@@ -170,15 +173,62 @@ public class GameController : MonoBehaviour
         score += amount;
     }
 
+    /// <summary>A minion of the player's appears a little ahead of the player.</summary>
     public void SpawnAMinion()
     {
+        Transform player = MapManager.Instance.AttackTarget.transform;
+        enemyFactory.SpawnPlayerMinion(minionId, player.position + player.forward * 3f);
     }
 
-    /// <summary>The player's health is gone: the level is lost.</summary>
+    /// <summary>
+    /// The player's health is gone: the game stops and offers a revive, with an owned revive item, or else free by a
+    /// video (the first two deaths) or bought; declining it loses the level.
+    /// </summary>
     public void OnPlayerDead()
     {
         death_count++;
-        Lose();
+        isTimerRunning = false;
+        Time.timeScale = 0f;
+        ItemCollectedData reviveItems = SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.ItemInventory.GetItemByType(ItemType.Revive);
+        if (reviveItems != null && reviveItems.Quantity > 0)
+        {
+            gameplayUI.revivePopup.Open();
+            gameplayUI.revivePopup.e_OnUseReviveItem.AddListener(FindObjectOfType<ReviveItem>().UseItem);
+            gameplayUI.revivePopup.e_OnCloseRevivePopUp.AddListener(Lose);
+        }
+        else
+        {
+            gameplayUI.buyRevivePopup.Open();
+            gameplayUI.buyRevivePopup.e_OnCompleteBuyReviveItem.AddListener(BuyRevive);
+            gameplayUI.buyRevivePopup.e_OnCloseRevivePopUp.AddListener(Lose);
+        }
+    }
+
+    private void BuyRevive()
+    {
+        if (death_count < 2 && AdsCtr.isAdAvai())
+        {
+            AdsCtr.Instance.adRewardAction = Revive;
+            AdsCtr.loadAd(REVIVE_VIDEO);
+        }
+        else
+        {
+            InAppPurchaseMain.Instance.BuyItemInApp(InAppPurchaseMain.REVIVE_SKU);
+        }
+    }
+
+    /// <summary>The player comes back with full health and shield, and the level goes on.</summary>
+    public void Revive()
+    {
+        BuyRevivePopUpController buyPopup = gameplayUI.buyRevivePopup;
+        if (buyPopup.gameObject.activeSelf)
+        {
+            buyPopup.gameObject.SetActive(false);
+            QuanLyScene.Instance.removeInfoAction(buyPopup.gameObject);
+        }
+        MapManager.Instance.AttackTarget.Restore();
+        Time.timeScale = 1f;
+        isTimerRunning = true;
     }
 
     private void Win()

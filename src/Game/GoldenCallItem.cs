@@ -1,17 +1,20 @@
-using System;
+using UnityEngine;
 
-/// <summary>The golden call item: it calls a golden box whose rewards the win popup gives. (Comes with the items issue.)</summary>
+/// <summary>The golden call item: it calls the golden box, whose three rewards the win popup gives at the end of the level.</summary>
 public class GoldenCallItem : BaseItemBehavior
 {
     public bool isGoldenBoxSpawn;
 
+    [SerializeField]
+    private Box goldenBox;
+
     public Box GetGoldenBox()
     {
-        throw new NotImplementedException();
+        return goldenBox;
     }
 
     public override void ActivateItemEffect()
     {
-        throw new NotImplementedException();
+        isGoldenBoxSpawn = true;
     }
 }

@@ -89,7 +89,11 @@ public class InAppPurchaseMain : MonoBehaviour
         ShopProductData product = SingletonMonoBehaviour<ShopDataHandler>.Instance.Config.GetProductBySku(sku);
         SignboardData board = SingletonMonoBehaviour<EventDataHandler>.Instance.Subcription.GetBoardBySku(sku);
         SpecialOfferPack pack = SpecialOfferController.Instance.GetPackByProductId(sku);
-        if (product != null)
+        if (sku == REVIVE_SKU)
+        {
+            GameController.Instance.Revive();
+        }
+        else if (product != null)
         {
             if (product.type == ShopProductType.Gun)
             {

@@ -1,13 +1,16 @@
-using System;
+using UnityEngine;
 
 namespace Interactible
 {
-    /// <summary>The heal item. (Comes with the items issue.)</summary>
+    /// <summary>The heal item: the player gets back a share of the health.</summary>
     public class HealItem : BaseItemBehavior
     {
+        [SerializeField]
+        private int healPercent = 50;
+
         public override void ActivateItemEffect()
         {
-            throw new NotImplementedException();
+            MapManager.Instance.AttackTarget.Heal(healPercent);
         }
     }
 }

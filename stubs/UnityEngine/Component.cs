@@ -33,6 +33,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)gameObjectRef.GetComponentInChildren(typeof(T), includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
         public T GetComponentInParent<T>(bool includeInactive) { return gameObjectRef.GetComponentInParent<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }

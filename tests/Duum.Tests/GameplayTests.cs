@@ -14,91 +14,8 @@ using Xunit;
 namespace Duum.Tests
 {
     /// <summary>Issue 8: a level is played from the menu's play button: waves, guns, aim, enemies, pause, its end.</summary>
-    public class GameplayTests : GameTest
+    public class GameplayTests : LevelTest
     {
-        private const string Hud = "UIGroup/Canvas/GameplayUI/";
-
-        /// <summary>Opens the menu on a save past the tutorial.</summary>
-        private void Menu()
-        {
-            Launch();
-            Win(0, 1);
-            TapToPlay();
-        }
-
-        /// <summary>From the menu, plays level 101 (with these waves instead of its own).</summary>
-        private void Play(params WaveInfo[] waves)
-        {
-            if (ActiveScene != "MenuScreen")
-            {
-                Menu();
-            }
-            if (!Shown("MenuScene/ChapterView/LevelContainer/BtnPlay"))
-            {
-                Click("MenuScene/ChapterView/ChapterContainer/Worlds/World1/Unlocked/BtnExplore");
-            }
-            if (waves.Length > 0)
-            {
-                LevelDataHandler.Instance.CurrentLevel.ListInfoWave = waves;
-            }
-            Click("MenuScene/ChapterView/LevelContainer/BtnPlay");
-            GameHost.Frames(4);
-        }
-
-        private static WaveInfo Wave(params (int id, int number, int gate, float time, float hp, float speed, float size)[] groups)
-        {
-            return new WaveInfo
-            {
-                enemyIDs = groups.Select(g => g.id).ToArray(),
-                numbers = groups.Select(g => g.number).ToArray(),
-                spawningGates = groups.Select(g => g.gate).ToArray(),
-                spawnTimeValues = groups.Select(g => g.time).ToArray(),
-                hpScales = groups.Select(g => g.hp).ToArray(),
-                speedScales = groups.Select(g => g.speed).ToArray(),
-                sizeScales = groups.Select(g => g.size).ToArray()
-            };
-        }
-
-        /// <summary>One enemy 101 at the front gate now, and one more at the left gate much later (so the level goes on).</summary>
-        private static WaveInfo OneNowOneLater()
-        {
-            return Wave((101, 1, 0, 0f, 1f, 1f, 1f), (101, 1, 1, 60f, 1f, 1f, 1f));
-        }
-
-        private static string HudText(string path) { return At<Text>(Hud + path).text; }
-
-        private static int Bar(string name) { return At<UnitBarController>(Hud + name).Percent; }
-
-        private static Transform Player { get { return GameObject.Find("Player").transform; } }
-
-        private static BaseEnemy Enemy(int index) { return GameController.Instance.Enemies[index]; }
-
-        private static void Fire(bool down) { Assert.True(GameHost.Hold(Hud + "ActionButtons/BtnFire", down)); }
-
-        /// <summary>The player turns to the enemy's chest (as a finger on the touch pad would).</summary>
-        private static void AimAt(BaseEnemy enemy)
-        {
-            Player.rotation = Quaternion.LookRotation(enemy.transform.position + Vector3.up - Camera.main.transform.position);
-        }
-
-        /// <summary>Holds fire on an enemy, following it, until it dies or the time is up.</summary>
-        private static void FireAt(BaseEnemy enemy, float seconds)
-        {
-            AimAt(enemy);
-            Fire(true);
-            for (int i = 0; i < seconds * 30 && !enemy.IsDead(); i++)
-            {
-                AimAt(enemy);
-                GameHost.Frames(1);
-            }
-            Fire(false);
-        }
-
-        private static GunController Gun(int id)
-        {
-            return Player.GetComponentInChildren<GunList>().weaponLists.Single(g => g.gunID == id);
-        }
-
         [Fact]
         public void TheLevelLoadsWithTheEquippedGunsTheHudAndTheTimer()
         {
@@ -250,7 +167,7 @@ namespace Duum.Tests
             GameHost.Wait(1f);
             Assert.Equal(0, Bar("HealthBar"));
             Assert.Equal(1, GameController.death_count);
-            Assert.True(Shown("UIGroup/Tk2dBundle/LosePopup"));
+            Assert.True(Shown("UIGroup/Tk2dBundle/RevivePopUp/BuyRevivePopup"));
         }
 
         [Fact]

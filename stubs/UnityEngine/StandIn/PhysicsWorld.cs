@@ -1,10 +1,12 @@
 // Part of the stand-in engine's physics: the live colliders and rigidbodies, and the fixed step. Each step moves
 // the bodies, then finds the pairs of colliders that overlap (at least one of them on a Rigidbody; the moving
-// shapes are swept along their move, so that a fast bullet does not skip a thin target), and sends
+// shapes are swept along their move, so that a fast bullet does not skip a thin target), and sends, in the order the
+// pairs first touched during the step,
 // OnTriggerEnter (either is a trigger) or OnCollisionEnter (neither is; a non-kinematic body is needed, as in
 // Unity) when a pair starts to overlap, to the scripts of both objects (and of their bodies' objects).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.StandIn
 {
@@ -34,6 +36,7 @@ namespace UnityEngine.StandIn
             public Entry first;
             public Entry second;
             public bool trigger;
+            public float time;
         }
 
         private static void Step()
@@ -69,13 +72,15 @@ namespace UnityEngine.StandIn
                     if (x.body != null && ReferenceEquals(x.body, y.body)) continue;
                     bool trigger = x.collider.isTrigger || y.collider.isTrigger;
                     if (!trigger && !Dynamic(x.body) && !Dynamic(y.body)) continue;
-                    if (!BoxesMeet(x.swept, y.swept) || !SweptOverlap(x, y)) continue;
+                    float time = BoxesMeet(x.swept, y.swept) ? FirstTouch(x, y) : -1f;
+                    if (time < 0f) continue;
                     long key = Key(x.collider, y.collider);
                     now.Add(key);
-                    if (!touching.Contains(key)) started.Add(new Contact { first = x, second = y, trigger = trigger });
+                    if (!touching.Contains(key)) started.Add(new Contact { first = x, second = y, trigger = trigger, time = time });
                 }
             }
             touching = now;
+            started = started.OrderBy(c => c.time).ToList();
 
             foreach (Contact contact in started)
             {
@@ -110,20 +115,23 @@ namespace UnityEngine.StandIn
             return pl.x <= qh.x && ph.x >= ql.x && pl.y <= qh.y && ph.y >= ql.y && pl.z <= qh.z && ph.z >= ql.z;
         }
 
-        /// <summary>Whether the two shapes meet at any point of this step's moves (tested in steps no longer than the smaller shape).</summary>
-        private static bool SweptOverlap(Entry x, Entry y)
+        /// <summary>
+        /// When in this step's moves the two shapes first meet (0 to 1; -1: never), tested in steps no longer than the
+        /// smaller shape.
+        /// </summary>
+        private static float FirstTouch(Entry x, Entry y)
         {
             Vector3 relative = x.displacement - y.displacement;
             float length = relative.magnitude;
             float spacing = Math.Max(0.02f, Math.Min(x.shape.MinSize, y.shape.MinSize));
             int steps = Math.Min(64, Math.Max(1, (int)Math.Ceiling(length / spacing)));
             if (length < 1E-06f) steps = 0;
-            for (int k = steps; k >= 0; k--)
+            for (int k = 0; k <= steps; k++)
             {
-                float back = steps == 0 ? 0f : 1f - (float)k / steps;
-                if (Shape.Overlap(x.shape.Moved(-relative * back), y.shape)) return true;
+                float time = steps == 0 ? 1f : (float)k / steps;
+                if (Shape.Overlap(x.shape.Moved(-relative * (1f - time)), y.shape)) return time;
             }
-            return false;
+            return -1f;
         }
 
         /// <summary>Sends a contact message to the scripts of the collider's object and of its body's object.</summary>
