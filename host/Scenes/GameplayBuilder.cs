@@ -294,6 +294,11 @@ namespace Host.Scenes
                 }
                 Inspector.Set(winPopup, "rewardItemSprites", rewards);
                 winPopup.popupXEndReward = Ui.Add<PopupXendReward>(t, "PopupXEndReward");
+                Transform video = winPopup.popupXEndReward.transform;
+                Inspector.Set(winPopup.popupXEndReward, "goldText", Ui.Text(video, "Gold", string.Empty));
+                Inspector.Set(winPopup.popupXEndReward, "masteryPointText", Ui.Text(video, "Points", string.Empty));
+                Ui.Button(video, "BtnWatch", "Watch video", winPopup.popupXEndReward, "WatchVideo");
+                Ui.Button(video, "BtnSkip", "No, thanks", winPopup.popupXEndReward, "Next");
                 winPopup.popupXEndReward.gameObject.SetActive(false);
                 winPopup.txtEventNoen = Ui.Text(fg, "EventBonus", "x2");
                 winPopup.txtEventNoen.gameObject.SetActive(false);

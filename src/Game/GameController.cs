@@ -9,7 +9,8 @@ using UnityEngine;
 /// <summary>
 /// The level flow. The level's timeline starts the game and its timer; the waves of the level's data come one
 /// after another, each enemy at its time, gate and scales; kills are counted (and told on the event bus) and
-/// scored; the time runs on the time panel. All waves killed is a win; the player's health gone is a loss.
+/// scored; the time runs on the time panel. All waves killed is a win; the player's health gone is a loss, except
+/// in the endless level, which ends there with its reward by kills. A win gives the score as experience.
 /// </summary>
 public class GameController : MonoBehaviour
 {
@@ -186,12 +187,18 @@ public class GameController : MonoBehaviour
         EndLevel();
         WinPopupController winPopup = gameplayUI.winPopup;
         winPopup.Init();
+        PlayerDataHandler.Instance.Data.PlayerProgress.CurrentXP += score;
         winPopup.SetBonusFactor((int)gameTime, killedEnemies, MapManager.Instance.AttackTarget.HealthPercent);
         winPopup.Open();
     }
 
     private void Lose()
     {
+        if (IsEndless)
+        {
+            Win();
+            return;
+        }
         EndLevel();
         gameplayUI.losePopup.Open();
     }
@@ -201,5 +208,15 @@ public class GameController : MonoBehaviour
         isEnded = true;
         isTimerRunning = false;
         StopAllCoroutines();
+        if (IsEndless)
+        {
+            PlayerDataHandler.Instance.Data.PlayerProgress.EndLess.numberOfKilledEnemy = killedEnemies;
+            DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.EndlessLevelCompleted, new int[] { (int)gameTime }));
+        }
+    }
+
+    private bool IsEndless
+    {
+        get { return LevelIDTypeChecker.GetType(CurrentLevelData.ID) == LevelIDType.Endless; }
     }
 }

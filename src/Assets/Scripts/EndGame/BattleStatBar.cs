@@ -59,5 +59,6 @@ public class BattleStatBar : MonoBehaviour
 
 			yield return StartCoroutine(TimeUtilites.WaitForRealTime(0.025f));
 		}
+		UpdateDisplay(targetValue);
 	}
 }

@@ -18,7 +18,7 @@ public class BattleStatsContainer : MonoBehaviour
 
 	public void	DisplayProgress(int killedEnemies, int gameTime, int hpPercentRemain)
 	{
-		killBar.Init(string.Empty, killedEnemies);
+		killBar.Init(string.Empty, Mathf.Max(1, killedEnemies));
 
 		killBar.Display(killedEnemies);
 		timeBar.Display(gameTime);

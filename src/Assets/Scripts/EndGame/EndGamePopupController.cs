@@ -25,7 +25,7 @@ public class EndGamePopupController : MonoBehaviour
     private UiGameplayController    gameplayUI;
 
 	ShowOpenBoxParameters 	openBoxParam;
-	bool	exchangeBoxSuccess;
+	protected bool	exchangeBoxSuccess;
 
 	const string TRIGGER_SHOW_FOREGROUND = "show";
 

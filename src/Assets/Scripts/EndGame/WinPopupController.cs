@@ -68,6 +68,7 @@ public class WinPopupController : EndGamePopupController
         }   
 
         DisplayGoldenBoxRewards ();
+        PlayerDataHandler.Instance.SaveData ();
 		DisplayLevelUp ();
 	}
 
@@ -190,7 +191,7 @@ public class WinPopupController : EndGamePopupController
 
     public void checkShowPopupXEndReward()
     {
-        int diamondReward = PlayerDataHandler.Instance.Data.PlayerProgress.MasteryPoint - startMp;
+        int diamondReward = PlayerDataHandler.Instance.Data.PlayerProgress.MasteryPoint - startMp + (exchangeBoxSuccess ? LootBoxDataHandler.Instance.Config.GetLpThreshold(PlayerDataHandler.Instance.Data.PlayerProgress.CurrentBox - 1) : 0);
         int goldReward = (GoldHelper.GetCurrentGold () - startGold);
         popupXEndReward.CheckShowPopup(goldReward, diamondReward);
     }
