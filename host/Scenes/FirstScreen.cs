@@ -51,7 +51,7 @@ namespace Host.Scenes
         {
             return new GoldRewardConfig
             {
-                bonusGoldPercentByHpRemain = 20,
+                bonusGoldPercentByHpRemain = 1,
                 bonusGoldPercentPerKill = 1,
                 bonusGoldByTime = new[]
                 {

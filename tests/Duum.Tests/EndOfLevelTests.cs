@@ -71,6 +71,18 @@ namespace Duum.Tests
             GameHost.Hold(fire, false);
         }
 
+        /// <summary>Waits for the player's death and declines the revive.</summary>
+        private static void DieAndGiveUp()
+        {
+            const string revive = "UIGroup/Tk2dBundle/RevivePopUp/BuyRevivePopup/bg/ContinueButton";
+            for (int i = 0; i < 3600 && !Shown(revive); i++)
+            {
+                GameHost.Frames(1);
+            }
+            Click(revive);
+            GameHost.Frames(2);
+        }
+
         private string Saved { get { return File.ReadAllText(Path.Combine(DataDir, "Save.duum")); } }
 
         [Fact]
@@ -146,7 +158,8 @@ namespace Duum.Tests
             Play("MenuScene/EndlessPopup/BtnPlay");
             Fight(1);
 
-            GameHost.Wait(90f);
+            DieAndGiveUp();
+            GameHost.Frames(150);
 
             Assert.Equal(points, Progress.MasteryPoint);
             int seconds = int.Parse(TextAt(Won + "/Foreground/BattleStats/timeBar/Value").TrimEnd('s'));
@@ -163,7 +176,7 @@ namespace Duum.Tests
             GunInventoryTools.EquipGun(311);
             Play(null);
 
-            GameHost.Wait(60f);
+            DieAndGiveUp();
 
             Assert.Equal(LevelState.LOCKED, Progress.GetLevelState(102));
             Assert.DoesNotContain(311, GunInventoryTools.GetAllEquippedGunIds());
@@ -190,11 +203,11 @@ namespace Duum.Tests
             Assert.True(Shown("ReceiveRewardPopup(Clone)"));
 
             Play(null);
-            GameHost.Wait(60f);
+            DieAndGiveUp();
             Click(Lost + "/Foreground/Buttons/BtnReplay");
             GameHost.Frames(4);
             Assert.Equal((false, 1f), (Shown(Lost), Time.timeScale));
-            GameHost.Wait(60f);
+            DieAndGiveUp();
             Click(Lost + "/Foreground/Buttons/BtnArmory");
             GameHost.Frames(4);
             Assert.Equal("InventoryScreen", ActiveScene);
@@ -238,7 +251,7 @@ namespace Duum.Tests
             Launch();
             GoldRewardHandler bonus = GoldRewardHandler.Instance;
 
-            Assert.Equal(20 * 50 + 7 + 30, bonus.GetGoldBonusPercent(60, 7, 50));
+            Assert.Equal(50 + 7 + 30, bonus.GetGoldBonusPercent(60, 7, 50));
             Assert.Equal(15, bonus.GetGoldBonusPercent(61, 0, 0));
             Assert.Equal(5, bonus.GetGoldBonusPercent(180, 0, 0));
             Assert.Equal(0, bonus.GetGoldBonusPercent(181, 0, 0));
