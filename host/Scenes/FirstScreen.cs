@@ -32,7 +32,7 @@ namespace Host.Scenes
             Inspector.Child<InAppPurchaseMain>(root, "InAppPurchaseMain");
             Inspector.Set(Inspector.Child<SpecialOffer.SpecialOfferController>(root, "SpecialOfferController"), "config", RewardsBuilder.SpecialOffers());
             Inspector.Child<LuckyDrawTimeHandler>(root, "LuckyDrawTimeHandler");
-            Inspector.Child<TutorialController>(root, "TutorialController").registerTutorials = new System.Collections.Generic.List<Tutorial>();
+            Inspector.Child<TutorialController>(root, "TutorialController").registerTutorials = TutorialBuilder.Tutorials();
             Inspector.Set(Inspector.Child<AmbientMusicPlayer>(root, "AmbientMusicPlayer"), "audioClip", UnityEngine.AudioClip.Create("music_menu", 120f));
             GameObject context = Inspector.Child(root, "GameContext");
             context.AddComponent<SignalManager>();

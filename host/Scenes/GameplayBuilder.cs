@@ -187,13 +187,7 @@ namespace Host.Scenes
             Inspector.Set(hud, "itemOverlay", overlay);
             overlay.gameObject.AddComponent<ItemButtonsInitializer>().itemButtonSlots = new[] { Ui.Go(overlay.transform, "Slot1").transform, Ui.Go(overlay.transform, "Slot2").transform };
 
-            hud.tutorial = Ui.Add<TutorialPopupController>(canvas, "TutorialPopup");
-            hud.tutorial.gameObject.SetActive(false);
-            Inspector.Set(hud.tutorial, "levelSpecificTutorials", Array.CreateInstance(typeof(TutorialPopupController).Assembly.GetType("LevelSpecificTutorial"), 0));
-            SpeechText speech = Ui.Add<SpeechText>(hud.tutorial.transform, "Speech");
-            Inspector.Set(speech, "textComponent", speech.gameObject.AddComponent<Text>());
-            Inspector.Set(hud.tutorial, "speechText", speech);
-            Inspector.Set(hud.tutorial, "mainUI", hud);
+            hud.tutorial = TutorialBuilder.Popup(canvas, hud);
 
             hud.pausePopup = Ui.Add<PausePopupController>(bundle, "PausePopup");
             hud.pausePopup.gameObject.SetActive(false);

@@ -67,9 +67,11 @@ public class GameController : MonoBehaviour
         death_count = 0;
     }
 
-    private void Start()
+    /// <summary>A frame after the scene starts (the player's guns are ready by then), the level's timeline begins.</summary>
+    private IEnumerator Start()
     {
         gameplayUI = FindObjectOfType<UiGameplayController>();
+        yield return null;
         timeline.Events = new TimelineConfigReader(CurrentLevelData.Timeline).ReadFile();
         DuumEventManager.Instance.SendMessage(new DuumMessage(DuumMessageType.OnTutorialEventFire, new int[] { CurrentLevelData.ID, CurrentLevelData.currentHardness }));
         timeline.TriggerEvent(TimelineEventType.GameStart, 0);

@@ -42,6 +42,7 @@ namespace Duum.Tests
             }
             Click(button);
             GameHost.Frames(4);
+            ContinueLevelPopup();
         }
 
         private static WaveInfo Wave(int enemies)
@@ -117,6 +118,7 @@ namespace Duum.Tests
             Launch();
             Click("SplashScreen/TapToPlay");
             GameHost.Wait(3.5f);
+            ContinueLevelPopup();
 
             Fight();
 
@@ -206,6 +208,7 @@ namespace Duum.Tests
             DieAndGiveUp();
             Click(Lost + "/Foreground/Buttons/BtnReplay");
             GameHost.Frames(4);
+            ContinueLevelPopup();
             Assert.Equal((false, 1f), (Shown(Lost), Time.timeScale));
             DieAndGiveUp();
             Click(Lost + "/Foreground/Buttons/BtnArmory");

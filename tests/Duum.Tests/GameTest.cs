@@ -27,11 +27,30 @@ namespace Duum.Tests
             Directory.CreateDirectory(DataDir);
         }
 
-        /// <summary>Starts the game at its first scene and runs frames until the data is loaded.</summary>
-        protected void Launch(int frames = 2)
+        /// <summary>
+        /// Starts the game at its first scene and runs frames until the data is loaded; unless the tutorials are
+        /// wanted, on the save of a player who has been through them all.
+        /// </summary>
+        protected void Launch(int frames = 2, bool tutorials = false)
         {
             GameHost.Start(DataDir);
+            if (!tutorials)
+            {
+                TutorialController controller = UnityEngine.Object.FindObjectOfType<TutorialController>();
+                controller.registerTutorials.ForEach(t => t.isCompleted = true);
+                controller.SaveToJson();
+                PlayerPrefs.SetInt("FirstTimeRunTutorial", 1);
+            }
             GameHost.Frames(frames);
+        }
+
+        /// <summary>Taps Continue on the popup a level opens with when it is played for the first time.</summary>
+        protected static void ContinueLevelPopup()
+        {
+            if (Shown("UIGroup/Canvas/TutorialPopup"))
+            {
+                Click("UIGroup/Canvas/TutorialPopup/Background/Continue");
+            }
         }
 
         protected static Progress Progress { get { return PlayerDataHandler.Instance.Data.PlayerProgress; } }

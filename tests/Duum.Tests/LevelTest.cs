@@ -39,6 +39,7 @@ namespace Duum.Tests
             }
             Click("MenuScene/ChapterView/LevelContainer/BtnPlay");
             GameHost.Frames(4);
+            ContinueLevelPopup();
         }
 
         protected static WaveInfo Wave(params (int id, int number, int gate, float time, float hp, float speed, float size)[] groups)

@@ -59,7 +59,7 @@ namespace Duum.Tests
         {
             ShopWith(10000);
             Click("Shop/Tabs/TabGun");
-            ShopHelper.BuyProductByGold(203);
+            ShopHelper.BuyProductByGold(201);
             Assert.Equal(5000, GoldHelper.GetCurrentGold());
             GunCollectedData gun = PlayerDataHandler.Instance.Data.GunInventory.GetGunById(121);
             Assert.True(gun.IsNew);
@@ -70,8 +70,8 @@ namespace Duum.Tests
             Assert.False(Shown("OpenBoxPopup(Clone)"));
 
             Click(GunRow1 + "Product1/Base/GoldPrice/btn-buy-gold");
-            Assert.Equal(1, PlayerDataHandler.Instance.Data.GunInventory.GetGunById(111).UpgradeLevel);
-            Assert.Equal(3000, GoldHelper.GetCurrentGold());
+            Assert.Equal(1, PlayerDataHandler.Instance.Data.GunInventory.GetGunById(121).UpgradeLevel);
+            Assert.Equal(0, GoldHelper.GetCurrentGold());
             string save = File.ReadAllText(Path.Combine(DataDir, "Save.duum"));
             Assert.Contains("\"gunId\": 121", save);
             NoExceptions();
@@ -86,9 +86,9 @@ namespace Duum.Tests
                 GunInventoryTools.UpgradeGun(111);
             }
             Click("Shop/Tabs/TabGun");
-            Assert.Equal("Desert Pistol", TextAt(GunRow1 + "Product1/Base/Name"));
+            Assert.Equal("Viper Rifle", TextAt(GunRow1 + "Product1/Base/Name"));
 
-            ShopHelper.BuyProductByGold(201);
+            ShopHelper.BuyProductByGold(203);
             Assert.Equal(50000, GoldHelper.GetCurrentGold());
             Assert.Equal("This gun is already at max level!", TextAt("ErrorPopup(Clone)/Text"));
             Click("ErrorPopup(Clone)/BtnClose");

@@ -37,7 +37,6 @@ public class TutorialPhase9 : Tutorial
             lastTutorialPanel = step;
             uiGameplay = MonoBehaviour.FindObjectOfType<UiGameplayController>();
             uiGameplay.crosshair.gameObject.SetActive(false);
-            Time.timeScale = 0f;
             QuanLyScene.Instance.addInfoAction(step, "OnClickMaskBtn");
             QuanLyScene.Instance.isTutActive = true;
         }

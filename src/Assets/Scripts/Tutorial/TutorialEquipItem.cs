@@ -50,7 +50,7 @@ public class TutorialEquipItem : Tutorial
     public void OnClickItemBragBtn()
     {
         QuanLyScene.Instance.removeInfoAction(lastTutorialPanel);
-        GameObject tut = Object.Instantiate(tutorials[1]);
+        GameObject tut = Object.Instantiate(tutorials[2]);
         tut.GetComponent<TutorialPanel>().e_OnClickMaskBtn.AddListener(OnClickEquipBtn);
         ItemInventoryView itemInventoryView = Object.FindObjectOfType<ItemInventoryView>();
         itemInventoryView.ActivateTutorialMode(ItemType.GoldenCall);
