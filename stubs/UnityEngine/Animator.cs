@@ -17,11 +17,9 @@ namespace UnityEngine
         private static readonly Registry<Animator> playing = new Registry<Animator>(Engine.AnimationHooks, step);
 
         private RuntimeAnimatorController controller;
-        private float speedValue = 1f;
         private AnimatorUpdateMode updateModeValue = AnimatorUpdateMode.Normal;
         [NonSerialized] private AnimationClip clip;
         [NonSerialized] private float clipTime;
-        [NonSerialized] private int laps;
         [NonSerialized] private int generation;
         [NonSerialized] private Dictionary<string, bool> bools;
         [NonSerialized] private HashSet<string> triggers;
@@ -29,22 +27,10 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return controller; }
-            set
-            {
-                controller = value;
-                Rebind();
-            }
-        }
-
-        public float speed
-        {
-            get { return speedValue; }
-            set { speedValue = value; }
         }
 
         public AnimatorUpdateMode updateMode
         {
-            get { return updateModeValue; }
             set { updateModeValue = value; }
         }
 
@@ -105,8 +91,8 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            if (clip == null) return new AnimatorStateInfo(null, 0f, 0f);
-            return new AnimatorStateInfo(clip.name, clip.length, clip.length > 0f ? laps + clipTime / clip.length : 0f);
+            if (clip == null) return new AnimatorStateInfo(0f);
+            return new AnimatorStateInfo(clip.length);
         }
 
         // ---- for the host (the art's part) ----
@@ -134,16 +120,6 @@ namespace UnityEngine
             controller.Declare(parameter, type, clipName);
         }
 
-        /// <summary>For the host: a state name that plays a clip of another name.</summary>
-        public void BindState(string stateName, string clipName)
-        {
-            if (controller == null) controller = new RuntimeAnimatorController();
-            controller.stateClips[stateName] = clipName;
-        }
-
-        /// <summary>For the host and tests: the name of the clip playing now (null: none).</summary>
-        public string PlayingClipName { get { return clip == null ? null : clip.name; } }
-
         // ---- the engine's part ----
 
         private Dictionary<string, bool> Bools { get { return bools ?? (bools = new Dictionary<string, bool>()); } }
@@ -163,7 +139,6 @@ namespace UnityEngine
         {
             clip = c;
             clipTime = 0f;
-            laps = 0;
             generation++;
         }
 
@@ -187,7 +162,7 @@ namespace UnityEngine
             {
                 if (!a.isActiveAndEnabled) continue;
                 float dt = a.updateModeValue == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
-                a.Advance(dt * a.speedValue);
+                a.Advance(dt);
             }
         }
 
@@ -208,7 +183,6 @@ namespace UnityEngine
                     if (to < c.length) break;
                     from = 0f;
                     to -= c.length;
-                    laps++;
                 }
                 clipTime = to;
                 return;
@@ -243,7 +217,6 @@ namespace UnityEngine
         internal readonly List<AnimationClip> clips = new List<AnimationClip>();
         internal readonly List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
         internal readonly Dictionary<string, string> parameterClips = new Dictionary<string, string>();
-        internal readonly Dictionary<string, string> stateClips = new Dictionary<string, string>();
 
         public AnimationClip[] animationClips { get { return clips.ToArray(); } }
 
@@ -287,8 +260,6 @@ namespace UnityEngine
 
         internal AnimationClip StateClip(string stateName)
         {
-            string clipName;
-            if (stateClips.TryGetValue(stateName, out clipName)) return ClipNamed(clipName);
             return ClipNamed(stateName);
         }
     }
@@ -309,24 +280,15 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        private readonly string stateName;
         private readonly float lengthValue;
-        private readonly float normalizedTimeValue;
 
-        internal AnimatorStateInfo(string stateName, float length, float normalizedTime)
+        internal AnimatorStateInfo(float length)
         {
-            this.stateName = stateName;
             lengthValue = length;
-            normalizedTimeValue = normalizedTime;
         }
 
         /// <summary>The playing clip's length in seconds.</summary>
         public float length { get { return lengthValue; } }
-
-        /// <summary>The time played over the length: past 1 after the first lap of a looping clip.</summary>
-        public float normalizedTime { get { return normalizedTimeValue; } }
-
-        public bool IsName(string name) { return stateName != null && stateName == name; }
     }
 
     public class AnimatorControllerParameter
@@ -338,8 +300,6 @@ namespace UnityEngine
 
     public enum AnimatorControllerParameterType
     {
-        Float = 1,
-        Int = 3,
         Bool = 4,
         Trigger = 9
     }
@@ -347,7 +307,6 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 }

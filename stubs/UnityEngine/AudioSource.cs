@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine.AudioSource, AudioClip and AudioType: nothing is heard, but every sound that starts
 // is recorded (AudioSource.PlayedSounds: the clip's name and the volume it played at, the listener's volume
-// included unless the source ignores it) so that the host and the tests can read what was played. A source is
-// playing until its clip's length has passed (in real time, as audio does not follow Time.timeScale).
-using System;
+// included unless the source ignores it) so that the host and the tests can read what was played.
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -14,15 +12,9 @@ namespace UnityEngine
 
         private AudioClip clipValue;
         private float volumeValue = 1f;
-        private float pitchValue = 1f;
         private bool loopValue;
         private bool playOnAwakeValue = true;
         private bool ignoreListenerVolumeValue;
-        private bool muteValue;
-        [NonSerialized] private bool playingFlag;
-        [NonSerialized] private bool paused;
-        [NonSerialized] private float playStart;
-        [NonSerialized] private float oneShotEnd = float.NegativeInfinity;
 
         static AudioSource()
         {
@@ -34,7 +26,6 @@ namespace UnityEngine
 
         public AudioClip clip
         {
-            get { return clipValue; }
             set { clipValue = value; }
         }
 
@@ -44,46 +35,19 @@ namespace UnityEngine
             set { volumeValue = Mathf.Clamp01(value); }
         }
 
-        public float pitch
-        {
-            get { return pitchValue; }
-            set { pitchValue = value; }
-        }
-
         public bool loop
         {
-            get { return loopValue; }
             set { loopValue = value; }
         }
 
         public bool playOnAwake
         {
-            get { return playOnAwakeValue; }
             set { playOnAwakeValue = value; }
         }
 
         public bool ignoreListenerVolume
         {
-            get { return ignoreListenerVolumeValue; }
             set { ignoreListenerVolumeValue = value; }
-        }
-
-        public bool mute
-        {
-            get { return muteValue; }
-            set { muteValue = value; }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                if (!isActiveAndEnabled) return false;
-                float now = Time.unscaledTime;
-                if (now < oneShotEnd) return true;
-                if (!playingFlag || paused || clipValue == null) return false;
-                return loopValue || now - playStart < Duration(clipValue);
-            }
         }
 
         public void Play()
@@ -94,20 +58,8 @@ namespace UnityEngine
                 Debug.LogWarning("Can not play a disabled audio source");
                 return;
             }
-            playingFlag = true;
-            paused = false;
-            playStart = Time.unscaledTime;
             Record(clipValue, 1f, false);
         }
-
-        public void Stop()
-        {
-            playingFlag = false;
-            paused = false;
-            oneShotEnd = float.NegativeInfinity;
-        }
-
-        public void Pause() { paused = true; }
 
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 
@@ -123,24 +75,19 @@ namespace UnityEngine
                 Debug.LogWarning("Can not play a disabled audio source");
                 return;
             }
-            oneShotEnd = Math.Max(oneShotEnd, Time.unscaledTime + Duration(clip));
             Record(clip, volumeScale, true);
         }
 
-        private float Duration(AudioClip c) { return c.length / Math.Max(0.01f, Math.Abs(pitchValue)); }
-
         private void Record(AudioClip c, float volumeScale, bool oneShot)
         {
-            float v = muteValue ? 0f : volumeValue * volumeScale * (ignoreListenerVolumeValue ? 1f : AudioListener.volume);
-            played.Add(new PlayedSound(c.name, v, oneShot, loopValue && !oneShot, name, Time.unscaledTime));
+            float v = volumeValue * volumeScale * (ignoreListenerVolumeValue ? 1f : AudioListener.volume);
+            played.Add(new PlayedSound(c.name, v, oneShot, loopValue && !oneShot));
         }
 
         internal override void EngineEnable()
         {
             if (playOnAwakeValue && clipValue != null) Play();
         }
-
-        internal override void EngineDisable() { Stop(); }
     }
 
     public sealed class AudioClip : Object
@@ -164,19 +111,6 @@ namespace UnityEngine
 
     public enum AudioType
     {
-        UNKNOWN = 0,
-        ACC = 1,
-        AIFF = 2,
-        IT = 10,
-        MOD = 12,
-        MPEG = 13,
-        OGGVORBIS = 14,
-        S3M = 17,
-        WAV = 20,
-        XM = 21,
-        XMA = 22,
-        VAG = 23,
-        AUDIOQUEUE = 24
     }
 }
 
@@ -189,17 +123,13 @@ namespace UnityEngine.StandIn
         public readonly float volume;
         public readonly bool oneShot;
         public readonly bool loop;
-        public readonly string sourceName;
-        public readonly float time;
 
-        public PlayedSound(string clipName, float volume, bool oneShot, bool loop, string sourceName, float time)
+        public PlayedSound(string clipName, float volume, bool oneShot, bool loop)
         {
             this.clipName = clipName;
             this.volume = volume;
             this.oneShot = oneShot;
             this.loop = loop;
-            this.sourceName = sourceName;
-            this.time = time;
         }
 
         public override string ToString()

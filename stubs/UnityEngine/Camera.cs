@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Camera, Plane, GeometryUtility and Gizmos: a perspective camera that keeps its field
 // of view and clip planes (Camera.main is the first enabled camera tagged "MainCamera"), screen rays and
 // frustum planes computed from them; gizmos draw nothing.
-using System;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -31,19 +30,16 @@ namespace UnityEngine
         public float fieldOfView
         {
             get { return fieldOfViewValue; }
-            set { fieldOfViewValue = value; }
         }
 
         public float nearClipPlane
         {
             get { return nearClipPlaneValue; }
-            set { nearClipPlaneValue = value; }
         }
 
         public float farClipPlane
         {
             get { return farClipPlaneValue; }
-            set { farClipPlaneValue = value; }
         }
 
         /// <summary>Width over height: the screen's.</summary>
@@ -77,7 +73,6 @@ namespace UnityEngine
         }
 
         public Vector3 normal { get { return normalValue; } }
-        public float distance { get { return distanceValue; } }
 
         public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(normalValue, point) + distanceValue; }
     }
@@ -121,7 +116,7 @@ namespace UnityEngine
     /// <summary>Editor drawing aids: nothing is drawn.</summary>
     public static class Gizmos
     {
-        public static Color color { get; set; }
+        public static Color color { set { } }
 
         public static void DrawWireSphere(Vector3 center, float radius) { }
     }

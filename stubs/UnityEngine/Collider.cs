@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         private bool enabledValue = true;
         private bool isTriggerValue;
-        private PhysicMaterial materialValue;
 
         public bool enabled
         {
@@ -26,8 +25,7 @@ namespace UnityEngine
 
         public PhysicMaterial material
         {
-            get { return materialValue; }
-            set { materialValue = value; }
+            set { }
         }
 
         /// <summary>The Rigidbody on this object or the nearest parent that has one.</summary>
@@ -43,9 +41,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        /// <summary>The world-space box around the collider.</summary>
-        public Bounds bounds { get { return WorldShape().Bounds; } }
 
         internal abstract Shape WorldShape();
 
@@ -112,13 +107,6 @@ namespace UnityEngine
             set { heightValue = value; }
         }
 
-        /// <summary>The axis of the capsule: 0 X, 1 Y, 2 Z.</summary>
-        public int direction
-        {
-            get { return directionValue; }
-            set { directionValue = value; }
-        }
-
         internal override Shape WorldShape()
         {
             Transform t = transform;
@@ -135,12 +123,6 @@ namespace UnityEngine
     {
         private Vector3 centerValue = Vector3.zero;
         private Vector3 sizeValue = Vector3.one;
-
-        public Vector3 center
-        {
-            get { return centerValue; }
-            set { centerValue = value; }
-        }
 
         public Vector3 size
         {
@@ -162,10 +144,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A physic material: kept as set; there is no collision response to use it.</summary>
+    /// <summary>A physic material: there is no collision response to use it.</summary>
     public class PhysicMaterial : Object
     {
         public PhysicMaterial() { }
-        public PhysicMaterial(string name) { this.name = name; }
     }
 }

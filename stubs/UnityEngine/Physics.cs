@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.Physics, Ray, RaycastHit, Collision, ContactPoint and LayerMask: ray and sphere
+// Stand-in for UnityEngine.Physics, Ray, RaycastHit, Collision and ContactPoint: ray and sphere
 // queries over the enabled colliders of active objects (a ray that starts inside a collider does not hit it,
 // triggers are hit as by Unity's default), with layer masks by the objects' layers.
-using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
@@ -24,7 +23,6 @@ namespace UnityEngine
         public static Vector3 gravity
         {
             get { return gravityValue; }
-            set { gravityValue = value; }
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
@@ -35,11 +33,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -57,11 +50,10 @@ namespace UnityEngine
             {
                 if (!c.IsLive || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float distance;
-                Vector3 normal;
-                if (!c.WorldShape().Raycast(origin, dir, maxDistance, out distance, out normal)) continue;
+                if (!c.WorldShape().Raycast(origin, dir, maxDistance, out distance)) continue;
                 if (found && distance >= hitInfo.distance) continue;
                 found = true;
-                hitInfo = new RaycastHit(c, origin + dir * distance, normal, distance);
+                hitInfo = new RaycastHit(c, origin + dir * distance, distance);
             }
             return found;
         }
@@ -98,13 +90,11 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return originValue; }
-            set { originValue = value; }
         }
 
         public Vector3 direction
         {
             get { return directionValue; }
-            set { directionValue = value.normalized; }
         }
     }
 
@@ -112,32 +102,18 @@ namespace UnityEngine
     {
         private Collider colliderValue;
         private Vector3 pointValue;
-        private Vector3 normalValue;
         private float distanceValue;
 
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        internal RaycastHit(Collider collider, Vector3 point, float distance)
         {
             colliderValue = collider;
             pointValue = point;
-            normalValue = normal;
             distanceValue = distance;
         }
 
         public Collider collider { get { return colliderValue; } }
         public Vector3 point { get { return pointValue; } }
-        public Vector3 normal { get { return normalValue; } }
         public float distance { get { return distanceValue; } }
-
-        /// <summary>The hit Rigidbody's transform, or the collider's when it has none.</summary>
-        public Transform transform
-        {
-            get
-            {
-                if (colliderValue == null) return null;
-                Rigidbody rb = colliderValue.attachedRigidbody;
-                return rb != null ? rb.transform : colliderValue.transform;
-            }
-        }
     }
 
     /// <summary>What OnCollisionEnter is given: the other collider, its object, and where they touch.</summary>
@@ -153,16 +129,6 @@ namespace UnityEngine
         }
 
         public Collider collider { get { return colliderValue; } }
-        public GameObject gameObject { get { return colliderValue == null ? null : colliderValue.gameObject; } }
-
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody rb = colliderValue == null ? null : colliderValue.attachedRigidbody;
-                return rb != null ? rb.transform : (colliderValue == null ? null : colliderValue.transform);
-            }
-        }
 
         public ContactPoint[] contacts { get { return contactPoints; } }
     }
@@ -170,81 +136,12 @@ namespace UnityEngine
     public struct ContactPoint
     {
         private Vector3 pointValue;
-        private Vector3 normalValue;
 
-        internal ContactPoint(Vector3 point, Vector3 normal)
+        internal ContactPoint(Vector3 point)
         {
             pointValue = point;
-            normalValue = normal;
         }
 
         public Vector3 point { get { return pointValue; } }
-        public Vector3 normal { get { return normalValue; } }
-    }
-
-    /// <summary>Layer masks and the layer names: Unity's built-in ones, and those the host names (SetLayerName).</summary>
-    public struct LayerMask
-    {
-        private static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-        private static readonly string[] names = new string[32];
-        private int mask;
-
-        static LayerMask()
-        {
-            ResetNames();
-            Engine.ResetHooks.Add(ResetNames);
-        }
-
-        private static void ResetNames()
-        {
-            for (int i = 0; i < names.Length; i++) names[i] = i < builtIn.Length ? builtIn[i] : null;
-        }
-
-        public int value
-        {
-            get { return mask; }
-            set { mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.mask; }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask m;
-            m.mask = intVal;
-            return m;
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            for (int i = 0; i < names.Length; i++)
-            {
-                if (names[i] != null && names[i] == layerName) return i;
-            }
-            return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names.Length ? names[layer] ?? string.Empty : string.Empty;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int result = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0) result |= 1 << layer;
-            }
-            return result;
-        }
-
-        /// <summary>For the host: names a layer, as the project's tag manager would.</summary>
-        public static void SetLayerName(int layer, string layerName)
-        {
-            if (layer < 0 || layer >= names.Length) throw new ArgumentOutOfRangeException("layer");
-            names[layer] = layerName;
-        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer, LineRenderer and
-// TrailRenderer: they keep their state (enabled, materials, sprite, colour, line points) and draw nothing. As in
-// Unity, reading material or materials gives this renderer its own copies of the shared materials; the bounds
-// are the local bounds (a unit box unless the host sets localBounds) carried into world space.
+// TrailRenderer: they keep their state (enabled, materials, sprite, line points) and draw nothing. As in Unity,
+// reading material or materials gives this renderer its own copies of the shared materials; the bounds are the
+// local bounds (a unit box) carried into world space.
 using System;
 using UnityEngine.StandIn;
 
@@ -20,22 +20,6 @@ namespace UnityEngine
             set { enabledValue = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return sharedMaterialsValue.Length > 0 ? sharedMaterialsValue[0] : null; }
-            set
-            {
-                if (sharedMaterialsValue.Length == 0) sharedMaterialsValue = new Material[1];
-                sharedMaterialsValue[0] = value;
-            }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])sharedMaterialsValue.Clone(); }
-            set { sharedMaterialsValue = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
         /// <summary>This renderer's own copy of its first material (made on first use, as Unity does).</summary>
         public Material material
         {
@@ -45,11 +29,6 @@ namespace UnityEngine
                 MakeOwnMaterials();
                 return sharedMaterialsValue[0];
             }
-            set
-            {
-                sharedMaterial = value;
-                ownMaterials = true;
-            }
         }
 
         public Material[] materials
@@ -58,11 +37,6 @@ namespace UnityEngine
             {
                 MakeOwnMaterials();
                 return (Material[])sharedMaterialsValue.Clone();
-            }
-            set
-            {
-                sharedMaterials = value;
-                ownMaterials = true;
             }
         }
 
@@ -75,13 +49,6 @@ namespace UnityEngine
                 Material m = sharedMaterialsValue[i];
                 if (m != null) sharedMaterialsValue[i] = new Material(m) { name = m.name + " (Instance)" };
             }
-        }
-
-        /// <summary>The renderer's box in its own space; the host may set it to the model's size.</summary>
-        public Bounds localBounds
-        {
-            get { return localBoundsValue; }
-            set { localBoundsValue = value; }
         }
 
         /// <summary>The world-space box around the local bounds.</summary>
@@ -113,18 +80,10 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer, IDescribed
     {
         private Sprite spriteValue;
-        private Color colorValue = Color.white;
 
         public Sprite sprite
         {
-            get { return spriteValue; }
             set { spriteValue = value; }
-        }
-
-        public Color color
-        {
-            get { return colorValue; }
-            set { colorValue = value; }
         }
 
         /// <summary>The sprite's name in brackets, while the renderer is enabled.</summary>
@@ -134,25 +93,15 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         private Vector3[] positions = new Vector3[2];
-        private float startWidthValue = 1f;
-        private float endWidthValue = 1f;
-
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, Math.Max(0, value)); }
-        }
 
         public float startWidth
         {
-            get { return startWidthValue; }
-            set { startWidthValue = value; }
+            set { }
         }
 
         public float endWidth
         {
-            get { return endWidthValue; }
-            set { endWidthValue = value; }
+            set { }
         }
 
         public void SetPosition(int index, Vector3 position)
@@ -164,21 +113,10 @@ namespace UnityEngine
             }
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) { return index >= 0 && index < positions.Length ? positions[index] : Vector3.zero; }
     }
 
     public sealed class TrailRenderer : Renderer
     {
-        private float timeValue = 5f;
-
-        /// <summary>How long the trail lasts, in seconds.</summary>
-        public float time
-        {
-            get { return timeValue; }
-            set { timeValue = value; }
-        }
-
         /// <summary>Removes the trail's points (there are none to draw here).</summary>
         public void Clear() { }
     }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody, ForceMode and RigidbodyConstraints: a body that moves by its velocity each
-// fixed step (gravity unless kinematic, forces gathered by AddForce and applied at the step, drag, frozen axes).
-// There is no collision response: bodies pass through each other and only report the overlap.
+// fixed step (gravity unless kinematic, forces gathered by AddForce and applied at the step, angular drag, frozen
+// axes). There is no collision response: bodies pass through each other and only report the overlap.
 using System;
 using UnityEngine.StandIn;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         private float massValue = 1f;
-        private float dragValue;
         private const float angularDragValue = 0.05f;
         private bool useGravityValue = true;
         private bool isKinematicValue;
@@ -29,20 +28,12 @@ namespace UnityEngine
         /// <summary>Radians per second about each world axis.</summary>
         public Vector3 angularVelocity
         {
-            get { return angularVelocityValue; }
             set { angularVelocityValue = Freeze(value, 3); }
         }
 
         public float mass
         {
-            get { return massValue; }
             set { massValue = Math.Max(1E-07f, value); }
-        }
-
-        public float drag
-        {
-            get { return dragValue; }
-            set { dragValue = Math.Max(0f, value); }
         }
 
         public bool useGravity
@@ -59,7 +50,6 @@ namespace UnityEngine
 
         public RigidbodyConstraints constraints
         {
-            get { return constraintsValue; }
             set { constraintsValue = value; }
         }
 
@@ -76,8 +66,6 @@ namespace UnityEngine
             if (isKinematicValue) return;
             pendingAngular += Change(torque, ForceMode.Force);
         }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
 
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 
@@ -105,7 +93,7 @@ namespace UnityEngine
 
         internal bool IsLive { get { return !destroyed && !isAssetFlag && gameObject != null && gameObject.activeInHierarchy; } }
 
-        /// <summary>One fixed step: forces, gravity, drag, then the move.</summary>
+        /// <summary>One fixed step: forces, gravity, angular drag, then the move.</summary>
         internal void Integrate(float dt)
         {
             stepDisplacement = Vector3.zero;
@@ -116,7 +104,6 @@ namespace UnityEngine
             }
             Vector3 v = velocityValue + pendingVelocity;
             if (useGravityValue) v += Physics.gravity * dt;
-            v *= Mathf.Clamp01(1f - dragValue * dt);
             velocityValue = Freeze(v, 0);
             Vector3 w = (angularVelocityValue + pendingAngular) * Mathf.Clamp01(1f - angularDragValue * dt);
             w = Vector3.ClampMagnitude(w, 7f);
@@ -146,13 +133,6 @@ namespace UnityEngine
     {
         None = 0,
         FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezePosition = 14,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezePositionZ = 8
     }
 }

@@ -10,10 +10,8 @@ namespace UnityEngine
         private static float unscaledClock;
         private static float scale = 1f;
         internal static bool inFixedStep;
-        internal static float timeSinceLevelLoadStart;
 
         public static float fixedDeltaTime { get; set; } = 1f / 30f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -23,18 +21,13 @@ namespace UnityEngine
         }
 
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : scaledDelta; } }
-        public static float smoothDeltaTime { get { return scaledDelta; } }
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
         public static float time { get { return scaledTime; } }
-        public static float fixedTime { get { return scaledTime; } }
-        public static float unscaledTime { get { return unscaledClock; } }
         public static float realtimeSinceStartup { get { return unscaledClock; } }
-        public static float timeSinceLevelLoad { get { return scaledTime - timeSinceLevelLoadStart; } }
 
         internal static void ResetClock()
         {
-            scaledDelta = unscaledDelta = scaledTime = unscaledClock = timeSinceLevelLoadStart = 0f;
+            scaledDelta = unscaledDelta = scaledTime = unscaledClock = 0f;
             scale = 1f;
             frameCount = 0;
             fixedDeltaTime = 1f / 30f;

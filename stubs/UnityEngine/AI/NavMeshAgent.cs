@@ -19,19 +19,10 @@ namespace UnityEngine.AI
         [NonSerialized] private bool hasPathValue;
         [NonSerialized] private Vector3 destinationValue;
         [NonSerialized] private bool stopped;
-        [NonSerialized] private Vector3 velocityValue;
 
         public float speed
         {
-            get { return speedValue; }
             set { speedValue = value; }
-        }
-
-        /// <summary>Degrees per second.</summary>
-        public float angularSpeed
-        {
-            get { return angularSpeedValue; }
-            set { angularSpeedValue = value; }
         }
 
         public float stoppingDistance
@@ -42,21 +33,14 @@ namespace UnityEngine.AI
 
         public bool updateRotation
         {
-            get { return updateRotationValue; }
             set { updateRotationValue = value; }
         }
 
         public bool isOnNavMesh { get { return isActiveAndEnabled && !destroyed; } }
 
-        public bool isStopped
-        {
-            get { return stopped; }
-            set { stopped = value; }
-        }
+        public bool isStopped { get { return stopped; } }
 
         public bool hasPath { get { return hasPathValue; } }
-
-        public Vector3 velocity { get { return velocityValue; } }
 
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
 
@@ -83,9 +67,6 @@ namespace UnityEngine.AI
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
             if (!OnMesh("CalculatePath")) return false;
-            Vector3 start = transform.position;
-            path.corners = new[] { start, new Vector3(targetPosition.x, start.y, targetPosition.z) };
-            path.status = NavMeshPathStatus.PathComplete;
             return true;
         }
 
@@ -102,14 +83,6 @@ namespace UnityEngine.AI
         public void ResetPath()
         {
             hasPathValue = false;
-            velocityValue = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
         }
 
         private bool OnMesh(string what)
@@ -142,7 +115,6 @@ namespace UnityEngine.AI
 
         private void Move(float dt)
         {
-            velocityValue = Vector3.zero;
             if (!hasPathValue || stopped || dt <= 0f) return;
             Transform t = transform;
             Vector3 toGo = Flat(destinationValue - t.position);
@@ -159,7 +131,6 @@ namespace UnityEngine.AI
             {
                 t.position += direction * travel;
             }
-            velocityValue = direction * (travel / dt);
             if (updateRotationValue)
             {
                 t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(direction), angularSpeedValue * dt);
@@ -173,21 +144,11 @@ namespace UnityEngine.AI
 
     public sealed class NavMeshPath
     {
-        private Vector3[] cornersValue = new Vector3[0];
-
-        public Vector3[] corners
-        {
-            get { return cornersValue; }
-            internal set { cornersValue = value; }
-        }
-
-        public NavMeshPathStatus status { get; internal set; }
     }
 
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2
+        PathPartial = 1
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -23,10 +21,6 @@ namespace UnityEngine.Events
         {
             persistentCalls.Add(new KeyValuePair<Object, string>(target, methodName));
         }
-
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
-        public string GetPersistentMethodName(int index) { return persistentCalls[index].Value; }
-        public Object GetPersistentTarget(int index) { return persistentCalls[index].Key; }
 
         internal UnityEventBase CloneWith(Func<Object, Object> remap)
         {
@@ -78,15 +72,6 @@ namespace UnityEngine.Events
             }
             return fallback;
         }
-
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
-    }
-
-    public enum UnityEventCallState
-    {
-        Off = 0,
-        EditorAndRuntime = 1,
-        RuntimeOnly = 2
     }
 
     [Serializable]
@@ -111,29 +96,11 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
-        }
-    }
-
-    [Serializable]
-    public abstract class UnityEvent<T0, T1> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> call in listeners.ToArray()) call(arg0, arg1);
         }
     }
 }

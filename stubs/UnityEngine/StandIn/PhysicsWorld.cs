@@ -94,9 +94,8 @@ namespace UnityEngine.StandIn
                 {
                     Vector3 from = contact.first.shape.center;
                     Vector3 point = contact.second.shape.ClosestPoint(from);
-                    Vector3 normal = (from - point).normalized;
-                    Deliver(a, b, "OnCollisionEnter", new Collision(b, new[] { new ContactPoint(point, normal) }));
-                    Deliver(b, a, "OnCollisionEnter", new Collision(a, new[] { new ContactPoint(point, -normal) }));
+                    Deliver(a, b, "OnCollisionEnter", new Collision(b, new[] { new ContactPoint(point) }));
+                    Deliver(b, a, "OnCollisionEnter", new Collision(a, new[] { new ContactPoint(point) }));
                 }
             }
         }

@@ -35,9 +35,5 @@ namespace UnityEngine.StandIn
             items.RemoveAll(c => c.destroyed);
             return items.ToArray();
         }
-
-        public int Count { get { return items.Count; } }
-
-        public T this[int index] { get { return items[index]; } }
     }
 }

@@ -93,12 +93,6 @@ namespace UnityEngine.StandIn
             return IsSerializableType(t);
         }
 
-        private static bool IsPlainClass(Type t)
-        {
-            return !t.IsValueType && t != typeof(string) && !t.IsArray && !typeof(Object).IsAssignableFrom(t)
-                && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>));
-        }
-
         /// <summary>A new instance the way Unity's serializer makes one: the parameterless constructor if any.</summary>
         public static object Create(Type type)
         {

@@ -177,23 +177,19 @@ namespace UnityEngine.StandIn
         // ---- rays ----
 
         /// <summary>The first point where a ray (unit direction) enters the shape; a ray that starts inside does not hit it.</summary>
-        public bool Raycast(Vector3 origin, Vector3 dir, float maxDistance, out float distance, out Vector3 normal)
+        public bool Raycast(Vector3 origin, Vector3 dir, float maxDistance, out float distance)
         {
             distance = float.PositiveInfinity;
-            normal = Vector3.zero;
             if (Contains(origin)) return false;
-            if (isBox) return RayBox(origin, dir, maxDistance, out distance, out normal);
+            if (isBox) return RayBox(origin, dir, maxDistance, out distance);
             float t;
-            Vector3 n;
-            if (RaySphere(origin, dir, a, radius, out t, out n) && t < distance)
+            if (RaySphere(origin, dir, a, radius, out t) && t < distance)
             {
                 distance = t;
-                normal = n;
             }
-            if (RaySphere(origin, dir, b, radius, out t, out n) && t < distance)
+            if (RaySphere(origin, dir, b, radius, out t) && t < distance)
             {
                 distance = t;
-                normal = n;
             }
             Vector3 axis = b - a;
             float len = axis.magnitude;
@@ -216,7 +212,6 @@ namespace UnityEngine.StandIn
                         if (t >= 0f && along >= 0f && along <= len && t < distance)
                         {
                             distance = t;
-                            normal = (md + nd * t).normalized;
                         }
                     }
                 }
@@ -224,10 +219,9 @@ namespace UnityEngine.StandIn
             return distance <= maxDistance;
         }
 
-        private static bool RaySphere(Vector3 origin, Vector3 dir, Vector3 c, float r, out float t, out Vector3 normal)
+        private static bool RaySphere(Vector3 origin, Vector3 dir, Vector3 c, float r, out float t)
         {
             t = 0f;
-            normal = Vector3.zero;
             Vector3 m = origin - c;
             float b = Vector3.Dot(m, dir);
             float cc = Vector3.Dot(m, m) - r * r;
@@ -236,17 +230,14 @@ namespace UnityEngine.StandIn
             if (disc < 0f) return false;
             t = -b - (float)Math.Sqrt(disc);
             if (t < 0f) return false;
-            normal = r > 0f ? (origin + dir * t - c) / r : -dir;
             return true;
         }
 
-        private bool RayBox(Vector3 origin, Vector3 dir, float maxDistance, out float distance, out Vector3 normal)
+        private bool RayBox(Vector3 origin, Vector3 dir, float maxDistance, out float distance)
         {
             distance = float.PositiveInfinity;
-            normal = Vector3.zero;
             float tmin = 0f, tmax = maxDistance;
             int hitAxis = -1;
-            float hitSign = 0f;
             for (int i = 0; i < 3; i++)
             {
                 float o = origin[i], d = dir[i], lo = center[i] - extents[i], hi = center[i] + extents[i];
@@ -256,28 +247,22 @@ namespace UnityEngine.StandIn
                     continue;
                 }
                 float t1 = (lo - o) / d, t2 = (hi - o) / d;
-                float sign = -1f;
                 if (t1 > t2)
                 {
                     float tmp = t1;
                     t1 = t2;
                     t2 = tmp;
-                    sign = 1f;
                 }
                 if (t1 > tmin)
                 {
                     tmin = t1;
                     hitAxis = i;
-                    hitSign = sign;
                 }
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
             if (hitAxis < 0) return false;
             distance = tmin;
-            Vector3 n = Vector3.zero;
-            n[hitAxis] = hitSign;
-            normal = n;
             return true;
         }
     }
