@@ -39,11 +39,17 @@ namespace Host
 
         public static void Quit() { Engine.Quit(); }
 
+        /// <summary>The component of a kind on the active object at a path (null: none).</summary>
+        private static T Find<T>(string path) where T : Component
+        {
+            GameObject target = GameObject.Find(path);
+            return target == null ? null : target.GetComponent<T>();
+        }
+
         /// <summary>Taps the tk2d button at a path, as a finger would, and runs a frame.</summary>
         public static bool Click(string path)
         {
-            GameObject target = GameObject.Find(path);
-            tk2dUIItem button = target == null ? null : target.GetComponent<tk2dUIItem>();
+            tk2dUIItem button = Find<tk2dUIItem>(path);
             bool clicked = button != null && button.SimulateClick();
             Frames(1);
             return clicked;
@@ -52,8 +58,7 @@ namespace Host
         /// <summary>A finger swipes a tk2d item by dx pixels (positive: to the left) over ten frames, and lifts.</summary>
         public static bool Swipe(string path, float dx)
         {
-            GameObject target = GameObject.Find(path);
-            tk2dUIItem item = target == null ? null : target.GetComponent<tk2dUIItem>();
+            tk2dUIItem item = Find<tk2dUIItem>(path);
             Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
             if (item == null || !item.Press(new tk2dUITouch(start)))
             {
@@ -72,8 +77,7 @@ namespace Host
         /// <summary>A finger goes down on the tk2d button at a path and stays (hold), or is lifted (release); then a frame runs.</summary>
         public static bool Hold(string path, bool down)
         {
-            GameObject target = GameObject.Find(path);
-            tk2dUIItem button = target == null ? null : target.GetComponent<tk2dUIItem>();
+            tk2dUIItem button = Find<tk2dUIItem>(path);
             if (button == null || (down && !button.Press(new tk2dUITouch(new Vector2(Screen.width / 2f, Screen.height / 2f)))))
             {
                 return false;
@@ -89,8 +93,7 @@ namespace Host
         /// <summary>A finger drags the touch pad or joystick at a path by (dx, dy) over ten frames, and lifts.</summary>
         public static bool Drag(string path, float dx, float dy)
         {
-            GameObject target = GameObject.Find(path);
-            ETCBase control = target == null ? null : target.GetComponent<ETCBase>();
+            ETCBase control = Find<ETCBase>(path);
             if (control == null)
             {
                 return false;
@@ -108,8 +111,7 @@ namespace Host
         /// <summary>Drags a tk2d slider (scrollbar) to a value between 0 and 1, and runs a frame.</summary>
         public static bool Slide(string path, float value)
         {
-            GameObject target = GameObject.Find(path);
-            tk2dUIScrollbar slider = target == null ? null : target.GetComponent<tk2dUIScrollbar>();
+            tk2dUIScrollbar slider = Find<tk2dUIScrollbar>(path);
             if (slider == null)
             {
                 return false;

@@ -23,6 +23,7 @@ namespace AI
         private float nextWanderTime;
         private IBossSkill[] skills;
         private BossWeakSpot weakSpot;
+        private BossSummonAnimationController summonAnimation;
         private int nextSkill;
 
         private void Awake()
@@ -35,6 +36,7 @@ namespace AI
             nav = GetComponent<UnityEngine.AI.NavMeshAgent>();
             skills = GetComponents<IBossSkill>();
             weakSpot = GetComponentInChildren<BossWeakSpot>(true);
+            summonAnimation = GetComponent<BossSummonAnimationController>();
         }
 
         private void Update()
@@ -78,7 +80,6 @@ namespace AI
             attack.AttackTarget();
             IBossSkill skill = skills[nextSkill];
             nextSkill = (nextSkill + 1) % skills.Length;
-            BossSummonAnimationController summonAnimation = GetComponent<BossSummonAnimationController>();
             if (skill is SummonSkill && summonAnimation != null)
             {
                 summonAnimation.PlayAnimationAttacking();

@@ -50,9 +50,10 @@ public abstract class BaseItemBehavior : MonoBehaviour
             return;
         }
         handler.SaveData();
-        EquipedQuantity = handler.Data.ItemInventory.GetItemByType(type).Quantity;
+        int left = handler.Data.ItemInventory.GetItemByType(type).Quantity;
+        EquipedQuantity = left;
         ActivateItemEffect();
-        if (handler.Data.ItemInventory.GetItemByType(type).Quantity == 0 && button != null)
+        if (left == 0 && button != null)
         {
             DisableButton();
         }

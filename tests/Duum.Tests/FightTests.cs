@@ -1,4 +1,3 @@
-using System;
 using Host.Scenes;
 using System.IO;
 using System.Linq;
@@ -22,16 +21,6 @@ namespace Duum.Tests
         private int[] tutorialMessage;
 
         public void Handler(DuumMessage message) { tutorialMessage = message.data; }
-
-        /// <summary>Runs frames until the condition holds (at most the given seconds of game time).</summary>
-        private static void WaitUntil(Func<bool> condition, float seconds)
-        {
-            for (int i = 0; i < seconds * 30 && !condition(); i++)
-            {
-                GameHost.Frames(1);
-            }
-            Assert.True(condition(), "waited " + seconds + " s");
-        }
 
         private static WaveInfo One(int id, float hp = 1f) { return Wave((id, 1, 0, 0f, hp, 1f, 1f)); }
 

@@ -78,6 +78,16 @@ namespace Duum.Tests
             Player.rotation = Quaternion.LookRotation(enemy.transform.position + Vector3.up - Camera.main.transform.position);
         }
 
+        /// <summary>Runs frames until the condition holds (at most the given seconds of game time).</summary>
+        protected static void WaitUntil(System.Func<bool> condition, float seconds)
+        {
+            for (int i = 0; i < seconds * 30 && !condition(); i++)
+            {
+                GameHost.Frames(1);
+            }
+            Assert.True(condition(), "waited " + seconds + " s");
+        }
+
         /// <summary>Holds fire on an enemy, following it, until it dies or the time is up.</summary>
         protected static void FireAt(BaseEnemy enemy, float seconds)
         {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Duum.Tests
 {
     /// <summary>Issue 11: the tutorials, from a first launch, one phase after another as their messages come.</summary>
-    public class TutorialTests : GameTest
+    public class TutorialTests : LevelTest
     {
         private const string Popup = "UIGroup/Canvas/TutorialPopup/";
 
@@ -172,16 +172,13 @@ namespace Duum.Tests
             PastTheTutorialLevel();
             OnlyTutorials("TutorialPhase9");
             Click("MenuScene/ChapterView/ChapterContainer/Worlds/World1/Unlocked/BtnExplore");
-            LevelDataHandler.Instance.CurrentLevel.ListInfoWave = new[] { new WaveInfo { enemyIDs = new[] { 301 }, numbers = new[] { 1 }, spawningGates = new[] { 0 }, spawnTimeValues = new[] { 0f }, hpScales = new[] { 1f }, speedScales = new[] { 1f }, sizeScales = new[] { 1f } } };
+            LevelDataHandler.Instance.CurrentLevel.ListInfoWave = new[] { Wave((301, 1, 0, 0f, 1f, 1f, 1f)) };
             Click("MenuScene/ChapterView/LevelContainer/BtnPlay");
             GameHost.Frames(4);
             Click(Popup + "Background/Continue");
             GameController.Instance.Enemies[0].Damage = 0;
 
-            for (int i = 0; i < 900 && !Shown("TutorialPhase9_0(Clone)/Panel"); i++)
-            {
-                GameHost.Frames(1);
-            }
+            WaitUntil(() => Shown("TutorialPhase9_0(Clone)/Panel"), 30f);
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal(1, PlayerDataHandler.Instance.Data.ItemInventory.GetItemByType(ItemType.AttackBooster).Quantity);
             Step("TutorialPhase9_0");
