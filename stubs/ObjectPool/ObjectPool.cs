@@ -71,39 +71,30 @@ public sealed class ObjectPool : MonoBehaviour
     {
         ObjectPool pool = Instance;
         List<GameObject> list;
-        GameObject obj;
-        Transform trans;
-        if (pool.pooledObjects.TryGetValue(prefab, out list))
+        bool pooled = pool.pooledObjects.TryGetValue(prefab, out list);
+        GameObject obj = null;
+        while (pooled && obj == null && list.Count > 0)
         {
-            obj = null;
-            while (obj == null && list.Count > 0)
-            {
-                obj = list[0];
-                list.RemoveAt(0);
-            }
-            if (obj != null)
-            {
-                trans = obj.transform;
-                trans.parent = parent;
-                trans.localPosition = position;
-                trans.localRotation = rotation;
-                obj.SetActive(true);
-                pool.spawnedObjects[obj] = prefab;
-                return obj;
-            }
-            obj = (GameObject)Instantiate(prefab);
-            trans = obj.transform;
-            trans.parent = parent;
-            trans.localPosition = position;
-            trans.localRotation = rotation;
-            pool.spawnedObjects[obj] = prefab;
-            return obj;
+            obj = list[0];
+            list.RemoveAt(0);
         }
-        obj = (GameObject)Instantiate(prefab);
-        trans = obj.transform;
+        bool reused = obj != null;
+        if (!reused)
+        {
+            obj = (GameObject)Instantiate(prefab);
+        }
+        Transform trans = obj.transform;
         trans.parent = parent;
         trans.localPosition = position;
         trans.localRotation = rotation;
+        if (reused)
+        {
+            obj.SetActive(true);
+        }
+        if (pooled)
+        {
+            pool.spawnedObjects[obj] = prefab;
+        }
         return obj;
     }
 
