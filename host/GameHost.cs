@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using Host.Scenes;
@@ -23,10 +25,14 @@ namespace Host
         /// <summary>Where the more-game list is served on this machine (host option --more-game).</summary>
         public static string MoreGameFolder = "file://" + Path.Combine(AppContext.BaseDirectory, "MoreGame") + "/";
 
+        /// <summary>How many of the sounds played the sounds command has printed.</summary>
+        private static int soundsShown;
+
         /// <summary>Starts the game afresh on a data folder, at its first scene.</summary>
         public static void Start(string dataDir)
         {
             Engine.Reset(dataDir);
+            soundsShown = 0;
             WWW.Redirects[MoreGameAddress] = MoreGameFolder;
             SceneRegistry.RegisterAll();
             Assets.Register();
@@ -39,18 +45,88 @@ namespace Host
 
         public static void Quit() { Engine.Quit(); }
 
+        /// <summary>
+        /// The active object at a path, read as GameObject.Find reads it; a part "Name[N]" names the Nth (from 1) of
+        /// the active objects that share that name under one parent, as show prints them (null: none).
+        /// </summary>
+        public static GameObject Object(string path)
+        {
+            if (path.IndexOf('[') < 0)
+            {
+                return GameObject.Find(path);
+            }
+            string[] parts = path.Trim('/').Split('/');
+            List<Transform> open = new List<Transform>(Engine.Roots().Select(root => root.transform));
+            while (open.Count > 0)
+            {
+                Transform candidate = open[open.Count - 1];
+                open.RemoveAt(open.Count - 1);
+                if (!candidate.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                Transform t = candidate;
+                int i = parts.Length - 1;
+                while (i >= 0 && t != null && (parts[i].EndsWith("]") ? Label(t, true) : t.name) == parts[i])
+                {
+                    t = t.parent;
+                    i--;
+                }
+                if (i < 0 && (!path.StartsWith("/") || t == null))
+                {
+                    return candidate.gameObject;
+                }
+                for (int c = candidate.childCount - 1; c >= 0; c--)
+                {
+                    open.Add(candidate.GetChild(c));
+                }
+            }
+            return null;
+        }
+
+        /// <summary>An object's name, with its place among the active siblings of that name ("[N]") when it shares it, or always if asked.</summary>
+        private static string Label(Transform t, bool numbered)
+        {
+            IEnumerable<Transform> siblings = t.parent == null ? Engine.Roots().Select(root => root.transform) : Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild);
+            List<Transform> namesakes = siblings.Where(s => s.name == t.name && s.gameObject.activeInHierarchy).ToList();
+            return numbered || namesakes.Count > 1 ? t.name + "[" + (namesakes.IndexOf(t) + 1) + "]" : t.name;
+        }
+
         /// <summary>The component of a kind on the active object at a path (null: none).</summary>
         private static T Find<T>(string path) where T : Component
         {
-            GameObject target = GameObject.Find(path);
+            GameObject target = Object(path);
             return target == null ? null : target.GetComponent<T>();
+        }
+
+        /// <summary>Runs the player's input; an exception thrown by a handler is logged, as Unity logs it, and the game goes on.</summary>
+        private static bool Safely(Func<bool> input)
+        {
+            try
+            {
+                return input();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                return true;
+            }
+        }
+
+        private static void Safely(Action input)
+        {
+            Safely(() =>
+            {
+                input();
+                return true;
+            });
         }
 
         /// <summary>Taps the tk2d button at a path, as a finger would, and runs a frame.</summary>
         public static bool Click(string path)
         {
             tk2dUIItem button = Find<tk2dUIItem>(path);
-            bool clicked = button != null && button.SimulateClick();
+            bool clicked = button != null && Safely(button.SimulateClick);
             Frames(1);
             return clicked;
         }
@@ -60,7 +136,7 @@ namespace Host
         {
             tk2dUIItem item = Find<tk2dUIItem>(path);
             Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
-            if (item == null || !item.Press(new tk2dUITouch(start)))
+            if (item == null || !Safely(() => item.Press(new tk2dUITouch(start))))
             {
                 return false;
             }
@@ -69,7 +145,7 @@ namespace Host
                 item.UpdateTouch(new tk2dUITouch(start - new Vector2(dx * i / 10f, 0f)));
                 Frames(1);
             }
-            item.Release();
+            Safely(item.Release);
             Frames(1);
             return true;
         }
@@ -78,13 +154,13 @@ namespace Host
         public static bool Hold(string path, bool down)
         {
             tk2dUIItem button = Find<tk2dUIItem>(path);
-            if (button == null || (down && !button.Press(new tk2dUITouch(new Vector2(Screen.width / 2f, Screen.height / 2f)))))
+            if (button == null || (down && !Safely(() => button.Press(new tk2dUITouch(new Vector2(Screen.width / 2f, Screen.height / 2f))))))
             {
                 return false;
             }
             if (!down)
             {
-                button.Release();
+                Safely(button.Release);
             }
             Frames(1);
             return true;
@@ -100,10 +176,10 @@ namespace Host
             }
             for (int i = 0; i < 10; i++)
             {
-                control.SimulateDrag(new Vector2(dx / 10f, dy / 10f));
+                Safely(() => control.SimulateDrag(new Vector2(dx / 10f, dy / 10f)));
                 Frames(1);
             }
-            control.SimulateRelease();
+            Safely(control.SimulateRelease);
             Frames(1);
             return true;
         }
@@ -116,7 +192,7 @@ namespace Host
             {
                 return false;
             }
-            slider.Value = value;
+            Safely(() => slider.Value = value);
             Frames(1);
             return true;
         }
@@ -142,7 +218,7 @@ namespace Host
             }
             else
             {
-                GameObject target = GameObject.Find(path);
+                GameObject target = Object(path);
                 if (target == null)
                 {
                     return "no active object at " + path + Environment.NewLine;
@@ -158,7 +234,7 @@ namespace Host
             {
                 return;
             }
-            sb.Append(new string(' ', depth * 2)).Append(t.name);
+            sb.Append(new string(' ', depth * 2)).Append(Label(t, false));
             foreach (Component c in t.GetComponents<Component>())
             {
                 IDescribed described = c as IDescribed;
@@ -177,6 +253,18 @@ namespace Host
             {
                 ShowTree(t.GetChild(i), depth + 1, sb);
             }
+        }
+
+        /// <summary>The sounds played since the last look, one a line: the clip and the volume heard.</summary>
+        public static string Sounds()
+        {
+            StringBuilder sb = new StringBuilder();
+            List<PlayedSound> played = AudioSource.PlayedSounds;
+            for (soundsShown = Math.Min(soundsShown, played.Count); soundsShown < played.Count; soundsShown++)
+            {
+                sb.Append("sound ").AppendLine(played[soundsShown].ToString());
+            }
+            return sb.ToString();
         }
 
         /// <summary>Carries out one command line; false once the game has quit.</summary>
@@ -232,6 +320,9 @@ namespace Host
                     break;
                 case "show":
                     output.Write(Show(argument));
+                    break;
+                case "sounds":
+                    output.Write(Sounds());
                     break;
                 case "quit":
                     Quit();

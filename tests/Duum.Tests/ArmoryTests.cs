@@ -31,11 +31,12 @@ namespace Duum.Tests
             return Cells().Single(c => c.GetGunCollectedData().GunId == gunId);
         }
 
-        /// <summary>A finger taps the cell of a gun in the list.</summary>
-        private static void Tap(int gunId)
+        /// <summary>A finger taps the cell of a gun in the list: its row (from 1) and its place in the row.</summary>
+        private static void Tap(int row, int cell, string name)
         {
-            Assert.True(Cell(gunId).GetComponent<tk2dUIItem>().SimulateClick());
-            GameHost.Frames(1);
+            string path = "Armory/Inventory/GunList/Scroll/GunInventoryRow(Clone)[" + row + "]/Gun" + cell;
+            Assert.Equal(name, TextAt(path + "/Name"));
+            Click(path);
         }
 
         [Fact]
@@ -55,7 +56,7 @@ namespace Duum.Tests
             Assert.False(Cell(111).objLock.activeSelf);
             Assert.Equal("Desert Pistol", TextAt(Selected + "Name"));
 
-            Tap(311);
+            Tap(1, 1, "Rocket Launcher");
             Assert.Equal("Rocket Launcher", TextAt(Selected + "Name"));
             Assert.False(Cell(311).objNew.activeSelf);
             Assert.Equal("x" + new GunCollectedData(311).Magazine, TextAt(Selected + "Stats/Clip/Magazine"));
@@ -71,14 +72,14 @@ namespace Duum.Tests
             Win(0, 1);
             GunInventoryTools.AddGun(121);
             Armory();
-            Tap(121);
+            Tap(1, 1, "Viper Rifle");
             Click(Selected + "BtnEquip");
             Assert.Equal(new[] { 212, 121 }, GunInventoryTools.GetAllEquippedGunIds());
             Assert.True(Cell(121).objEquipped.activeSelf);
             Assert.False(Cell(111).objEquipped.activeSelf);
             Assert.True(Shown(Selected + "Equipped"));
 
-            Tap(131);
+            Tap(4, 1, "Reaper Rifle");
             Assert.False(Shown(Selected + "BtnEquip"));
             Assert.True(Shown(Selected + "Locked"));
             Object.FindObjectOfType<InventoryGunButtonView>().OnClickEquip();
@@ -106,13 +107,13 @@ namespace Duum.Tests
 
             Click("Armory/Character/ItemSlot1");
             Assert.Equal("GoldenCall x2", TextAt("Armory/Character/ItemList/Scroll/ItemInventoryRow(Clone)/Item3/Name"));
-            Object.FindObjectOfType<ItemInventoryView>().ActivateTutorialMode(ItemType.GoldenCall);
+            Click("Armory/Character/ItemList/Scroll/ItemInventoryRow(Clone)/Item3");
             Click("Armory/Character/ItemList/BtnEquip");
             Assert.Equal("[GoldenCall]", At<tk2dSprite>("Armory/Character/ItemSlot1/Icon").Describe());
             Assert.Equal("2", TextAt("Armory/Character/ItemSlot1/Quantity"));
 
             Click("Armory/Character/ItemSlot2");
-            Object.FindObjectOfType<ItemInventoryView>().ActivateTutorialMode(ItemType.GoldenCall);
+            Click("Armory/Character/ItemList/Scroll/ItemInventoryRow(Clone)/Item3");
             Click("Armory/Character/ItemList/BtnEquip");
             Assert.Equal(new[] { ItemType.Heal, ItemType.GoldenCall }, PlayerDataHandler.Instance.Data.ItemInventory.GetEquippedItemTypes());
             Assert.Equal("[Heal]", At<tk2dSprite>("Armory/Character/ItemSlot1/Icon").Describe());
@@ -141,7 +142,7 @@ namespace Duum.Tests
                 GunInventoryTools.UpgradeGun(111);
             }
             Armory();
-            Tap(111);
+            Tap(1, 1, "Scout Rifle");
 
             GunCollectedData gun = GunInventoryTools.GetGun(111);
             GunMaxValue max = GlobalData.GunDataHandler.Instance.Config.GetGunMaxValue(gun.Type);

@@ -80,14 +80,14 @@ namespace Duum.Tests
 
         protected static T At<T>(string path)
         {
-            GameObject go = GameObject.Find(path);
+            GameObject go = GameHost.Object(path);
             Assert.True(go != null, "no active object at " + path);
             return go.GetComponent<T>();
         }
 
         protected static string TextAt(string path) { return At<tk2dTextMesh>(path).text; }
 
-        protected static bool Shown(string path) { return GameObject.Find(path) != null; }
+        protected static bool Shown(string path) { return GameHost.Object(path) != null; }
 
         protected static void Click(string path) { Assert.True(GameHost.Click(path), "no button at " + path); }
 

@@ -240,10 +240,14 @@ namespace Duum.Tests
             Fire(true);
             Fire(false);
 
-            UnityEngine.StandIn.PlayedSound music = AudioSource.PlayedSounds.Last(s => s.loop);
-            Assert.Equal(("music_battle", 0.4f), (music.clipName, music.volume));
-            UnityEngine.StandIn.PlayedSound shot = AudioSource.PlayedSounds.Last();
-            Assert.Equal(("fire", 0.5f, true), (shot.clipName, shot.volume, shot.oneShot));
+            StringWriter output = new StringWriter();
+            GameHost.Execute("sounds", output);
+            string[] sounds = output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+            Assert.Contains("sound music_battle @0.4", sounds);
+            Assert.Equal("sound fire @0.5 (one shot)", sounds.Last());
+            output = new StringWriter();
+            GameHost.Execute("sounds", output);
+            Assert.Equal(string.Empty, output.ToString());
         }
 
         [Fact]

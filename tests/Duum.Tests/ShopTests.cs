@@ -11,7 +11,7 @@ namespace Duum.Tests
     /// <summary>Issue 5: the shop, gold and purchases.</summary>
     public class ShopTests : GameTest
     {
-        private const string GunRow1 = "Shop/GunTab/Scroll/ShopRow(Clone)/";
+        private const string GunRow1 = "Shop/GunTab/Scroll/ShopRow(Clone)[1]/";
 
         private void ShopWith(int gold)
         {
@@ -59,7 +59,7 @@ namespace Duum.Tests
         {
             ShopWith(10000);
             Click("Shop/Tabs/TabGun");
-            ShopHelper.BuyProductByGold(201);
+            Click(GunRow1 + "Product1/Base/GoldPrice/btn-buy-gold");
             Assert.Equal(5000, GoldHelper.GetCurrentGold());
             GunCollectedData gun = PlayerDataHandler.Instance.Data.GunInventory.GetGunById(121);
             Assert.True(gun.IsNew);
@@ -88,6 +88,7 @@ namespace Duum.Tests
             Click("Shop/Tabs/TabGun");
             Assert.Equal("Viper Rifle", TextAt(GunRow1 + "Product1/Base/Name"));
 
+            Assert.DoesNotContain("Scout Rifle", GameHost.Show("Shop/GunTab"));
             ShopHelper.BuyProductByGold(203);
             Assert.Equal(50000, GoldHelper.GetCurrentGold());
             Assert.Equal("This gun is already at max level!", TextAt("ErrorPopup(Clone)/Text"));
@@ -99,24 +100,25 @@ namespace Duum.Tests
         [Fact]
         public void ItemsAreBoughtOneOrManyWithinTheGoldThePlayerHas()
         {
-            ShopWith(1000);
+            ShopWith(2000);
             Click("Shop/Tabs/TabItem");
-            Click("Shop/ItemTab/Scroll/ShopRow(Clone)/Product2/Base/GoldPrice/btn-buy-gold");
+            Assert.Contains("    ShopRow(Clone)[2]" + System.Environment.NewLine, GameHost.Show("Shop/ItemTab"));
+            Click("Shop/ItemTab/Scroll/ShopRow(Clone)[2]/Product1/Base/GoldPrice/btn-buy-gold");
             const string Panel = "Shop/MultipleBuyPanel/Container/";
-            Assert.Equal("Heal", TextAt(Panel + "Name"));
+            Assert.Equal("Golden Call", TextAt(Panel + "Name"));
             Click(Panel + "BtnPlus10");
             Assert.Equal("3", TextAt(Panel + "Quantity"));
-            Assert.Equal("900", TextAt(Panel + "Gold"));
+            Assert.Equal("1,800", TextAt(Panel + "Gold"));
             Click(Panel + "BtnMinus1");
             Click(Panel + "BtnConfirmBuy");
 
             Assert.False(Shown(Panel));
-            Assert.Equal(2, Items.GetItemByType(ItemType.Heal).Quantity);
-            Assert.Equal(400, GoldHelper.GetCurrentGold());
-            Assert.Equal("400", TextAt("Shop/GoldBar/Amount"));
+            Assert.Equal(2, Items.GetItemByType(ItemType.GoldenCall).Quantity);
+            Assert.Equal(800, GoldHelper.GetCurrentGold());
+            Assert.Equal("800", TextAt("Shop/GoldBar/Amount"));
             GameHost.Quit();
             Launch();
-            Assert.Equal(2, Items.GetItemByType(ItemType.Heal).Quantity);
+            Assert.Equal(2, Items.GetItemByType(ItemType.GoldenCall).Quantity);
         }
 
         [Fact]
@@ -141,10 +143,10 @@ namespace Duum.Tests
         {
             ShopWith(0);
             Click("Shop/Tabs/TabGold");
-            Click("Shop/GoldTab/Scroll/ShopRow(Clone)/Product1/Base/CashPrice/btn-buy-cash");
+            Click("Shop/GoldTab/Scroll/ShopRow(Clone)[2]/Product2/Base/CashPrice/btn-buy-cash");
 
             Assert.True(Shown("Shop/ShopController/BuyFailPopup"));
-            Assert.Equal("Product 5,000 Gold purchase Failed", TextAt("Shop/ShopController/BuyFailPopup/Text"));
+            Assert.Equal("Product 120,000 Gold purchase Failed", TextAt("Shop/ShopController/BuyFailPopup/Text"));
             Assert.Equal(0, GoldHelper.GetCurrentGold());
             Assert.Equal(0f, PlayerDataHandler.Instance.Data.EventProgress.RechargeEvent.TotalRecharge);
             Click("Shop/ShopController/BuyFailPopup/BtnClose");
