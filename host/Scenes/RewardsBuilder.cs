@@ -152,9 +152,9 @@ namespace Host.Scenes
             Inspector.Set(popup, "packBg", Ui.Sprite(full.transform, "Background", ""));
             Inspector.Set(popup, "packIcon", Ui.Sprite(full.transform, "Icon", ""));
             Inspector.Set(popup, "closeBtn", Ui.Button(full.transform, "BtnClose", "x", null, null));
-            Inspector.Set(popup, "buyBtn", Ui.Button(popup.transform, "BtnBuy", "", null, null));
+            Inspector.Set(popup, "buyBtn", Ui.Button(full.transform, "BtnBuy", "", null, null));
             Inspector.Set(popup, "openBtn", Ui.Button(simple.transform, "BtnOpen", "Offer", null, null));
-            Inspector.Set(popup, "timeText", Ui.Text(popup.transform, "Time", ""));
+            Inspector.Set(popup, "timeText", Ui.Text(full.transform, "Time", ""));
             Inspector.Set(popup, "congratContainer", Ui.Go(popup.transform, "Congrat", false));
             Ui.Text(popup.transform.Find("Congrat"), "Text", "Thank you for your purchase!");
             Inspector.Set(popup, "congratDuration", 1f);

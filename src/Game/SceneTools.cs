@@ -15,7 +15,10 @@ public static class SceneTools
 
     public static void LoadScene(string sceneName)
     {
-        RememberCurrentScene();
+        if (sceneName != SceneManager.GetActiveScene().name)
+        {
+            RememberCurrentScene();
+        }
         LoadingScene.nameNextScene = sceneName;
         SceneManager.LoadScene(LOADING_SCENE);
     }

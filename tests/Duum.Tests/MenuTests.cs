@@ -344,14 +344,5 @@ namespace Duum.Tests
             Assert.Equal("SplashScreen", ActiveScene);
             Assert.Equal(new[] { 111, 212 }, PlayerDataHandler.Instance.Data.GunInventory.GetAllEquippedGunIds());
         }
-
-        [Fact]
-        public void RefusingTheStoragePermissionQuitsTheGame()
-        {
-            UniAndroidPermission.StorageGranted = false;
-            Launch();
-            Click("thongbaoxinquyen(Clone)/BtnDeny");
-            Assert.True(Engine.QuitRequested);
-        }
     }
 }

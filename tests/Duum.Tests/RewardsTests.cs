@@ -141,18 +141,18 @@ namespace Duum.Tests
         {
             MenuAt(104);
             Assert.Equal("[offer_starter]", At<tk2dSprite>("MenuScene/SpecialOfferPopup/Full/Background").Describe());
-            Assert.Equal("$1.99", TextAt("MenuScene/SpecialOfferPopup/BtnBuy/Text"));
+            Assert.Equal("$1.99", TextAt("MenuScene/SpecialOfferPopup/Full/BtnBuy/Text"));
             float remaining = SpecialOfferController.Instance.GetRemainingTime();
             Assert.InRange(remaining, 23 * 3600, 24 * 3600);
             GameHost.Frames(2);
-            Assert.StartsWith("23:", TextAt("MenuScene/SpecialOfferPopup/Time"));
+            Assert.StartsWith("23:", TextAt("MenuScene/SpecialOfferPopup/Full/Time"));
 
-            Click("MenuScene/SpecialOfferPopup/BtnBuy");
+            Click("MenuScene/SpecialOfferPopup/Full/BtnBuy");
             Assert.Equal(0, Gold);
             Assert.Equal(1, SpecialOfferController.Instance.CurrentPackId);
 
             Store.AnswerPaidForTest("special.offer.starter");
-            Click("MenuScene/SpecialOfferPopup/BtnBuy");
+            Click("MenuScene/SpecialOfferPopup/Full/BtnBuy");
             Assert.Equal(5000, Gold);
             Assert.False(SpecialOfferController.Instance.HasCurrentPack);
             Assert.True(Shown("MenuScene/SpecialOfferPopup/Congrat"));

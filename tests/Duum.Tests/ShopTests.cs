@@ -136,6 +136,17 @@ namespace Duum.Tests
             Assert.Equal("Shop", ActiveScene);
             Assert.True(Shown("Shop/GoldTab"));
             Assert.False(Shown("Shop/GunTab"));
+            Click("Shop/BtnBack");
+            GameHost.Frames(3);
+            Assert.Equal("MenuScreen", ActiveScene);
+
+            Click("MenuScene/BtnShop");
+            GameHost.Frames(3);
+            Click("Shop/GoldBar/BtnAddGold");
+            GameHost.Frames(3);
+            Click("Shop/BtnBack");
+            GameHost.Frames(3);
+            Assert.Equal("MenuScreen", ActiveScene);
         }
 
         [Fact]

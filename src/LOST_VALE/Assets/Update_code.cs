@@ -561,10 +561,6 @@ public class TutorialPopupController : MonoBehaviour
 
 	public void ShowTutorial()
 	{
-        QuanLyScene.Instance.addInfoAction(this.gameObject, "Continue");
-
-        QuanLyScene.Instance.isTutActive = true;
-        
         var levelID = SingletonMonoBehaviour<LevelDataHandler>.Instance.CurrentLevel.ID;
         var state = SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.PlayerProgress
             .GetNewestLevel(levelID / 100).State;
@@ -574,6 +570,10 @@ public class TutorialPopupController : MonoBehaviour
             return;
         }
 
+        QuanLyScene.Instance.addInfoAction(this.gameObject, "Continue");
+
+        QuanLyScene.Instance.isTutActive = true;
+        
         gameObject.SetActive(true);
 		mainUI.gameObject.SetActive(false);
 

@@ -23,8 +23,13 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 	public PlayerData Data { get { return playerData; } }
 
     private System.Action OnAllow, OnDeny;
+	private bool isDataLoaded;
 	public void SaveData()
 	{
+		if (!isDataLoaded)
+		{
+			return;
+		}
 		GlobalData.Serializer.Serialize(playerData, GetSaveFileName());
 
 		Debug.Log("PlayerDataHandler: Current data is saved into file " + GetSaveFileName());
@@ -161,6 +166,7 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 
 
 		LoadData();
+		isDataLoaded = true;
 		this.GetComponent<GlobalData.DataLoadingTracker>().SetDataLoadedSuccessfully();
 	}
 

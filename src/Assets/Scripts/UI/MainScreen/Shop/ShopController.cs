@@ -16,6 +16,13 @@ public class ShopController : MonoBehaviour
         inAppPurchaseMain.d_OpenBuyCompletePopUp = OpenBuyCompletePopUp;
     }
 
+    private void OnDestroy()
+    {
+        inAppPurchaseMain.a_OpenConnectFailPopUp = null;
+        inAppPurchaseMain.d_OpenBuyFailPopUp = null;
+        inAppPurchaseMain.d_OpenBuyCompletePopUp = null;
+    }
+
     public void BackToMainMenu()
     {
         SceneTools.LoadScene("MenuScreen");

@@ -102,7 +102,7 @@ public class SpecialOfferPopup : View
 
             remainTime = ApplicationCore.Singletons.SingletonMonoBehaviour<SpecialOffer.SpecialOfferController>.Instance.GetRemainingTime();
 
-            buyBtn.GetComponentInChildren<tk2dTextMesh>().text = InAppPurchaseMain.Instance.GetPriceStr(currentPack.sku);
+            buyBtn.GetComponentInChildren<tk2dTextMesh>(true).text = InAppPurchaseMain.Instance.GetPriceStr(currentPack.sku);
         }
         else
         {
@@ -124,13 +124,14 @@ public class SpecialOfferPopup : View
     void DisplayTime()
     {
         var time = TimeSpan.FromSeconds(remainTime);
-        timeText.text = string.Format("{0:d2}:{1:d2}:{2:d2}", time.Hours, time.Minutes, time.Seconds);
+        timeText.text = string.Format("{0:d2}:{1:d2}:{2:d2}", (int)time.TotalHours, time.Minutes, time.Seconds);
     }
 
     void Deactivate()
     {
         fullPackContainer.SetActive(false);
         simplePackContainer.SetActive(false);
+        QuanLyScene.Instance.removeInfoAction(this.gameObject);
     }
 
     IEnumerator PlayCongrat()
@@ -179,6 +180,7 @@ public class SpecialOfferPopup : View
     {
         fullPackContainer.SetActive(false);
         simplePackContainer.SetActive(true);
+        QuanLyScene.Instance.removeInfoAction(this.gameObject);
     }
 
     void Buy()
