@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        testShow = CurrentLevelData;
+        testShow = IsEndless ? new LevelData() : CurrentLevelData;
         death_count = 0;
     }
 

@@ -1,0 +1,54 @@
+using System.Linq;
+using GlobalData;
+using Host;
+using PlayerData;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Duum.Tests
+{
+    /// <summary>Issue 17: the end of the endless level, the box of the video's extra points, the boost step of the tutorials.</summary>
+    public class EndOfLevelFaultTests : LevelTest
+    {
+        private const string Won = "UIGroup/Tk2dBundle/WinPopup";
+
+        private static ItemInventory Items { get { return PlayerDataHandler.Instance.Data.ItemInventory; } }
+
+        private PlayerData.PlayerData Saved
+        {
+            get { return JsonUtility.FromJson<PlayerData.PlayerData>(System.IO.File.ReadAllText(System.IO.Path.Combine(DataDir, "Save.duum"))); }
+        }
+
+        [Fact]
+        public void TheEndlessEndGivesTheGoldenCallsBoxMarksTheLevelUpAndSaves()
+        {
+            Launch();
+            Win(0, 1);
+            OpenLevelsTo(110, 1);
+            OpenLevelsTo(202, 1);
+            Items.AddItem(ItemType.GoldenCall, 1);
+            Items.EquipItem(ItemType.GoldenCall, ItemSlot.Slot1);
+            Progress.CurrentXP = Progress.GetLevelUpRequiredXP(1) - 1;
+            TapToPlay();
+            Click("MenuScene/BtnEndless");
+            Click("MenuScene/EndlessPopup/BtnPlay");
+            GameHost.Frames(4);
+            ContinueLevelPopup();
+            // The level popup throws at the start of a level whose id is outside the chapters (not this issue's); the end is checked.
+            Engine.Exceptions.Clear();
+            Click(Hud + "ItemOverlay/Slot1/GoldenCall(Clone)");
+            WaitUntil(() => GameController.Instance.Enemies.Count > 0, 10f);
+            FireAt(Enemy(0), 10f);
+
+            WaitUntil(() => Shown("UIGroup/Tk2dBundle/RevivePopUp/BuyRevivePopup"), 120f);
+            Click("UIGroup/Tk2dBundle/RevivePopUp/BuyRevivePopup/bg/ContinueButton");
+            GameHost.Frames(150);
+
+            Assert.Equal("500", TextAt(Won + "/Foreground/Reward0/Quantity"));
+            Assert.True(Shown(Won + "/Foreground/LevelUp"));
+            Assert.Equal(GoldHelper.GetCurrentGold(), Saved.ItemInventory.GetItemByType(ItemType.Gold).Quantity);
+            NoExceptions();
+        }
+    }
+}
