@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -48,6 +49,16 @@ public class PopupXendReward : MonoBehaviour
             new BoxElement { id = (int)ItemType.EveryThing, quantity = masteryPoint * (multiply - 1) },
             new BoxElement { id = (int)ItemType.Gold, quantity = gold * (multiply - 1) }
         });
+        StartCoroutine(NextAfterBox());
+    }
+
+    /// <summary>A box that the extra points open shows first; the end popup's choice comes when it is closed.</summary>
+    private IEnumerator NextAfterBox()
+    {
+        while (FindObjectOfType<OpenBoxPopup>() != null)
+        {
+            yield return null;
+        }
         Next();
     }
 

@@ -50,5 +50,29 @@ namespace Duum.Tests
             Assert.Equal(GoldHelper.GetCurrentGold(), Saved.ItemInventory.GetItemByType(ItemType.Gold).Quantity);
             NoExceptions();
         }
+
+        [Fact]
+        public void ABoxThatTheVideosExtraPointsEarnOpensBeforeTheNextScene()
+        {
+            Menu();
+            PlayerPrefs.SetInt("firstTangGold", 1);
+            // The win's points stay under the first box; the video's extra points reach it.
+            Progress.UpdateMasteryPoint(700);
+            Play(Wave((101, 1, 0, 0f, 1f, 1f, 1f)));
+            FireAt(Enemy(0), 10f);
+            GameHost.Frames(60);
+            Assert.False(Shown("OpenBoxPopup(Clone)"));
+
+            Click(Won + "/Foreground/Buttons/BtnNext");
+            Click(Won + "/PopupXEndReward/BtnWatch");
+            GameHost.Frames(60);
+            Assert.Equal((1, true), (Progress.CurrentBox, Shown("OpenBoxPopup(Clone)")));
+            Assert.NotEqual("MenuScreen", ActiveScene);
+            Click("OpenBoxPopup(Clone)/Buttons/BtnNext");
+            GameHost.Frames(4);
+
+            Assert.Equal(("MenuScreen", true), (ActiveScene, Shown("ReceiveRewardPopup(Clone)")));
+            NoExceptions();
+        }
     }
 }
