@@ -74,5 +74,34 @@ namespace Duum.Tests
             Assert.Equal(("MenuScreen", true), (ActiveScene, Shown("ReceiveRewardPopup(Clone)")));
             NoExceptions();
         }
+
+        [Fact]
+        public void APlayerWhoFollowedTheTutorialsMeetsTheBoostStepInLevel105WithTheBoosterInSlot1()
+        {
+            Launch();
+            Tutorial boost = Object.FindObjectOfType<TutorialController>().registerTutorials.Single(t => t.name == "TutorialPhase9");
+            boost.isCompleted = false;
+            boost.Register();
+            Win(0, 1);
+            OpenLevelsTo(105, 1);
+            TapToPlay();
+            Play();
+
+            for (int i = 0; i < 40 && !Shown("TutorialPhase9_0(Clone)/Panel"); i++)
+            {
+                if (GameController.Instance.Enemies.Count > 0)
+                {
+                    FireAt(GameController.Instance.Enemies.OrderBy(e => Vector3.Distance(e.transform.position, Player.position)).First(), 1f);
+                }
+                GameHost.Frames(1);
+            }
+            Assert.Equal((0f, ItemType.AttackBooster), (Time.timeScale, Items.GetEquippedItemBySlot(ItemSlot.Slot1)));
+            Click("TutorialPhase9_0(Clone)/Panel/Mask");
+            GameHost.Frames(3);
+
+            Assert.Equal((1f, true), (Time.timeScale, boost.isCompleted));
+            Assert.Equal(40f, Object.FindObjectOfType<Guns.GunList>().weaponLists[0].AttackPower);
+            NoExceptions();
+        }
     }
 }
