@@ -3,7 +3,6 @@ using GlobalData;
 using Host;
 using PlayerData;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Duum.Tests
@@ -34,9 +33,6 @@ namespace Duum.Tests
             Click("MenuScene/BtnEndless");
             Click("MenuScene/EndlessPopup/BtnPlay");
             GameHost.Frames(4);
-            ContinueLevelPopup();
-            // The level popup throws at the start of a level whose id is outside the chapters (not this issue's); the end is checked.
-            Engine.Exceptions.Clear();
             Click(Hud + "ItemOverlay/Slot1/GoldenCall(Clone)");
             WaitUntil(() => GameController.Instance.Enemies.Count > 0, 10f);
             FireAt(Enemy(0), 10f);
