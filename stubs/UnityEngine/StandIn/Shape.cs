@@ -216,7 +216,7 @@ namespace UnityEngine.StandIn
                     }
                 }
             }
-            return distance <= maxDistance;
+            return distance < float.PositiveInfinity && distance <= maxDistance;
         }
 
         private static bool RaySphere(Vector3 origin, Vector3 dir, Vector3 c, float r, out float t)
