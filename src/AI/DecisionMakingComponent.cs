@@ -10,7 +10,8 @@ namespace AI
     /// out of range it walks on toward the player whenever it has stopped (at a waypoint, or after a hit).
     /// A minion goes for the closest enemy within its spot range and attacks it when in reach, and wanders
     /// about its place when none is near. A boss in range (a final boss from where it stands) casts its skills in
-    /// turn at its attack rate, and opens its weak spot after each round of them.
+    /// turn at its attack rate, one at a time (none while a skill keeps its hit box off), and opens its weak spot
+    /// after each round of them.
     /// </summary>
     public class DecisionMakingComponent : MonoBehaviour
     {
@@ -24,6 +25,7 @@ namespace AI
         private IBossSkill[] skills;
         private BossWeakSpot weakSpot;
         private BossSummonAnimationController summonAnimation;
+        private Collider body;
         private int nextSkill;
 
         private void Awake()
@@ -37,6 +39,7 @@ namespace AI
             skills = GetComponents<IBossSkill>();
             weakSpot = GetComponentInChildren<BossWeakSpot>(true);
             summonAnimation = GetComponent<BossSummonAnimationController>();
+            body = GetComponent<Collider>();
         }
 
         private void Update()
@@ -51,7 +54,7 @@ namespace AI
             }
             else if (skills.Length > 0 && (baseEnemy.Type == EnemyType.FINAL || attack.IsTargetInRange()))
             {
-                if (attack.CanAttack())
+                if (attack.CanAttack() && body.enabled)
                 {
                     CastNextSkill();
                 }

@@ -16,6 +16,7 @@ namespace Enemies
 		
 		// Boss's animation controller
 		BossAnimationController anim;
+		BaseEnemy boss;
 
 		float tentacleDieAnimDuration;
 
@@ -25,6 +26,7 @@ namespace Enemies
 		private void Awake()
 		{
 			anim = GetComponent<BossAnimationController>();
+			boss = GetComponent<BaseEnemy>();
 			bossHitBox.enabled = true;
 			tentacleDieAnimDuration = -1;
 		}
@@ -43,7 +45,7 @@ namespace Enemies
 			float elapsedTime = 0;
 
 			// Wait util all tentacles die or tentacles' lifetime ends
-			while ((!left.IsDead || !right.IsDead) && elapsedTime <= skillLifeTime)
+			while ((!left.IsDead || !right.IsDead) && elapsedTime <= skillLifeTime && !boss.IsDead())
 			{
 				yield return null;
 				elapsedTime += Time.deltaTime;
