@@ -93,6 +93,7 @@ namespace Host.Scenes
                     go.tag = "Minion";
                     go.AddComponent<MinionAttackController>();
                     go.AddComponent<MinionMoveController>().wanderRadius = 8f;
+                    animator.AddClip("attack", 0.8f, false, new AnimationEventSpec(0.1f, "OnStartAnimationAttack"));
                     break;
             }
             if (id / 100 == 3 || id / 100 == 4)

@@ -40,7 +40,7 @@ namespace Host.Scenes
             BaseMainCharacter character = player.GetComponent<BaseMainCharacter>();
             character.mainCamera = camera;
             character.aim = aim;
-            Inspector.Set(character, "rotationLimits", new PlayerRotation { minRotationX = -20f, maxRotationX = 20f, minRotationY = -60f, maxRotationY = 60f });
+            Inspector.Set(character, "rotationLimits", new PlayerRotation { minRotationX = -40f, maxRotationX = 20f, minRotationY = -60f, maxRotationY = 60f });
             GunList guns = Ui.Add<GunList>(camera.transform, "GunList");
             guns.gunParent = Ui.Go(camera.transform, "Guns").transform;
             Inspector.Set(guns, "aimAssist", aim);

@@ -106,6 +106,10 @@ namespace Host.Scenes
             int family = id / 100;
             GunController controller = family == 1 ? (GunController)go.AddComponent<AutomaticGunController>() : go.AddComponent<SemiAutoGunController>();
             controller.gunID = id;
+            if (family != 1)
+            {
+                Inspector.Set(controller, "timeBetweenShotInBurst", 0f);
+            }
             Inspector.Set(go.AddComponent<BulletGenerate>(), "bulletPrefab", Load<GameObject>(family == 3 ? "Rocket" : "Bullet"));
             Animator animator = go.AddComponent<Animator>();
             animator.AddClip("idle", 1f, true);
