@@ -50,7 +50,7 @@ namespace Duum.Tests
             Fire(true);
             Fire(false);
             GameHost.Wait(0.3f);
-            Assert.Equal(440, boss.healthController.CurrentHP);
+            Assert.Equal(90, boss.healthController.CurrentHP);
 
             FireAt(boss, 15f);
             Assert.True(boss.IsDead());
