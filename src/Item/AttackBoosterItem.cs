@@ -4,7 +4,10 @@ using UnityEngine;
 
 namespace Item
 {
-    /// <summary>The attack booster item: for a while the guns hit harder and the crosshair takes the boost colour.</summary>
+    /// <summary>
+    /// The attack booster item: for a while the guns hit harder and the crosshair takes the boost colour; a booster
+    /// used while another runs adds its whole time.
+    /// </summary>
     public class AttackBoosterItem : BaseItemBehavior
     {
         [SerializeField]
@@ -13,16 +16,22 @@ namespace Item
         [SerializeField]
         private float duration = 10f;
 
+        private float boostEnd;
+
         public override void ActivateItemEffect()
         {
             GunList guns = FindObjectOfType<GunList>();
+            boostEnd = Mathf.Max(boostEnd, Time.time) + duration;
             guns.StartCoroutine(Boost(guns, FindObjectOfType<UiGameplayController>().crosshair));
         }
 
         private IEnumerator Boost(GunList guns, CrossHairController crosshair)
         {
             SetBoost(guns, crosshair, attackMultiply);
-            yield return new WaitForSeconds(duration);
+            while (Time.time < boostEnd)
+            {
+                yield return null;
+            }
             SetBoost(guns, crosshair, 1f);
         }
 
