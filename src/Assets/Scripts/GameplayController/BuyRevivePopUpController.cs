@@ -10,6 +10,12 @@ public class BuyRevivePopUpController : MonoBehaviour {
 
 
     public DG.Tweening.DOTweenAnimation[] tweeners;
+
+    void OnDisable()
+    {
+        e_OnCloseRevivePopUp.RemoveAllListeners();
+        e_OnCompleteBuyReviveItem.RemoveAllListeners();
+    }
         
     public void BuyReviveItem()
     {
