@@ -184,14 +184,15 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The player's health is gone: the game stops and offers a revive, with an owned revive item, or else free by a
-    /// video (the first two deaths) or bought; declining it loses the level.
+    /// The player's health is gone: the game stops, the HUD hides and a revive is offered, with an owned revive item,
+    /// or else free by a video (the first two deaths) or bought; declining it loses the level.
     /// </summary>
     public void OnPlayerDead()
     {
         death_count++;
         isTimerRunning = false;
         Time.timeScale = 0f;
+        gameplayUI.HideGameplayUIElements();
         ItemCollectedData reviveItems = SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.ItemInventory.GetItemByType(ItemType.Revive);
         if (reviveItems != null && reviveItems.Quantity > 0)
         {
@@ -220,7 +221,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    /// <summary>The player comes back with full health and shield, and the level goes on.</summary>
+    /// <summary>The player comes back with full health and shield, the HUD shows again, and the level goes on.</summary>
     public void Revive()
     {
         BuyRevivePopUpController buyPopup = gameplayUI.buyRevivePopup;
@@ -230,6 +231,7 @@ public class GameController : MonoBehaviour
             QuanLyScene.Instance.removeInfoAction(buyPopup.gameObject);
         }
         MapManager.Instance.AttackTarget.Restore();
+        gameplayUI.DisplayGameplayUIElements();
         Time.timeScale = 1f;
         isTimerRunning = true;
     }

@@ -228,7 +228,7 @@ namespace Duum.Tests
             WaitUntil(() => Shown(Revive + "BuyRevivePopup"), 3f);
             Assert.Equal("$0.99", TextAt(Buy + "/ButtonGraphic/TextMesh0"));
             Click(Buy);
-            Assert.Equal((0f, 0), (Time.timeScale, Bar("HealthBar")));
+            Assert.Equal((0f, 0f), (Time.timeScale, Player.GetComponent<AttackTarget>().HealthPercent));
             Store.AnswerPaidForTest(InAppPurchaseMain.REVIVE_SKU);
             Click(Buy);
             Assert.Equal((1f, 100), (Time.timeScale, Bar("HealthBar")));

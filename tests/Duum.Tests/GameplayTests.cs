@@ -165,7 +165,7 @@ namespace Duum.Tests
             Assert.Equal(0, Bar("ShieldBar"));
             Assert.Equal(50, Bar("HealthBar"));
             GameHost.Wait(1f);
-            Assert.Equal(0, Bar("HealthBar"));
+            Assert.Equal(0f, Player.GetComponent<AttackTarget>().HealthPercent);
             Assert.Equal(1, GameController.death_count);
             Assert.True(Shown("UIGroup/Tk2dBundle/RevivePopUp/BuyRevivePopup"));
         }
