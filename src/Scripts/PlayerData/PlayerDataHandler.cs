@@ -161,6 +161,7 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 
 
 		LoadData();
+		AudioListener.volume = this.playerData.Config.SfxVolume;
 		this.GetComponent<GlobalData.DataLoadingTracker>().SetDataLoadedSuccessfully();
 	}
 
