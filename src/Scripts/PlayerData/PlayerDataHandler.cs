@@ -167,6 +167,7 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 
 		LoadData();
 		isDataLoaded = true;
+		AudioListener.volume = this.playerData.Config.SfxVolume;
 		this.GetComponent<GlobalData.DataLoadingTracker>().SetDataLoadedSuccessfully();
 	}
 
