@@ -72,7 +72,7 @@ namespace Duum.Tests
         }
 
         [Fact]
-        public void APlayerWhoFollowedTheTutorialsMeetsTheBoostStepInLevel105WithTheBoosterInSlot1()
+        public void APlayerWhoFollowedTheTutorialsAndHoldsFireStraightMeetsTheBoostStepInLevel105WithTheBoosterInSlot1()
         {
             Launch();
             Tutorial boost = Object.FindObjectOfType<TutorialController>().registerTutorials.Single(t => t.name == "TutorialPhase9");
@@ -83,14 +83,9 @@ namespace Duum.Tests
             TapToPlay();
             Play();
 
-            for (int i = 0; i < 40 && !Shown("TutorialPhase9_0(Clone)/Panel"); i++)
-            {
-                if (GameController.Instance.Enemies.Count > 0)
-                {
-                    FireAt(GameController.Instance.Enemies.OrderBy(e => Vector3.Distance(e.transform.position, Player.position)).First(), 1f);
-                }
-                GameHost.Frames(1);
-            }
+            // Issue 20: the player holds fire straight ahead, at boss 301 from its gate, and never turns.
+            Fire(true);
+            WaitUntil(() => Shown("TutorialPhase9_0(Clone)/Panel"), 30f);
             Assert.Equal((0f, ItemType.AttackBooster), (Time.timeScale, Items.GetEquippedItemBySlot(ItemSlot.Slot1)));
             Click("TutorialPhase9_0(Clone)/Panel/Mask");
             GameHost.Frames(3);

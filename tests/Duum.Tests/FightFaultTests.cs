@@ -197,19 +197,30 @@ namespace Duum.Tests
             Assert.EndsWith("sound fire @0.3 (one shot)", GameHost.Sounds().Trim());
         }
 
-        /// <summary>Item 10: the minion's attack clip sends an event that the minion receives.</summary>
+        /// <summary>
+        /// Item 10, and issue 20: level 203, played from the menu, brings the player's minion at its start; it kills an
+        /// enemy that the player never shot, and its attack clip sends an event that the minion receives.
+        /// </summary>
         [Fact]
-        public void TheMinionsAttackClipIsReceived()
+        public void Level203BringsTheMinionWhichKillsAnEnemyAndReceivesItsAttackClip()
         {
-            Menu();
-            Click("MenuScene/ChapterView/ChapterContainer/Worlds/World1/Unlocked/BtnExplore");
-            Inspector.Set(LevelDataHandler.Instance.CurrentLevel, "timeline", "Minions");
-            Play(Wave((101, 1, 0, 0f, 10f, 0f, 1f)), Wave((101, 1, 0, 60f, 1f, 1f, 1f)));
-            BaseEnemy enemy = Enemy(0);
-            enemy.transform.position = new Vector3(2f, 0f, 8f);
-            WaitUntil(() => enemy.healthController.CurrentHP < 800, 5f);
-            GameHost.Wait(2f);
+            Launch();
+            Win(0, 1);
+            OpenLevelsTo(110, 1);
+            OpenLevelsTo(203, 1);
+            TapToPlay();
+            Click("MenuScene/ChapterView/ChapterContainer/BtnNext");
+            GameHost.Frames(20);
+            Click("MenuScene/ChapterView/ChapterContainer/Worlds/World2/Unlocked/BtnExplore");
+            Click("MenuScene/ChapterView/LevelContainer/BtnPlay");
+            GameHost.Frames(4);
+            ContinueLevelPopup();
+
+            Assert.Equal(203, GameController.Instance.CurrentLevelData.ID);
+            Assert.Single(GameController.Instance.PlayerMinions);
+            WaitUntil(() => HudText("EnemyCount").StartsWith("1/"), 20f);
             Assert.False(Logged("has no receiver"));
+            NoExceptions();
         }
     }
 }
