@@ -212,9 +212,7 @@ namespace Duum.Tests
             Click("MenuScene/ChapterView/ChapterContainer/BtnNext");
             GameHost.Frames(20);
             Click("MenuScene/ChapterView/ChapterContainer/Worlds/World2/Unlocked/BtnExplore");
-            Click("MenuScene/ChapterView/LevelContainer/BtnPlay");
-            GameHost.Frames(4);
-            ContinueLevelPopup();
+            Play();
 
             Assert.Equal(203, GameController.Instance.CurrentLevelData.ID);
             Assert.Single(GameController.Instance.PlayerMinions);
