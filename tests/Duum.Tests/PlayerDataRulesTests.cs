@@ -8,8 +8,6 @@ namespace Duum.Tests
     /// <summary>The rules the save rests on: level unlocks, the gun and item inventories.</summary>
     public class PlayerDataRulesTests : GameTest
     {
-        private static Progress Progress { get { return PlayerDataHandler.Instance.Data.PlayerProgress; } }
-
         private static void Finish(int levelId, int hardness, params bool[] conditions)
         {
             LevelDataHandler.Instance.CurrentLevel = LevelDataHandler.LoadLevelDataFromFirebase(levelId, hardness);
