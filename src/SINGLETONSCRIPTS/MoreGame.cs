@@ -94,6 +94,10 @@ public class MoreGame : MonoBehaviour
 		using (WWW www = new WWW(urlAllMore))
 		{
 			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				yield break;
+			}
 			allMoreGame = AllMoreGame.CreateFromJSON(www.text);
 			checkDataSaveMoreGame();
 			if (checkHasMoreGame)
@@ -111,12 +115,16 @@ public class MoreGame : MonoBehaviour
 		using (WWW www = new WWW(urlImgName))
 		{
 			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				yield break;
+			}
 			string folder = Application.persistentDataPath + "/" + bookDir;
 			if (!Directory.Exists(folder))
 			{
 				Directory.CreateDirectory(folder);
 			}
-			File.WriteAllBytes(folder + "/" + nameImage, www.bytes);
+			File.WriteAllBytes(folder + "/" + Path.GetFileName(nameImage), www.bytes);
 			isCheckDoneLoadData = true;
 		}
 	}

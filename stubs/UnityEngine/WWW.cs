@@ -22,6 +22,7 @@ namespace UnityEngine
         private sealed class Result
         {
             public byte[] bytes = new byte[0];
+            public string error;
         }
 
         /// <summary>Address prefixes and what they stand for on this machine (a folder's file:// URL or a loopback server).</summary>
@@ -49,6 +50,9 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !isDone; } }
 
         public byte[] bytes { get { return Wait().bytes; } }
+
+        /// <summary>Why the download failed (a missing file, an error status, no answer); null when it succeeded.</summary>
+        public string error { get { return Wait().error; } }
 
         /// <summary>The downloaded bytes as UTF-8 text (a byte-order mark dropped).</summary>
         public string text
@@ -92,12 +96,12 @@ namespace UnityEngine
             catch (AggregateException)
             {
             }
-            return new Result();
+            return new Result { error = "no answer" };
         }
 
         private static Result Fetch(string url)
         {
-            Result result = new Result();
+            Result result = new Result { error = "cannot fetch " + url };
             try
             {
                 Uri uri;
@@ -107,17 +111,20 @@ namespace UnityEngine
                     string path = uri.LocalPath;
                     if (!File.Exists(path)) return result;
                     result.bytes = File.ReadAllBytes(path);
+                    result.error = null;
                     return result;
                 }
                 if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps) return result;
                 using (HttpResponseMessage response = client.GetAsync(uri).GetAwaiter().GetResult())
                 {
                     result.bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    result.error = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 result.bytes = new byte[0];
+                result.error = e.Message;
             }
             return result;
         }

@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using DataDefinitions;
+using GlobalData;
 using PlayerData;
+using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Duum.Tests
@@ -65,6 +69,26 @@ namespace Duum.Tests
             Assert.Equal(wave.spawnTimeValues.OrderBy(t => t), wave.spawnTimeValues);
             LevelData newest = GlobalData.LevelDataHandler.LoadLevelDataFromFirebase(110, 1);
             Assert.Equal(newest.MasteryPointRewards[0] / newest.ListInfoWave.Sum(w => w.TotalEnemy()), Progress.EndLess.LpRewardPerEnemy);
+        }
+
+        [Fact]
+        public void TheEndlessLevelIsBuiltWhenNoPlayedEnemyIsAnEliteAndWhenALevelHasFewerPointsThanEnemies()
+        {
+            Launch();
+            Win(0, 1);
+            // the newest level, 101, with waves of normal enemies only (made here): an elite roll takes a normal one
+            Engine.RegisterAsset(LevelDataHandler.GetWaveInfoFirebaseKey(101, 1), () => new TextAsset(
+                "wave_no,spawn_time,enemy_id,number,spawning_gates,hp_scale,speed_scale,size_scale\n0,0,101,5,0,10,10,10\n0,2000,102,3,1,10,10,10"));
+            LevelData newest = LevelDataHandler.LoadLevelDataFromFirebase(101, 1);
+            EndlessLevel endless = new EndlessLevel();
+            Assert.True(Task.Run(() => endless.CalcEndlessLevelData(newest)).Wait(TimeSpan.FromSeconds(10)), "the endless level is never built");
+            Assert.All(endless.EndlessLevelData.ListInfoWave[0].enemyIDs, id => Assert.InRange(id, 101, 102));
+
+            // 105 points over 200 enemies: a kill still gives a point, and the wave holds the most points' worth
+            newest.ListInfoWave = new[] { new WaveInfo { enemyIDs = new[] { 101 }, numbers = new[] { 200 } } };
+            endless.CalcEndlessLevelData(newest);
+            Assert.Equal(1, endless.LpRewardPerEnemy);
+            Assert.Equal(EndlessLevel.MaxMPReward, endless.EndlessLevelData.ListInfoWave[0].TotalEnemy());
         }
 
         [Fact]

@@ -261,6 +261,13 @@ namespace Duum.Tests
             Assert.Equal(Language.Vietnamese, config.CurrentLanguage);
             Assert.Equal(Language.Vietnamese, LanguageManager.CurrentLanguage);
             Assert.Equal("Cấp độ", LanguageManager.GetText("level"));
+
+            // OK on the flag panel without a flag chosen keeps the language
+            TapToPlay();
+            Click("MenuScene/BtnSetting");
+            Click(Settings + "BtnLanguage");
+            Click(Settings + "FlagPanel/BtnOk");
+            Assert.Equal(("Âm nhạc", Language.Vietnamese), (TextAt(Settings + "MusicLabel"), config.CurrentLanguage));
         }
 
         [Fact]
@@ -278,7 +285,8 @@ namespace Duum.Tests
             Assert.False(Shown("MenuScene/BtnFanpage"));
             int mastery = Progress.MasteryPoint;
             MenuController.Instance.OpenFanpage();
-            Assert.Equal((mastery + 3000) % LootBoxDataHandler.Instance.Config.GetLpThreshold(0), Progress.MasteryPoint);
+            // 3000 points over a threshold of 1000: one box, and the points past its threshold are kept
+            Assert.Equal((mastery + 3000 - LootBoxDataHandler.Instance.Config.GetLpThreshold(0), 1), (Progress.MasteryPoint, Progress.CurrentBox));
         }
 
         [Fact]

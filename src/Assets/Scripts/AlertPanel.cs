@@ -20,12 +20,14 @@ public class AlertPanel : MonoBehaviour
     public void Close()
     {
         animator.Play("SlideOut");
-        StartCoroutine(_Close(animator.GetCurrentAnimatorStateInfo(0).length));
+        StartCoroutine(_Close());
     }
 
-    private IEnumerator _Close(float delay)
+    private IEnumerator _Close()
     {
-        yield return new WaitForSeconds(delay);
+        // the state that Play asks for starts on the next frame
+        yield return null;
+        yield return new WaitForSeconds(animator.GetCurrentAnimatorStateInfo(0).length);
         this.gameObject.SetActive(false);
         QuanLyScene.Instance.removeInfoAction(this.gameObject);
     }

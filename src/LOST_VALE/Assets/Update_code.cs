@@ -306,6 +306,7 @@ public class LanguageButtonController : MonoBehaviour
 	public void OnClickFlag()
 	{
 		flagCollectionPanel.SetActive(true);
+		currentLanguage = (int)SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.Config.CurrentLanguage;
 
         QuanLyScene.Instance.addInfoAction(this.gameObject, "ClickBackAndroid");
     }

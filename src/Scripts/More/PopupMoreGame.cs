@@ -41,9 +41,11 @@ public class PopupMoreGame : MonoBehaviour
 
 	public IEnumerator loadBgImage(string _imgName)
 	{
-		WWW www = new WWW("file://" + Application.persistentDataPath + "/" + MoreGame.Instance.bookDir + "/" + _imgName);
-		yield return www;
-		spriteBg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 1.0f);
+		using (WWW www = new WWW("file://" + Application.persistentDataPath + "/" + MoreGame.Instance.bookDir + "/" + System.IO.Path.GetFileName(_imgName)))
+		{
+			yield return www;
+			spriteBg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 1.0f);
+		}
 		gameObject.SetActive(true);
 		MoreGame.isFirstOpenMoreGame = true;
 	}

@@ -108,7 +108,7 @@ namespace PlayerData
 			//get lp point from hardness level in order to calculaet lp point reward from endless
 			int bossLevel_mp= newestLevel.MasteryPointRewards [levelConsStates];
 			//calculate reward for each kill and save it to variable in order to distribute
-			LpRewardPerEnemy = bossLevel_mp / enemyCount;
+			LpRewardPerEnemy = Mathf.Max (1, bossLevel_mp / enemyCount);
 
 			//calc interval betwenn two spawn of monter
 			intervalBetweenTwoSpawn = RefTime / (float)enemyCount;
@@ -161,7 +161,7 @@ namespace PlayerData
 
 		//method to random an enemy ID in list of spawnableEnemy
 		private int RandomAnEnemyID() {
-			bool isSpawnElite = UnityEngine.Random.Range (0, 100) < PercentSpawnElite ? true : false;
+			bool isSpawnElite = UnityEngine.Random.Range (0, 100) < PercentSpawnElite && Array.Exists (spawnableEnemyId, id => id / 100 == 2);
 			bool isCorrect = true;
 			int enemyId = 0;
 			do {
@@ -215,7 +215,7 @@ namespace PlayerData
 			//calc each enemy, each element in array is an enemy
 			for (int i = 0; i < numberOfEnemy; ++i) {
 				//the spawn interval rate for each wave
-				if (spawnTimer > 70f) {
+				if (spawnTimer > 70f && spawnTimer <= 100f) {
 					easierRateChance = 0.5f;
 				}
 				else if(spawnTimer > 100f) {

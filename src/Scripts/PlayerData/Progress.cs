@@ -182,7 +182,7 @@ public class Progress
 	{
 		if (this.masteryPoint >= threshold)
 		{
-			this.masteryPoint = this.masteryPoint % threshold;
+			this.masteryPoint -= threshold;
 			++this.currentBox;
 			
 			return true;

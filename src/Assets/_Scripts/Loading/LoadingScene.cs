@@ -41,7 +41,7 @@ public class LoadingScene : MonoBehaviour {
 		AsyncOperation mainSceneLoading = SceneManager.LoadSceneAsync(nameNextScene);
 		AsyncOperation gameplaySceneLoading = isGameplayScene? SceneManager.LoadSceneAsync(GAMEPLAY_SCENE, LoadSceneMode.Additive): null;
 
-		while( LoadSceneProcessFinished(mainSceneLoading, gameplaySceneLoading) )
+		while( !LoadSceneProcessFinished(mainSceneLoading, gameplaySceneLoading) )
 			yield return null;
 
 		mainSceneLoading.allowSceneActivation = true;

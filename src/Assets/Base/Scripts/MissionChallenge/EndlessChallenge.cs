@@ -75,6 +75,10 @@ public class EndlessChallenge : DailyMission
     {
         string filePath = Application.persistentDataPath + SAVE_FOLDER + name.Replace(' ', '_') +
                           ".dailymission";
+        if (!File.Exists(filePath))
+        {
+            return;
+        }
         string fileContent = File.ReadAllText(filePath);
         JsonUtility.FromJsonOverwrite(fileContent, this);
     }

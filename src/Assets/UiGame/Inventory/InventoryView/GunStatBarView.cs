@@ -88,7 +88,7 @@ public class GunStatBarView : MonoBehaviour
 
     private int GetNumberOfUnitsByValue(float value)
     {
-        if (value == 0)
+        if (value <= 0)
         {
             return 0;
         }

@@ -70,7 +70,7 @@ public class DuumEventManager : MonoBehaviour, ISerializationCallbackReceiver
     {
         if (subcriberLists.ContainsKey(message.type))
         {
-            List<IMessageHandler> list = subcriberLists[message.type];
+            List<IMessageHandler> list = new List<IMessageHandler>(subcriberLists[message.type]);
             for (int i = 0; i < list.Count; ++i)
             {
                 list[i].Handler(message);
