@@ -124,6 +124,12 @@ namespace UnityEngine
         private Vector3 centerValue = Vector3.zero;
         private Vector3 sizeValue = Vector3.one;
 
+        public Vector3 center
+        {
+            get { return centerValue; }
+            set { centerValue = value; }
+        }
+
         public Vector3 size
         {
             get { return sizeValue; }

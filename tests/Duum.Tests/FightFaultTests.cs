@@ -49,6 +49,13 @@ namespace Duum.Tests
             BaseEnemy boss = Enemy(0);
             WaitUntil(() => Tentacles.Length == 2, 25f);
             Assert.All(Tentacles, t => Assert.Equal(0f, t.transform.position.y, 2));
+            foreach (Tentacle tentacle in Tentacles)
+            {
+                // a patch of terrain 4 high over where each tentacle rose: the next pair rises to it
+                GameObject patch = new GameObject("Patch");
+                patch.transform.position = tentacle.transform.position + Vector3.up * 4.5f;
+                patch.AddComponent<BoxCollider>();
+            }
             Tentacle first = Tentacles[0];
             FireAt(first.transform.position + Vector3.up * 1.5f, () => first.IsDead);
             GameHost.Wait(3.5f);
@@ -59,6 +66,7 @@ namespace Duum.Tests
             Assert.True(boss.GetComponent<CapsuleCollider>().enabled);
 
             WaitUntil(() => Tentacles.Length == 2 && Shown(boss.name + "/WeakSpot"), 6f);
+            Assert.All(Tentacles, t => Assert.Equal(4f, t.transform.position.y, 2));
             FireAt(GameObject.Find(boss.name + "/WeakSpot").transform.position, boss.IsDead);
             int left = Bar("ShieldBar") + Bar("HealthBar");
             GameHost.Wait(4f);

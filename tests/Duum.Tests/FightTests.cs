@@ -106,11 +106,13 @@ namespace Duum.Tests
             GameHost.Frames(2);
             Assert.Equal(100 - near.Damage, Shield);
 
+            sinker.gameObject.AddComponent<Rigidbody>().isKinematic = true;
             sinker.healthController.HealthShutdown();
             GameHost.Wait(1.5f);
             Assert.True(sinker.transform.position.y < -0.5f);
             GameHost.Wait(2f);
             Assert.False(sinker.gameObject.activeSelf);
+            Assert.True(sinker.GetComponent<Rigidbody>() != null, "the pooled enemy's own rigidbody is kept");
 
             BaseEnemy faller = GameController.Instance.EnemyFactory.SpawnChildEnemy(201, new ScaledField(1f, 1f, 1f), new Vector3(0f, 8f, 20f), Quaternion.identity).GetComponent<BaseEnemy>();
             GameHost.Wait(0.5f);

@@ -52,12 +52,12 @@ namespace Enemies
 
         private void OnEnable()
         {
-            StartCoroutine(UpdateSpeed());
+            StartCoroutine("UpdateSpeed");
         }
 
         private void OnDisable()
         {
-            StopAllCoroutines();
+            StopCoroutine("UpdateSpeed");
         }
 
         private IEnumerator UpdateSpeed()
@@ -121,13 +121,14 @@ namespace Enemies
             Resume();
             float distanceMinToMove = BaseEnemy.MoveSpeed * wanderTime / 2;
             Vector3 destination = Vector3.zero;
+            int tries = 0;
             do
             {
                 float angle = Random.Range(0f, 45f);
                 int change = Random.Range(0, 2) == 0 ? 1 : -1;
                 angle *= change;
                 destination = GetRandomPointInFrontOfAttackTarget(angle);
-            } while (Vector3.Distance(transform.position, destination) < distanceMinToMove);
+            } while (Vector3.Distance(transform.position, destination) < distanceMinToMove && ++tries < 10);
             nav.SetDestination(destination);
             animController.PlayAnimationRunning();
         }
@@ -171,6 +172,7 @@ namespace Enemies
 
         public void MoveToTargetPoint()
         {
+            Resume();
             if (moveWithNoise)
             {
                 WanderMoveTo(attackTarget.transform.position);
@@ -180,7 +182,6 @@ namespace Enemies
                 SetDestination();
             }
             animController.PlayAnimationRunning();
-            Resume();
         }
 
         private bool WanderMoveTo(Vector3 target)
@@ -210,6 +211,7 @@ namespace Enemies
             if (nav.CalculatePath(target, path))
             {
                 lastDestination = target;
+                nav.SetDestination(target);
                 return true;
             }
             return false;

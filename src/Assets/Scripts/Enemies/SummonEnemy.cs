@@ -96,7 +96,7 @@ namespace Enemies
             {
                 Vector3 center = spawnVolumeBox.transform.position;
                 Vector3 volume = spawnVolumeBox.size;
-                Vector3 randomLocalPoint = new Vector3(Random.Range(0, volume.x), Random.Range(0, volume.y), Random.Range(0, volume.z));
+                Vector3 randomLocalPoint = spawnVolumeBox.center + new Vector3(Random.Range(-volume.x, volume.x), Random.Range(-volume.y, volume.y), Random.Range(-volume.z, volume.z)) / 2;
                 return spawnVolumeBox.transform.TransformPoint(randomLocalPoint);
             }
         }

@@ -15,6 +15,7 @@ public class BossHealthBarController : MonoBehaviour
     DamageEffect damageEffect;
 
     void OnEnable(){
+        isDecreasing = false;
         middleFillImage.fillAmount = 1f;
     }
 

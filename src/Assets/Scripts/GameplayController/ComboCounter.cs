@@ -5,7 +5,7 @@ using System.Collections;
 public class ComboCounter : MonoBehaviour,IMessageHandler
 {
 	private int					enemyKilledInCombo = 0;
-    private float               lastTimeKill = 0;
+    private float               lastTimeKill = float.NegativeInfinity;
 
     [SerializeField] int        comboTime;
     [SerializeField] Image      comboBar;

@@ -30,15 +30,15 @@ public class TimelineConfigReader
 
         possibleActions = new Dictionary<string, UnityAction>()
         {
-            {"PlayFirstMetCutscene", TryGetAction(MapManager.Instance.cutSceneManager.PlayFirstMetCutscene)},
-            { "HideGameplayUI", TryGetAction(gameplay.HideGameplayUIElements)},
-            { "DisplayGameplayUI", TryGetAction(gameplay.DisplayGameplayUIElements) },
-            { "GenerateNewWave", TryGetAction(gameController.GenerateNewWave) },
-            { "StartGameTimer", TryGetAction(gameController.StartGameTimer) },
-            { "SpawnAMinion", TryGetAction(gameController.SpawnAMinion)},
-            { "StartGame", TryGetAction(gameController.StartGame) },
-            { "ShowTutorialPopup", TryGetAction(gameplay.tutorial.ShowTutorial) },
-            { "IntroduceEnemy", TryGetAction(enemyIntroduction.IntroduceEnemy) }
+            {"PlayFirstMetCutscene", TryGetAction(() => MapManager.Instance.cutSceneManager.PlayFirstMetCutscene)},
+            { "HideGameplayUI", TryGetAction(() => gameplay.HideGameplayUIElements)},
+            { "DisplayGameplayUI", TryGetAction(() => gameplay.DisplayGameplayUIElements) },
+            { "GenerateNewWave", TryGetAction(() => gameController.GenerateNewWave) },
+            { "StartGameTimer", TryGetAction(() => gameController.StartGameTimer) },
+            { "SpawnAMinion", TryGetAction(() => gameController.SpawnAMinion)},
+            { "StartGame", TryGetAction(() => gameController.StartGame) },
+            { "ShowTutorialPopup", TryGetAction(() => gameplay.tutorial.ShowTutorial) },
+            { "IntroduceEnemy", TryGetAction(() => enemyIntroduction.IntroduceEnemy) }
 
         };
     }
@@ -116,11 +116,11 @@ public class TimelineConfigReader
         return TimelineEventType.Unknown;
     }
 
-    private UnityAction TryGetAction(UnityAction action)
+    private UnityAction TryGetAction(Func<UnityAction> action)
     {
         try
         {
-            return action;
+            return action();
         } catch(Exception e)
         {
             Debug.Log(e.ToString() + " during construction: Method " + action.Method.Name + " not existing");

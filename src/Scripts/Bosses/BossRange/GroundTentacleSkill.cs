@@ -119,7 +119,7 @@ namespace Enemies
 			Vector3 position = transform.TransformPoint(new Vector3(z, 0, x));
 
 			// Raycast to get y-axis of pattch above terrain
-			Ray terrainRay = new Ray(new Vector3(z, 0, x), Vector3.up);
+			Ray terrainRay = new Ray(new Vector3(position.x, 0, position.z), Vector3.up);
 			RaycastHit hit;
 
 			if (Physics.Raycast(terrainRay, out hit))

@@ -352,7 +352,10 @@ namespace Enemies
 
             try
             {
-                GetComponent<DecisionMakingComponent>().enabled = false;
+                if (decisionMakingComponent)
+                {
+                    decisionMakingComponent.enabled = false;
+                }
                 GetComponent<NavMeshAgent>().enabled = false;
             }
             catch(Exception)

@@ -43,13 +43,14 @@ namespace Enemies
 
         private IEnumerator Sink()
         {
+            Rigidbody addedRigidbody = null;
             if (gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate != null)
             {
                 gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate.gameObject.SetActive(false);
                 Rigidbody rid = gameObject.GetComponent<Rigidbody>();
                 if (rid == null)
                 {
-                    rid = gameObject.AddComponent<Rigidbody>();
+                    rid = addedRigidbody = gameObject.AddComponent<Rigidbody>();
                     rid.mass = 40;
                 }
                 try
@@ -72,7 +73,10 @@ namespace Enemies
                     elapsedTime += Time.deltaTime;
                 }
             }
-            Destroy(gameObject.GetComponent<Rigidbody>());
+            if (addedRigidbody != null)
+            {
+                Destroy(addedRigidbody);
+            }
             gameObject.Recycle();
         }
     }

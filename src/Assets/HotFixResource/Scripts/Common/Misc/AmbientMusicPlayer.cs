@@ -9,7 +9,7 @@ public class AmbientMusicPlayer : MonoBehaviour
 
     [SerializeField]
     private AudioClip audioClip;
-    public AudioClip Clip { get => audioClip; set { audioClip = value; audioSource.clip = audioClip; }}
+    public AudioClip Clip { get => audioClip; set { audioClip = value; GetComponent<AudioSource>().clip = audioClip; }}
 
     private void Start()
     {
@@ -28,7 +28,7 @@ public class AmbientMusicPlayer : MonoBehaviour
 
     public void PlayAmbientMusic()
     {
-        audioSource.Play();
+        GetComponent<AudioSource>().Play();
     }
 
     public void UpdateVolume(float volume)
