@@ -32,6 +32,7 @@ public class SplitBullet : BulletController
 			childBullet.GetComponent<BaseBullet>().Activate();
 			childBullet.GetComponent<BaseBullet>().SetBulletAttributes(mainBaseBullet.Damage, mainBaseBullet.DamageRadius, isCritical: false);
 			Rigidbody miniSrawRig = childBullet.GetComponent<Rigidbody>();
+			miniSrawRig.velocity = GetRandomVelocity() * GetComponent<Rigidbody>().velocity.magnitude;
 			miniSrawRig.MoveRotation(Quaternion.LookRotation(miniSrawRig.velocity));
 		}
 		base.gameObject.Recycle();
@@ -514,7 +515,10 @@ namespace Guns
 
 		public void Reload()
 		{
-			ConsumedBullet = gunData.Ammo;
+			if (consumedMagazine < gunData.Magazine + DataSaveThem.getExntendClip(gunData.GunId))
+			{
+				ConsumedBullet = gunData.Ammo;
+			}
 		}
 
 		protected float attackPowerMultiply = 1f;
@@ -682,7 +686,7 @@ namespace Guns
 
 		public void SwitchWeapon()
 		{
-			if (weaponLists.Length > 1)
+			if (weaponLists.Length > 1 && !weaponLists[CurrentWeapon].isSwitching)
 			{
 				StartCoroutine(_SwitchWeapon());
 			}

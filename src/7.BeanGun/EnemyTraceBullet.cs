@@ -88,7 +88,8 @@ public class EnemyTraceBullet : BulletController
                 rig.velocity = transform.forward * speed;
             }
             yield return null;
-        } while (!disabled || timeLife > 3f);
+            timeLife += Time.deltaTime;
+        } while (!disabled && timeLife <= 3f);
 
         if (timeLife > 3f)
         {

@@ -114,9 +114,10 @@ namespace Duum.Tests
                 GameHost.Wait(1.9f);
                 Assert.Equal("30/" + 30 * (magazine - 1), HudText("AmmoPanel/Ammo"));
             }
+            // on the last magazine there is nothing to reload: its rounds are kept
             Click(Hud + "ActionButtons/BtnReload");
             GameHost.Wait(2f);
-            Assert.Equal("0/0", HudText("AmmoPanel/Ammo"));
+            Assert.Equal("30/0", HudText("AmmoPanel/Ammo"));
         }
 
         [Fact]
@@ -140,6 +141,13 @@ namespace Duum.Tests
             Click(Hud + "ActionButtons/BtnSwitch");
             GameHost.Wait(0.7f);
             Assert.Equal("26/90", HudText("AmmoPanel/Ammo"));
+
+            // a second tap while the switch plays makes no second switch
+            Click(Hud + "ActionButtons/BtnSwitch");
+            Click(Hud + "ActionButtons/BtnSwitch");
+            GameHost.Wait(1.5f);
+            Assert.True(Shown("Player/Camera/Guns/Gun212(Clone)/Hands"));
+            Assert.False(Shown("Player/Camera/Guns/Gun111(Clone)/Hands"));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ public class KnockBackEffect : MonoBehaviour
 
             if (enemy == null)
             {
-                return;
+                continue;
             }
 
             if (!enemy.canKnockBack)

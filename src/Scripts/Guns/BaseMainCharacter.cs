@@ -150,12 +150,13 @@ namespace Guns
         public void RotateCameraFolowPointJoystick(Vector2 pos)
         {
             usingJoystick = true;
-            joystick.axisY.speed /= 1.5f;
-            if (joystick.axisX.speed<=0.5f && joystick.axisX.speed >= -0.5f)
+            float speedY = joystick.axisY.speed / 1.5f;
+            float speedX = joystick.axisX.speed;
+            if (speedX<=0.5f && speedX >= -0.5f)
             {
-                joystick.axisX.speed /= 3;
+                speedX /= 3;
             }  
-            var angle = Time.fixedDeltaTime * new Vector3(pos.y * joystick.axisY.speed, pos.x * joystick.axisX.speed, 0) * 4f;
+            var angle = Time.fixedDeltaTime * new Vector3(pos.y * speedY, pos.x * speedX, 0) * 4f;
             var currentRotation = transform.eulerAngles + angle;
 
             currentRotation.x = NormalizeRotationAxis(currentRotation.x, rotationLimits.minRotationX, rotationLimits.maxRotationX);

@@ -51,7 +51,7 @@ namespace Bullets
             }
 
             m_ExplodeParticle.transform.SetParent(null);
-            Destroy(m_ExplodeParticle, m_ExplodeParticle.duration);
+            Destroy(m_ExplodeParticle.gameObject, m_ExplodeParticle.duration);
 
             m_ExplodeParticle.gameObject.SetActive(true);
 

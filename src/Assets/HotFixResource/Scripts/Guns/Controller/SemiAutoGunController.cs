@@ -57,7 +57,7 @@ namespace Guns
                 yield return new WaitForSeconds(timeBetweenShotInBurst);
                 count++;
             }
-            while (count < numBulletPerBurst);
+            while (count < numBulletPerBurst && !isOutOfBullet);
             finishBurst = true;
         }
     }
