@@ -1,0 +1,44 @@
+using System.Collections;
+using Bullets;
+using UnityEngine;
+
+[RequireComponent(typeof(BaseBullet))]
+public class SplitBullet : BulletController
+{
+	[SerializeField]
+	private GameObject childBulletPrefab;
+
+	[SerializeField]
+	private int numberOfChildBullets = 5;
+
+	private void OnEnable()
+	{
+		StartCoroutine(Split());
+	}
+	private IEnumerator Split()
+	{
+		yield return new WaitForSeconds(0.15f);
+		for (int i = 0; i < numberOfChildBullets; i++)
+		{
+			GameObject childBullet = childBulletPrefab.Spawn(base.transform.position, Quaternion.identity);
+			BaseBullet mainBaseBullet = base.GetComponent<BaseBullet>();
+			childBullet.GetComponent<BaseBullet>().Activate();
+			childBullet.GetComponent<BaseBullet>().SetBulletAttributes(mainBaseBullet.Damage, mainBaseBullet.DamageRadius, isCritical: false);
+			Rigidbody miniSrawRig = childBullet.GetComponent<Rigidbody>();
+			miniSrawRig.velocity = GetRandomVelocity() * GetComponent<Rigidbody>().velocity.magnitude;
+			miniSrawRig.MoveRotation(Quaternion.LookRotation(miniSrawRig.velocity));
+		}
+		base.gameObject.Recycle();
+	}
+	private Vector3 GetRandomVelocity()
+	{
+		Vector3 randomDir;
+		Vector3 velocity = GetComponent<Rigidbody>().velocity;
+		do
+		{
+			randomDir = UnityEngine.Random.onUnitSphere;
+		}
+		while (Vector3.Angle(velocity, randomDir) > 40f);
+		return randomDir;
+	}
+}

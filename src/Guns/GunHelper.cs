@@ -1,0 +1,100 @@
+using UnityEngine;
+
+namespace Guns
+{
+	public static class GunHelper
+	{
+		public static void LoadGunModel(int gunId, Transform modelContainer, bool isAutoRotation)
+		{
+			GunCollectedData collectedData = new GunCollectedData(gunId);
+			LoadModelFromCollectedData(collectedData, modelContainer, isAutoRotation, resetTransform: true);
+		}
+
+		public static void LoadGunModelUI(int gunId, Transform modelContainer, bool isAutoRotation)
+		{
+			GunCollectedData gun = GunInventoryTools.GetGun(gunId);
+			LoadGunModelUI(gun, modelContainer, isAutoRotation);
+		}
+
+		public static void LoadGunModelUI(GunCollectedData collectedData, Transform modelContainer, bool isAutoRotation)
+		{
+			GameObject gameObject = LoadModelFromCollectedData(collectedData, modelContainer, isAutoRotation, resetTransform: false);
+		}
+
+		private static GameObject LoadModelFromCollectedData(GunCollectedData collectedData, Transform modelContainer, bool isAutoRotation, bool resetTransform)
+		{
+			GameObject original = Resources.Load<GameObject>("GunModels/" + collectedData.ModelPath);
+			GameObject gameObject = UnityEngine.Object.Instantiate(original);
+			gameObject.transform.parent = modelContainer;
+			if (resetTransform)
+			{
+				gameObject.transform.localPosition = Vector3.zero;
+				gameObject.transform.localRotation = Quaternion.identity;
+				gameObject.transform.localScale = Vector3.one;
+			}
+			else
+			{
+				gameObject.transform.localPosition = original.transform.localPosition;
+				gameObject.transform.localRotation = original.transform.localRotation;
+				gameObject.transform.localScale = Vector3.one;
+			}
+			gameObject.GetComponent<GunModelController>().Show(collectedData, isAutoRotation);
+			GameObjectUtilities.SetLayer(gameObject, modelContainer.gameObject.layer);
+			return gameObject;
+		}
+
+		public static string GetGunName(GunCollectedData gunData)
+		{
+			return LanguageManager.GetText(gunData.Name) + ((gunData.UpgradeLevel > 0) ? (" +" + gunData.UpgradeLevel) : string.Empty);
+		}
+
+		public static Color GetGunNameColor(Tier gunTier)
+		{
+			switch (gunTier)
+			{
+			case Tier.Tier3:
+				return new Color(223f, 44f, 21f, 255f) / 255f;
+			case Tier.Tier2:
+				return new Color(255f, 159f, 2f, 255f) / 255f;
+			default:
+				return new Color(187f, 187f, 187f, 255f) / 255f;
+			}
+		}
+
+		public static string GetProductId(int gunId)
+		{
+			return "gun." + gunId;
+		}
+
+		public static int GetGunIdFromProductId(string productId)
+		{
+			if (IsGunProductId(productId))
+			{
+				int result = int.Parse(productId.Split('.')[1]);
+				return result;
+			}
+			return -1;
+		}
+
+		public static bool IsGunProductId(string productId)
+		{
+			return productId.StartsWith("gun.");
+		}
+
+		public static string GetUpgradeProductId(Tier gunTier)
+		{
+			return "upgrade_gun." + (int)gunTier;
+		}
+
+		public static bool IsUpgradeProductId(string productId)
+		{
+			return productId.StartsWith("upgrade_gun.");
+		}
+
+		public static Tier GetUpgradeTierFromProductId(string productId)
+		{
+			Tier result = (Tier)int.Parse(productId.Split('.')[1]);
+			return result;
+		}
+	}
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+
+namespace Guns
+{
+	public static class ShotGenerateExtensions
+	{
+		private const float MAX_AIM_DISTANCE = 30f;
+
+		private const float MAX_SHOOT_DISTANCE = 80f;
+
+		private const float safetyRange = 0.4f;
+
+		private static CrossHairController _crosshair;
+
+		private const float epsilon = 0.7f;
+
+		private static CrossHairController crosshair
+		{
+			get
+			{
+				if (_crosshair == null)
+				{
+					_crosshair = UnityEngine.Object.FindObjectOfType<CrossHairController>();
+				}
+				return _crosshair;
+			}
+		}
+
+		public static Vector3 GetShootDirection(this ShotGenerate factory, Transform gunBarrelEnd, float spread)
+		{
+			Vector3 unnoisedTarget = factory.GetUnnoisedTarget();
+			if (spread == 0f)
+			{
+				return (unnoisedTarget - gunBarrelEnd.position).normalized;
+			}
+			Vector3 normalized = (factory.GetNoisedTarget() - gunBarrelEnd.position).normalized;
+			return normalized;
+		}
+
+		public static Vector3 GetUnnoisedTarget(this ShotGenerate factory)
+		{
+			Ray ray = new Ray(Camera.main.transform.position, Camera.main.transform.forward);
+			if (Physics.Raycast(ray, out var hitInfo, 30f))
+			{
+				return hitInfo.point;
+			}
+			return ray.origin + ray.direction.normalized * 80f;
+		}
+
+		private static Vector3 GetNoisedTarget(this ShotGenerate factory)
+		{
+			Vector3 vector = (Vector2)UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
+			Vector3 position = vector + new Vector3(Screen.width / 2, Screen.height / 2);
+			Ray ray = Camera.main.ScreenPointToRay(position);
+			if (Physics.Raycast(ray, out var hitInfo))
+			{
+				return hitInfo.point;
+			}
+			return ray.origin + ray.direction.normalized * 80f;
+		}
+
+		private static Vector3 GetNoisedTarget(this ShotGenerate factory, float currentSpread, Vector3 rawTarget)
+		{
+			float num = Vector3.Distance(rawTarget, factory.transform.position);
+			float num2 = Mathf.Min(1f, currentSpread * num / 80f);
+			Vector3 vector = new Vector3(UnityEngine.Random.Range(0f - num2, num2), UnityEngine.Random.Range(0f - num2, num2), UnityEngine.Random.Range(0f - num2, num2));
+			return vector + rawTarget;
+		}
+
+		public static bool UseCritical(this ShotGenerate factory, float criticalChange)
+		{
+			float num = UnityEngine.Random.Range(0, 100);
+			if (num < criticalChange)
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+}
