@@ -1,0 +1,7 @@
+public static class TextUtilities
+{
+	public static string NumberStandardization(int number)
+	{
+		return string.Format("{0:n0}", number);
+	}
+}
