@@ -20,15 +20,15 @@ public class SplitBullet : BulletController
 		yield return new WaitForSeconds(0.15f);
 		for (int i = 0; i < numberOfChildBullets; i++)
 		{
-			GameObject childBullet = childBulletPrefab.Spawn(base.transform.position, Quaternion.identity);
-			BaseBullet mainBaseBullet = base.GetComponent<BaseBullet>();
+			GameObject childBullet = childBulletPrefab.Spawn(transform.position, Quaternion.identity);
+			BaseBullet mainBaseBullet = GetComponent<BaseBullet>();
 			childBullet.GetComponent<BaseBullet>().Activate();
 			childBullet.GetComponent<BaseBullet>().SetBulletAttributes(mainBaseBullet.Damage, mainBaseBullet.DamageRadius, isCritical: false);
 			Rigidbody miniSrawRig = childBullet.GetComponent<Rigidbody>();
 			miniSrawRig.velocity = GetRandomVelocity() * GetComponent<Rigidbody>().velocity.magnitude;
 			miniSrawRig.MoveRotation(Quaternion.LookRotation(miniSrawRig.velocity));
 		}
-		base.gameObject.Recycle();
+		gameObject.Recycle();
 	}
 	private Vector3 GetRandomVelocity()
 	{

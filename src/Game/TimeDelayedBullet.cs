@@ -19,6 +19,6 @@ public class TimeDelayedBullet : MonoBehaviour
 	{
 		yield return new WaitForSeconds(timeLife);
 		BaseBullet bullet = GetComponent<BaseBullet>();
-		areaOfEffectBullet.Explode(base.transform.position, bullet.DamageRadius);
+		areaOfEffectBullet.Explode(transform.position, bullet.DamageRadius);
 	}
 }

@@ -17,8 +17,8 @@ namespace Guns
 				SetupBulletInstance(gameObject);
 				Vector3 shootDirection = this.GetShootDirection(GunBarrelEnds[i], spread);
 				gameObject.transform.forward = shootDirection;
-				gameObject.GetComponent<Rigidbody>().AddForce(shootDirection * base.GunData.BulletSpeed, ForceMode.Impulse);
-				if ((bool)muzzlePrefab)
+				gameObject.GetComponent<Rigidbody>().AddForce(shootDirection * GunData.BulletSpeed, ForceMode.Impulse);
+				if (muzzlePrefab)
 				{
 					gunMuzzles[i].Play();
 				}
@@ -32,14 +32,14 @@ namespace Guns
 			component.angularVelocity = Vector3.zero;
 			Bullets.BaseBullet component2 = bullet.GetComponent<Bullets.BaseBullet>();
 			component2.Activate();
-			bool flag = this.UseCritical(base.GunData.CriticalChance);
+			bool flag = this.UseCritical(GunData.CriticalChance);
 			if (flag)
 			{
-				component2.SetBulletAttributes((int)(base.Controller.AttackPower * base.GunData.CriticalDamage), base.GunData.AOE, isCritical: true);
+				component2.SetBulletAttributes((int)(Controller.AttackPower * GunData.CriticalDamage), GunData.AOE, isCritical: true);
 			}
 			else
 			{
-				component2.SetBulletAttributes((int)base.Controller.AttackPower, base.GunData.AOE, isCritical: false);
+				component2.SetBulletAttributes((int)Controller.AttackPower, GunData.AOE, isCritical: false);
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace Guns
 			gunMuzzles = new ParticleSystem[GunBarrelEnds.Length];
 			for (int i = 0; i < GunBarrelEnds.Length; i++)
 			{
-				if ((bool)muzzlePrefab)
+				if (muzzlePrefab)
 				{
 					GameObject obj = UnityEngine.Object.Instantiate(muzzlePrefab);
 					obj.transform.SetParent(GunBarrelEnds[i]);

@@ -147,7 +147,7 @@ namespace Guns
 		{
 			for (int i = 0; i < childMeshes.Length; i++)
 			{
-				childMeshes[i].gameObject.SetActive(value: false);
+				childMeshes[i].gameObject.SetActive(false);
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace Guns
 		{
 			for (int i = 0; i < childMeshes.Length; i++)
 			{
-				childMeshes[i].gameObject.SetActive(value: true);
+				childMeshes[i].gameObject.SetActive(true);
 			}
 			ammoPanelController.maxAmmoPerMag = gunData.Ammo;
 			ammoPanelController.OnFireBullet(consumedBullet, gunData.Ammo * (gunData.Magazine + DataSaveThem.getExntendClip(gunData.GunId) - consumedMagazine));

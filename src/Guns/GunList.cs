@@ -140,7 +140,7 @@ namespace Guns
 			}
 			aimAssist.crosshair.FoundTarget = false;
 			weaponLists[CurrentWeapon].GetComponent<CameraShakeEffect>().SetCamShakeInfluences();
-			crosshair.gameObject.SetActive(value: true);
+			crosshair.gameObject.SetActive(true);
 			weaponLists[CurrentWeapon].isSwitching = true;
 			float waitTimeAfterSwitch = PlayCurrentWeaponSwitchAnimation("switchIn");
 			yield return new WaitForSeconds(waitTimeAfterSwitch);

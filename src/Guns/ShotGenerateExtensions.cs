@@ -49,7 +49,7 @@ namespace Guns
 
 		private static Vector3 GetNoisedTarget(this ShotGenerate factory)
 		{
-			Vector3 vector = (Vector2)UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
+			Vector3 vector = UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
 			Vector3 position = vector + new Vector3(Screen.width / 2, Screen.height / 2);
 			Ray ray = Camera.main.ScreenPointToRay(position);
 			if (Physics.Raycast(ray, out var hitInfo))
@@ -63,7 +63,7 @@ namespace Guns
 		{
 			float num = Vector3.Distance(rawTarget, factory.transform.position);
 			float num2 = Mathf.Min(1f, currentSpread * num / 80f);
-			Vector3 vector = new Vector3(UnityEngine.Random.Range(0f - num2, num2), UnityEngine.Random.Range(0f - num2, num2), UnityEngine.Random.Range(0f - num2, num2));
+			Vector3 vector = new Vector3(UnityEngine.Random.Range(-num2, num2), UnityEngine.Random.Range(-num2, num2), UnityEngine.Random.Range(-num2, num2));
 			return vector + rawTarget;
 		}
 
