@@ -24,9 +24,9 @@ public class SplitBullet : BulletController
 			BaseBullet mainBaseBullet = GetComponent<BaseBullet>();
 			childBullet.GetComponent<BaseBullet>().Activate();
 			childBullet.GetComponent<BaseBullet>().SetBulletAttributes(mainBaseBullet.Damage, mainBaseBullet.DamageRadius, isCritical: false);
-			Rigidbody miniSrawRig = childBullet.GetComponent<Rigidbody>();
-			miniSrawRig.velocity = GetRandomVelocity() * GetComponent<Rigidbody>().velocity.magnitude;
-			miniSrawRig.MoveRotation(Quaternion.LookRotation(miniSrawRig.velocity));
+			Rigidbody childRigidbody = childBullet.GetComponent<Rigidbody>();
+			childRigidbody.velocity = GetRandomVelocity() * GetComponent<Rigidbody>().velocity.magnitude;
+			childRigidbody.MoveRotation(Quaternion.LookRotation(childRigidbody.velocity));
 		}
 		gameObject.Recycle();
 	}

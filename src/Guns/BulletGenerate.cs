@@ -27,19 +27,19 @@ namespace Guns
 
 		private void SetupBulletInstance(GameObject bullet)
 		{
-			Rigidbody component = bullet.GetComponent<Rigidbody>();
-			component.velocity = Vector3.zero;
-			component.angularVelocity = Vector3.zero;
-			Bullets.BaseBullet component2 = bullet.GetComponent<Bullets.BaseBullet>();
-			component2.Activate();
-			bool flag = this.UseCritical(GunData.CriticalChance);
-			if (flag)
+			Rigidbody body = bullet.GetComponent<Rigidbody>();
+			body.velocity = Vector3.zero;
+			body.angularVelocity = Vector3.zero;
+			Bullets.BaseBullet baseBullet = bullet.GetComponent<Bullets.BaseBullet>();
+			baseBullet.Activate();
+			bool isCritical = this.UseCritical(GunData.CriticalChance);
+			if (isCritical)
 			{
-				component2.SetBulletAttributes((int)(Controller.AttackPower * GunData.CriticalDamage), GunData.AOE, isCritical: true);
+				baseBullet.SetBulletAttributes((int)(Controller.AttackPower * GunData.CriticalDamage), GunData.AOE, isCritical: true);
 			}
 			else
 			{
-				component2.SetBulletAttributes((int)Controller.AttackPower, GunData.AOE, isCritical: false);
+				baseBullet.SetBulletAttributes((int)Controller.AttackPower, GunData.AOE, isCritical: false);
 			}
 		}
 
@@ -51,11 +51,11 @@ namespace Guns
 			{
 				if (muzzlePrefab)
 				{
-					GameObject obj = UnityEngine.Object.Instantiate(muzzlePrefab);
-					obj.transform.SetParent(GunBarrelEnds[i]);
-					obj.transform.localPosition = Vector3.zero;
-					obj.transform.localRotation = Quaternion.Euler(180f, 0f, 0f);
-					gunMuzzles[i] = obj.GetComponent<ParticleSystem>();
+					GameObject muzzle = UnityEngine.Object.Instantiate(muzzlePrefab);
+					muzzle.transform.SetParent(GunBarrelEnds[i]);
+					muzzle.transform.localPosition = Vector3.zero;
+					muzzle.transform.localRotation = Quaternion.Euler(180f, 0f, 0f);
+					gunMuzzles[i] = muzzle.GetComponent<ParticleSystem>();
 				}
 			}
 		}

@@ -177,10 +177,10 @@ namespace Guns
 		{
 			shotGenerate = GetComponent<ShotGenerate>();
 			gunAnim = GetComponent<GunAnimationController>();
-			CameraShakeEffect component = GetComponent<CameraShakeEffect>();
-			if (component != null)
+			CameraShakeEffect cameraShake = GetComponent<CameraShakeEffect>();
+			if (cameraShake != null)
 			{
-				onFire.AddListener(component.ShakeCamera);
+				onFire.AddListener(cameraShake.ShakeCamera);
 			}
 			lastAttackTime = Time.time;
 			audioManager = GetComponent<AudioClipsList>();

@@ -23,24 +23,24 @@ namespace Guns
 
 		private static GameObject LoadModelFromCollectedData(GunCollectedData collectedData, Transform modelContainer, bool isAutoRotation, bool resetTransform)
 		{
-			GameObject original = Resources.Load<GameObject>("GunModels/" + collectedData.ModelPath);
-			GameObject gameObject = UnityEngine.Object.Instantiate(original);
-			gameObject.transform.parent = modelContainer;
+			GameObject prefab = Resources.Load<GameObject>("GunModels/" + collectedData.ModelPath);
+			GameObject model = UnityEngine.Object.Instantiate(prefab);
+			model.transform.parent = modelContainer;
 			if (resetTransform)
 			{
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localRotation = Quaternion.identity;
-				gameObject.transform.localScale = Vector3.one;
+				model.transform.localPosition = Vector3.zero;
+				model.transform.localRotation = Quaternion.identity;
+				model.transform.localScale = Vector3.one;
 			}
 			else
 			{
-				gameObject.transform.localPosition = original.transform.localPosition;
-				gameObject.transform.localRotation = original.transform.localRotation;
-				gameObject.transform.localScale = Vector3.one;
+				model.transform.localPosition = prefab.transform.localPosition;
+				model.transform.localRotation = prefab.transform.localRotation;
+				model.transform.localScale = Vector3.one;
 			}
-			gameObject.GetComponent<GunModelController>().Show(collectedData, isAutoRotation);
-			GameObjectUtilities.SetLayer(gameObject, modelContainer.gameObject.layer);
-			return gameObject;
+			model.GetComponent<GunModelController>().Show(collectedData, isAutoRotation);
+			GameObjectUtilities.SetLayer(model, modelContainer.gameObject.layer);
+			return model;
 		}
 
 		public static string GetGunName(GunCollectedData gunData)

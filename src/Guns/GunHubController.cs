@@ -5,23 +5,23 @@ namespace Guns
 {
 	public abstract class GunHubController : CustomMonoBehaviour, IControllable
 	{
-		private BaseMainCharacter baseGun;
+		private BaseMainCharacter mainCharacter;
 
-		protected BaseMainCharacter BaseGun
+		protected BaseMainCharacter MainCharacter
 		{
 			get
 			{
-				return baseGun;
+				return mainCharacter;
 			}
 			set
 			{
-				baseGun = value;
+				mainCharacter = value;
 			}
 		}
 
 		public virtual void Init()
 		{
-			this.TrySetComponentVariable(ref baseGun);
+			this.TrySetComponentVariable(ref mainCharacter);
 		}
 
 		public virtual void Activate()

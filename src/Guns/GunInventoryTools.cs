@@ -127,8 +127,8 @@ namespace Guns
 
 		private static int CompareGun(GunCollectedData first, GunCollectedData second)
 		{
-			int num = (first.IsNew ? (-10000) : 0) + (int)first.Tier * 1000 + first.GunId;
-			return num.CompareTo((second.IsNew ? (-10000) : 0) + (int)second.Tier * 1000 + second.GunId);
+			int firstKey = (first.IsNew ? (-10000) : 0) + (int)first.Tier * 1000 + first.GunId;
+			return firstKey.CompareTo((second.IsNew ? (-10000) : 0) + (int)second.Tier * 1000 + second.GunId);
 		}
 	}
 }

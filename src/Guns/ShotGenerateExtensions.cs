@@ -49,8 +49,8 @@ namespace Guns
 
 		private static Vector3 GetNoisedTarget(this ShotGenerate factory)
 		{
-			Vector3 vector = UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
-			Vector3 position = vector + new Vector3(Screen.width / 2, Screen.height / 2);
+			Vector3 noise = UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
+			Vector3 position = noise + new Vector3(Screen.width / 2, Screen.height / 2);
 			Ray ray = Camera.main.ScreenPointToRay(position);
 			if (Physics.Raycast(ray, out var hitInfo))
 			{
@@ -61,16 +61,16 @@ namespace Guns
 
 		private static Vector3 GetNoisedTarget(this ShotGenerate factory, float currentSpread, Vector3 rawTarget)
 		{
-			float num = Vector3.Distance(rawTarget, factory.transform.position);
-			float num2 = Mathf.Min(1f, currentSpread * num / 80f);
-			Vector3 vector = new Vector3(UnityEngine.Random.Range(-num2, num2), UnityEngine.Random.Range(-num2, num2), UnityEngine.Random.Range(-num2, num2));
-			return vector + rawTarget;
+			float distance = Vector3.Distance(rawTarget, factory.transform.position);
+			float maxNoise = Mathf.Min(1f, currentSpread * distance / 80f);
+			Vector3 noise = new Vector3(UnityEngine.Random.Range(-maxNoise, maxNoise), UnityEngine.Random.Range(-maxNoise, maxNoise), UnityEngine.Random.Range(-maxNoise, maxNoise));
+			return noise + rawTarget;
 		}
 
 		public static bool UseCritical(this ShotGenerate factory, float criticalChange)
 		{
-			float num = UnityEngine.Random.Range(0, 100);
-			if (num < criticalChange)
+			float roll = UnityEngine.Random.Range(0, 100);
+			if (roll < criticalChange)
 			{
 				return true;
 			}
