@@ -110,8 +110,8 @@ public class AimAssist : MonoBehaviour
 		Debug.DrawRay(transform.position, forward, Color.green);
 		if (Physics.Raycast(transform.position, rayDirection, out hit, AimFarthest))
 		{
-			var target = hit.collider.gameObject.tag;
-			if (targetTags.Contains(target) == true && hit.distance <= AimFarthest)
+			var hitTag = hit.collider.gameObject.tag;
+			if (targetTags.Contains(hitTag) == true && hit.distance <= AimFarthest)
 			{
 				crosshair.FoundTarget = true;
 				hitEnemy = true;

@@ -41,13 +41,13 @@ public static class AnimatorUtilities
 			return 0;
 
 		float duration = 0f;
-		AnimationClip[] list = anim.runtimeAnimatorController.animationClips;
-		for(int i = 0; i < list.Length; i ++)
+		AnimationClip[] clips = anim.runtimeAnimatorController.animationClips;
+		for(int i = 0; i < clips.Length; i ++)
 		{
-			string str = list[i].name;
-			if (str.Contains(animNameKeyword) && list[i].length > duration)
+			string clipName = clips[i].name;
+			if (clipName.Contains(animNameKeyword) && clips[i].length > duration)
 			{
-				duration = list[i].length;
+				duration = clips[i].length;
 			}
 		}
 		return duration;

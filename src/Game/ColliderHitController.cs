@@ -36,9 +36,9 @@ public class ColliderHitController : MonoBehaviour
 		isWorking = true;
 	}
 
-	private void OnTriggerEnter(Collider obj)
+	private void OnTriggerEnter(Collider other)
 	{
-		CheckHit(obj, obj.gameObject.transform.position);
+		CheckHit(other, other.gameObject.transform.position);
 		
 	}
 

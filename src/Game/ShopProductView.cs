@@ -39,24 +39,24 @@ public class ShopProductView : BaseInventoryItemView
 
 	protected override void SetIcon()
 	{
-		var type = (int)productData.type - 1;
+		var iconIndex = (int)productData.type - 1;
 
 		switch (productData.type)
 		{
 			case ShopProductType.Gun:
-				productIcons[type].SetSprite(productData.productID.ToString());
+				productIcons[iconIndex].SetSprite(productData.productID.ToString());
 				break;
 			case ShopProductType.Item:
-				ItemHelper.SetItemIcon(productIcons[type], (ItemType)productData.productID);
+				ItemHelper.SetItemIcon(productIcons[iconIndex], (ItemType)productData.productID);
 				break;
 			default:
-				productIcons[type].SetSprite(productData.icon);
+				productIcons[iconIndex].SetSprite(productData.icon);
 				break;
 		}
 
 		for (var i = 0; i < productIcons.Length; ++i)
 		{
-			productIcons[i].gameObject.SetActive(i == type);
+			productIcons[i].gameObject.SetActive(i == iconIndex);
 		}
 	}
 

@@ -53,10 +53,10 @@ public class TutorialController : MonoBehaviour
 
 	public void SaveToJson()
 	{
-		var filePath = Application.persistentDataPath + "/TUTORIALS/";
+		var folderPath = Application.persistentDataPath + "/TUTORIALS/";
 
 		if (System.IO.File.Exists(Application.persistentDataPath + "/TUTORIALS/") == false)
-			System.IO.Directory.CreateDirectory(filePath);
+			System.IO.Directory.CreateDirectory(folderPath);
 
 		for (int i = 0; i < registerTutorials.Count; ++i)
 		{
