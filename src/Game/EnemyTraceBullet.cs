@@ -30,10 +30,10 @@ public class EnemyTraceBullet : BulletController
 	{
 		target = null;
 		rig = GetComponent<Rigidbody>();
-		StartCoroutine(InitSrawMini());
+		StartCoroutine(SeekTarget());
 	}
 
-	private IEnumerator InitSrawMini()
+	private IEnumerator SeekTarget()
 	{
 		yield return new WaitForSeconds(.2f);
 		float timeLife = 0f;
@@ -100,14 +100,14 @@ public class EnemyTraceBullet : BulletController
 
 	private List<BaseEnemy> GetListEnemiesInRange()
 	{
-		List<BaseEnemy> _listEnemy = new List<BaseEnemy>();
-		var targets = Physics.OverlapSphere(transform.position, detectRange);
-		foreach (var target in targets)
+		List<BaseEnemy> enemiesInRange = new List<BaseEnemy>();
+		var colliders = Physics.OverlapSphere(transform.position, detectRange);
+		foreach (var col in colliders)
 		{
-			var enemy = target.gameObject.GetComponent<BaseEnemy>();
+			var enemy = col.gameObject.GetComponent<BaseEnemy>();
 			if (!enemy)
 			{
-				enemy = target.gameObject.GetComponentInParent<BaseEnemy>();
+				enemy = col.gameObject.GetComponentInParent<BaseEnemy>();
 			}
 
 			if (enemy)
@@ -117,11 +117,11 @@ public class EnemyTraceBullet : BulletController
 				if (Vector3.Distance(transform.position, Camera.main.transform.position) <=
 				    Vector3.Distance(enemy.transform.position, Camera.main.transform.position))
 				{
-					_listEnemy.Add(enemy);
+					enemiesInRange.Add(enemy);
 				}
 			}
 		}
 
-		return _listEnemy;
+		return enemiesInRange;
 	}
 }
