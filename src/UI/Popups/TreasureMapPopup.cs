@@ -22,8 +22,8 @@ public class TreasureMapPopup : MonoBehaviour
 	{
 		this.gameObject.SetActive(true);
 		QuanLyScene.Instance.addInfoAction(this.gameObject, "Hide");
-		var dataHandler = ApplicationCore.Singletons.SingletonMonoBehaviour<PlayerData.PlayerDataHandler>.Instance.Data;
-		var treasureLevelData = dataHandler.PlayerProgress.Treasure;
+		var playerData = ApplicationCore.Singletons.SingletonMonoBehaviour<PlayerData.PlayerDataHandler>.Instance.Data;
+		var treasureLevelData = playerData.PlayerProgress.Treasure;
 
 		if (treasureLevelData.CanPlayCurrentTreasureLevel)
 		{

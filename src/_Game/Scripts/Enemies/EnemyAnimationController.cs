@@ -71,10 +71,10 @@ namespace Enemies
         public void PlayAnimationDie() {
 
             if (trLocalDieRotate != null) {
-                EnemyHealthController hC = gameObject.GetComponent<EnemyHealthController>();
-                if (hC != null) {
-                    if (hC.indexTypeDieBullet == 2) {
-                        dieLauchBullet(hC);
+                EnemyHealthController healthController = gameObject.GetComponent<EnemyHealthController>();
+                if (healthController != null) {
+                    if (healthController.indexTypeDieBullet == 2) {
+                        dieLauchBullet(healthController);
                     } else {
                         dieSingleBullet();
                     }

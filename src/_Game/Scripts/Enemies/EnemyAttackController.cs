@@ -110,24 +110,24 @@ namespace Enemies
         {
             List<BaseEnemy> minions = MapManager.Instance.GameController.PlayerMinions;
             float distance = Vector3.Distance(minions[0].transform.position, transform.position);
-            int iteratorReturnValue = 0;
+            int closestIndex = 0;
             for (int i = 1; i < minions.Count; i++)
             {
-                var _dis = Vector3.Distance(minions[i].transform.position, transform.position);
-                if (_dis < distance)
+                var minionDistance = Vector3.Distance(minions[i].transform.position, transform.position);
+                if (minionDistance < distance)
                 {
-                    distance = _dis;
-                    iteratorReturnValue = i;
+                    distance = minionDistance;
+                    closestIndex = i;
                 }
             }
-            return minions[iteratorReturnValue];
+            return minions[closestIndex];
         }
 
         /// <summary>
         /// Hàm quay mặt về mục tiêu
         /// </summary>
-        public void TurnTo(Transform attackTarget) {
-	        var targetRotation = Quaternion.LookRotation(attackTarget.position - transform.position);
+        public void TurnTo(Transform target) {
+	        var targetRotation = Quaternion.LookRotation(target.position - transform.position);
 
             if (gameObject.activeInHierarchy) {
                 StartCoroutine(SlowlyTurn(targetRotation));
