@@ -40,8 +40,7 @@ public class SplashScreen : MonoBehaviour
         }
         else
         {
-            var OnComplete = new System.Action(GoToTutorialLevel);
-            storyPopup.Play(OnComplete);
+            storyPopup.Play(GoToTutorialLevel);
         }
     }
 

@@ -9,8 +9,7 @@ namespace Guns
 		protected override void Start()
 		{
 			base.Start();
-			GameObject gameObject = bulletPrefab.Spawn(GunBarrelEnds[0], Vector3.zero);
-			beamBullet = gameObject.GetComponentInChildren<Bullets.BeamController>();
+			beamBullet = bulletPrefab.Spawn(GunBarrelEnds[0], Vector3.zero).GetComponentInChildren<Bullets.BeamController>();
 			beamBullet.gameObject.SetActive(false);
 			beamBullet.Owner = this;
 			beamBullet.Damage = (int)GunData.AttackPower;

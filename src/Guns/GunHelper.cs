@@ -6,19 +6,17 @@ namespace Guns
 	{
 		public static void LoadGunModel(int gunId, Transform modelContainer, bool isAutoRotation)
 		{
-			GunCollectedData collectedData = new GunCollectedData(gunId);
-			LoadModelFromCollectedData(collectedData, modelContainer, isAutoRotation, resetTransform: true);
+			LoadModelFromCollectedData(new GunCollectedData(gunId), modelContainer, isAutoRotation, resetTransform: true);
 		}
 
 		public static void LoadGunModelUI(int gunId, Transform modelContainer, bool isAutoRotation)
 		{
-			GunCollectedData gun = GunInventoryTools.GetGun(gunId);
-			LoadGunModelUI(gun, modelContainer, isAutoRotation);
+			LoadGunModelUI(GunInventoryTools.GetGun(gunId), modelContainer, isAutoRotation);
 		}
 
 		public static void LoadGunModelUI(GunCollectedData collectedData, Transform modelContainer, bool isAutoRotation)
 		{
-			GameObject gameObject = LoadModelFromCollectedData(collectedData, modelContainer, isAutoRotation, resetTransform: false);
+			LoadModelFromCollectedData(collectedData, modelContainer, isAutoRotation, resetTransform: false);
 		}
 
 		private static GameObject LoadModelFromCollectedData(GunCollectedData collectedData, Transform modelContainer, bool isAutoRotation, bool resetTransform)
@@ -70,8 +68,7 @@ namespace Guns
 		{
 			if (IsGunProductId(productId))
 			{
-				int result = int.Parse(productId.Split('.')[1]);
-				return result;
+				return int.Parse(productId.Split('.')[1]);
 			}
 			return -1;
 		}
@@ -93,8 +90,7 @@ namespace Guns
 
 		public static Tier GetUpgradeTierFromProductId(string productId)
 		{
-			Tier result = (Tier)int.Parse(productId.Split('.')[1]);
-			return result;
+			return (Tier)int.Parse(productId.Split('.')[1]);
 		}
 	}
 }

@@ -52,8 +52,7 @@ namespace Guns
 			weaponLists = new GunController[gunIds.Length];
 			for (int j = 0; j < gunIds.Length; j++)
 			{
-				GameObject gameObject = GunFactory.Instance.Spawn(gunIds[j], gunParent);
-				weaponLists[j] = gameObject.GetComponent<GunController>();
+				weaponLists[j] = GunFactory.Instance.Spawn(gunIds[j], gunParent).GetComponent<GunController>();
 				weaponLists[j].HideGun();
 			}
 			weaponLists[CurrentWeapon].ShowGun();

@@ -51,10 +51,8 @@ namespace Guns
 		protected virtual void Start()
 		{
 			gunController = GetComponent<GunController>();
-			int gunId = gunController.gunID;
-			gunData = new GunCollectedData(GunInventoryTools.GetGun(gunId));
-			GunModelController componentInChildren = GetComponentInChildren<GunModelController>();
-			gunBarrelEnds = componentInChildren.gunBarrelEnds;
+			gunData = new GunCollectedData(GunInventoryTools.GetGun(gunController.gunID));
+			gunBarrelEnds = GetComponentInChildren<GunModelController>().gunBarrelEnds;
 		}
 	}
 }

@@ -33,8 +33,7 @@ namespace Guns
 			{
 				return (unnoisedTarget - gunBarrelEnd.position).normalized;
 			}
-			Vector3 normalized = (factory.GetNoisedTarget() - gunBarrelEnd.position).normalized;
-			return normalized;
+			return (factory.GetNoisedTarget() - gunBarrelEnd.position).normalized;
 		}
 
 		public static Vector3 GetUnnoisedTarget(this ShotGenerate factory)
