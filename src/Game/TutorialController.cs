@@ -53,9 +53,9 @@ public class TutorialController : MonoBehaviour
 
 	public void SaveToJson()
 	{
-		var folderPath = Application.persistentDataPath + "/TUTORIALS/";
+		var folderPath = Application.persistentDataPath + Tutorial.SAVE_FOLDER;
 
-		if (System.IO.File.Exists(Application.persistentDataPath + "/TUTORIALS/") == false)
+		if (System.IO.File.Exists(Application.persistentDataPath + Tutorial.SAVE_FOLDER) == false)
 			System.IO.Directory.CreateDirectory(folderPath);
 
 		for (int i = 0; i < registerTutorials.Count; ++i)

@@ -23,7 +23,7 @@ public class TutorialPopupController : MonoBehaviour
         var levelID = SingletonMonoBehaviour<LevelDataHandler>.Instance.CurrentLevel.ID;
         var state = SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.PlayerProgress
             .GetNewestLevel(levelID / 100).State;
-        if(levelID != 0 && state != 1)
+        if(levelID != LevelState.TUTORIAL_ID && state != LevelState.NORMAL_DIFFICULTY_UNLOCKED)
         {
             gameObject.SetActive(false);
             return;

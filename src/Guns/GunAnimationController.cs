@@ -27,18 +27,18 @@ namespace Guns
 
 		public void SwitchOut()
 		{
-			anim.SetTrigger("switchOut");
+			anim.SetTrigger(SWITCH_OUT);
 		}
 
 		public void Idle()
 		{
-			anim.ResetTrigger("shoot");
-			anim.SetTrigger("idle");
+			anim.ResetTrigger(SHOOT);
+			anim.SetTrigger(IDLE);
 		}
 
 		public void Shoot()
 		{
-			anim.SetTrigger("shoot");
+			anim.SetTrigger(SHOOT);
 		}
 
 		public float GetAnimLength(string name)

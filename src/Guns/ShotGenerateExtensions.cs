@@ -39,29 +39,29 @@ namespace Guns
 		public static Vector3 GetUnnoisedTarget(this ShotGenerate factory)
 		{
 			Ray ray = new Ray(Camera.main.transform.position, Camera.main.transform.forward);
-			if (Physics.Raycast(ray, out var hitInfo, 30f))
+			if (Physics.Raycast(ray, out var hitInfo, MAX_AIM_DISTANCE))
 			{
 				return hitInfo.point;
 			}
-			return ray.origin + ray.direction.normalized * 80f;
+			return ray.origin + ray.direction.normalized * MAX_SHOOT_DISTANCE;
 		}
 
 		private static Vector3 GetNoisedTarget(this ShotGenerate factory)
 		{
-			Vector3 noise = UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * 0.4f;
+			Vector3 noise = UnityEngine.Random.insideUnitCircle * crosshair.CrosshairRadius * safetyRange;
 			Vector3 position = noise + new Vector3(Screen.width / 2, Screen.height / 2);
 			Ray ray = Camera.main.ScreenPointToRay(position);
 			if (Physics.Raycast(ray, out var hitInfo))
 			{
 				return hitInfo.point;
 			}
-			return ray.origin + ray.direction.normalized * 80f;
+			return ray.origin + ray.direction.normalized * MAX_SHOOT_DISTANCE;
 		}
 
 		private static Vector3 GetNoisedTarget(this ShotGenerate factory, float currentSpread, Vector3 rawTarget)
 		{
 			float distance = Vector3.Distance(rawTarget, factory.transform.position);
-			float maxNoise = Mathf.Min(1f, currentSpread * distance / 80f);
+			float maxNoise = Mathf.Min(1f, currentSpread * distance / MAX_SHOOT_DISTANCE);
 			Vector3 noise = new Vector3(UnityEngine.Random.Range(-maxNoise, maxNoise), UnityEngine.Random.Range(-maxNoise, maxNoise), UnityEngine.Random.Range(-maxNoise, maxNoise));
 			return noise + rawTarget;
 		}

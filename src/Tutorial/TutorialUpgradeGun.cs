@@ -27,7 +27,7 @@ public class TutorialUpgradeGun : Tutorial
 
     public override void Handler(DuumMessage message)
     {
-        if (message.data[0] == 4)
+        if (message.data[0] == (int)TutEvent.ShopPanel)
         {
             GameObject step = MonoBehaviour.Instantiate(tutorials[0]);
             step.GetComponent<TutorialPanel>().e_OnClickMaskBtn.AddListener(OnClickUpgradeBtn);
