@@ -91,7 +91,7 @@ namespace Enemies
 
             anim.SetTrigger(DEAD);
 
-            if ((object)onDieAnimComplete != null)
+            if (onDieAnimComplete != null)
             {
                 float wait = AnimatorUtilities.GetClipTime(anim, DIE_CLIP);
                 CustomInvoke(OnDieAnimComplete, wait);
@@ -114,7 +114,7 @@ namespace Enemies
             }
 
 
-            if ((object)onDieAnimComplete != null)
+            if (onDieAnimComplete != null)
             {
                 if (newIndexDie == 0) {
                     CustomInvoke(OnDieAnimComplete, 3f);
@@ -181,7 +181,7 @@ namespace Enemies
 
             anim.SetTrigger(DEAD1);
 
-            if ((object)onDieAnimComplete != null)
+            if (onDieAnimComplete != null)
             {
                 CustomInvoke(OnDieAnimComplete, 3f);
             }
