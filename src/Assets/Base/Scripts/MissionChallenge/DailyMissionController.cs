@@ -169,7 +169,7 @@ public class DailyMissionController : MonoBehaviour
     private void UpdatePlayerData(DailyMission mission)
     {
 
-        RewardTools.CollectReward(new BoxElement() {id = 10000, quantity = mission.masteryPointReward});
+        RewardTools.CollectReward(new BoxElement() {id = (int)ItemType.EveryThing, quantity = mission.masteryPointReward});
     }
 
     private void OpenBox()

@@ -29,11 +29,11 @@ public class LevelRewardsView : MonoBehaviour {
         rewardOrder = order;
         rewardBox = levelData.ItemRewards[index];
 
-        if(rewardBox.id == 10000)
+        if(rewardBox.id == (int)ItemType.EveryThing)
         {
             icon.SetSprite(((ItemType)levelData.ItemRewards[index].id).ToString());
         }
-        else if(rewardBox.id >= 1000)
+        else if(rewardBox.id >= ItemHelper.COIN_START_ID)
         {
             ItemHelper.SetItemIcon(icon, (ItemType)rewardBox.id);
         }

@@ -62,9 +62,9 @@ public static class RewardTools
     {
         for (int i = 0; i < rewardBoxes.Length; i++)
         {
-            if (rewardBoxes[i].id == 10000)
+            if (rewardBoxes[i].id == (int)ItemType.EveryThing)
                 CollectLP(rewardBoxes[i]);
-            else if (rewardBoxes[i].id >= 1000)
+            else if (rewardBoxes[i].id >= ItemHelper.COIN_START_ID)
                 CollectItem(rewardBoxes[i]);
         }
     }
@@ -134,12 +134,12 @@ public static class RewardTools
 
     private static bool IsGunReward(int id)
     {
-        return id < 1000;
+        return id < ItemHelper.COIN_START_ID;
     }
 
     private static bool IsLPReward(int id)
     {
-        return id == 10000;
+        return id == (int)ItemType.EveryThing;
     }
 
     #endregion
