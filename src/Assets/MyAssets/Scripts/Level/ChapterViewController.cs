@@ -120,7 +120,7 @@ public class ChapterViewController : MonoBehaviour
     {
         int chapter = 0;
         float mininumResultPosition = int.MaxValue;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < PlayerData.Progress.NUM_CHAP; i++)
         {
             float idealPosition = -i * moveDistancePerStep;
             float res = Mathf.Abs(worldContainer.localPosition.x - idealPosition);
@@ -136,9 +136,9 @@ public class ChapterViewController : MonoBehaviour
     void Refresh()
     {
         btnBack.SetActive(currentChapter > 1);
-        btnNext.SetActive(currentChapter < 3);
+        btnNext.SetActive(currentChapter < PlayerData.Progress.NUM_CHAP);
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < PlayerData.Progress.NUM_CHAP; i++)
         {
             worlds[i].RefreshState(i + 1 == currentChapter);
         }

@@ -41,7 +41,7 @@ public class LevelView : MonoBehaviour
         countQC++;
         if(countQC > (2)){
             countQC = 0;
-            AdsCtr.loadAd(0);
+            AdsCtr.loadAd(AdsCtr.INTERSTITIAL);
         }
         
     }

@@ -21,7 +21,7 @@ public class WorldView : MonoBehaviour {
             {
                 difficultyTitle.text = HardnessAppearanceConfig.GetHardnessString(param.difficulty);
                 difficultyTitle.color = HardnessAppearanceConfig.GetHardnessColor(param.difficulty);
-                progress.text = string.Format("({0:D2}/{1:D2})", param.level, 10);
+                progress.text = string.Format("({0:D2}/{1:D2})", param.level, PlayerData.Progress.NUM_LEVELS_IN_CHAP);
             }
 
             unlockedContainer.SetActive(param.isUnlocked);
