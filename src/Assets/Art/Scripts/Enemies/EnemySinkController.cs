@@ -47,15 +47,15 @@ namespace Enemies
             if (gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate != null)
             {
                 gameObject.GetComponent<EnemyAnimationController>().trLocalDieRotate.gameObject.SetActive(false);
-                Rigidbody rid = gameObject.GetComponent<Rigidbody>();
-                if (rid == null)
+                Rigidbody rb = gameObject.GetComponent<Rigidbody>();
+                if (rb == null)
                 {
-                    rid = addedRigidbody = gameObject.AddComponent<Rigidbody>();
-                    rid.mass = 40;
+                    rb = addedRigidbody = gameObject.AddComponent<Rigidbody>();
+                    rb.mass = 40;
                 }
                 try
                 {
-                    rid.constraints = RigidbodyConstraints.None;
+                    rb.constraints = RigidbodyConstraints.None;
                     GetComponent<NavMeshObstacle>().enabled = false;
                 }
                 catch (System.Exception)

@@ -63,12 +63,12 @@ public class DailyMissionController : MonoBehaviour
 
     public int NumMissionRemain()
     {
-        var reward = 0;
+        var count = 0;
         foreach (var dailyMission in dailyMissions)
             if (!dailyMission.isClaimed && !dailyMission.IsCompleted())
-                reward += 1;
+                count += 1;
 
-        return reward;
+        return count;
     }
 
     public static bool IsDailyMissionUnlocked()

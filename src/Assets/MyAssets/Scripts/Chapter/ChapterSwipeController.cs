@@ -35,8 +35,8 @@ public class ChapterSwipeController : MonoBehaviour {
 
     void Update()
     {
-        float delt = (startPositionX - btnSwipe.Touch.position.x) * swipeMultiplier;
-        if (delt == previousDeltaX || !chapterController.IsValidDrag(delt))
+        float deltaX = (startPositionX - btnSwipe.Touch.position.x) * swipeMultiplier;
+        if (deltaX == previousDeltaX || !chapterController.IsValidDrag(deltaX))
             return;
 
         if(!isMoved)
@@ -44,7 +44,7 @@ public class ChapterSwipeController : MonoBehaviour {
             isMoved = true;
         }
 
-        previousDeltaX = delt;
-        chapterController.Drag(delt);
+        previousDeltaX = deltaX;
+        chapterController.Drag(deltaX);
     }
 }

@@ -119,14 +119,14 @@ public class ChapterViewController : MonoBehaviour
     public int GetNearestChapter()
     {
         int chapter = 0;
-        float mininumResultPosition = int.MaxValue;
+        float minimumDistance = int.MaxValue;
         for (int i = 0; i < PlayerData.Progress.NUM_CHAP; i++)
         {
             float idealPosition = -i * moveDistancePerStep;
-            float res = Mathf.Abs(worldContainer.localPosition.x - idealPosition);
-            if (res < mininumResultPosition)
+            float distance = Mathf.Abs(worldContainer.localPosition.x - idealPosition);
+            if (distance < minimumDistance)
             {
-                mininumResultPosition = res;
+                minimumDistance = distance;
                 chapter = i + 1;
             }
         }

@@ -77,9 +77,9 @@ public class LevelView : MonoBehaviour
 
     bool IsLevelHasUnclampGift(LevelElement element)
     {
-        PlayerData.LevelState newestLevel = new PlayerData.LevelState(PlayerData.LevelState.GetLevelID(
+        PlayerData.LevelState elementLevel = new PlayerData.LevelState(PlayerData.LevelState.GetLevelID(
             PlayerDataHandler.Instance.Data.PlayerProgress.CurrentChapter, element.levelIndex), this.state);
-        ConditionState[] conds = PlayerDataHandler.Instance.Data.PlayerProgress.GetLevelConsState(newestLevel.LevelID, this.state);
+        ConditionState[] conds = PlayerDataHandler.Instance.Data.PlayerProgress.GetLevelConsState(elementLevel.LevelID, this.state);
 
         for (int i = 0; i < 3; i++)
         {

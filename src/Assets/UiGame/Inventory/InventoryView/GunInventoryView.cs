@@ -56,11 +56,11 @@ public class GunInventoryView : ScrollableInventoryView
 
     private BaseCollectedData[] GetGunList()
     {
-        var unlockedGun = GlobalData.GunDataHandler.Instance.Config.GetAllGuns();
+        var allGunIds = GlobalData.GunDataHandler.Instance.Config.GetAllGuns();
         List<GunCollectedData> result = new List<GunCollectedData>();
-        for (int i = 0; i < unlockedGun.Count; i++)
+        for (int i = 0; i < allGunIds.Count; i++)
         {
-            GunCollectedData data = GunInventoryTools.GetGun(unlockedGun[i]);
+            GunCollectedData data = GunInventoryTools.GetGun(allGunIds[i]);
             result.Add(data);
         }
         

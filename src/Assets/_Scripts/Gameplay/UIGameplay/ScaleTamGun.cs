@@ -5,7 +5,7 @@ public class ScaleTamGun : MonoBehaviour
 {
 	const string idVe = "scaleVe";
 	const string idDen = "scaleDen";
-	bool isCheck;
+	bool isStarted;
 	// Use this for initialization
 	void Start()
 	{
@@ -13,9 +13,9 @@ public class ScaleTamGun : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if(!isCheck)
+		if(!isStarted)
 		{
-			isCheck = true;
+			isStarted = true;
 			startAction();
 		}
 	}

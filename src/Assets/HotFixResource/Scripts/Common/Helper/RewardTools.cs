@@ -82,14 +82,14 @@ public static class RewardTools
         Progress progress = SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.PlayerProgress;
 
         int threshold = SingletonMonoBehaviour<LootBoxDataHandler>.Instance.Config.GetLpThreshold(progress.CurrentBox);
-        bool cs = progress.ExchangeMasteryPointForBox(threshold);
-        if (cs)
+        bool isExchanged = progress.ExchangeMasteryPointForBox(threshold);
+        if (isExchanged)
         {
             BoxElement boxElement = new BoxElement();
             boxElement.id = SingletonMonoBehaviour<LootBoxDataHandler>.Instance.Config.GetBoxId(SingletonMonoBehaviour<PlayerDataHandler>.Instance.Data.PlayerProgress.CurrentBox);
             gunRewards.Add(boxElement);
         }
-        return cs;
+        return isExchanged;
 
 
     }

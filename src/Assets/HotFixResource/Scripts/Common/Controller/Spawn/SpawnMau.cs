@@ -3,7 +3,7 @@ using UnityEngine;
 public class SpawnMau : MonoBehaviour
 {
     public GameObject objMau;
-    Quaternion targetT;
+    Quaternion turnRotation;
     // Use this for initialization
     void Start()
     {
@@ -18,8 +18,8 @@ public class SpawnMau : MonoBehaviour
 
     public void createMau(Vector3 toaDoTao, Quaternion rotationBullet)
     {
-        targetT = Quaternion.AngleAxis(180 + Random.Range(-10, 10), Vector3.up);
-        var initMau = objMau.Spawn(new Vector3(transform.position.x, transform.position.y + 1.2f, transform.position.z), rotationBullet * targetT);
+        turnRotation = Quaternion.AngleAxis(180 + Random.Range(-10, 10), Vector3.up);
+        var initMau = objMau.Spawn(new Vector3(transform.position.x, transform.position.y + 1.2f, transform.position.z), rotationBullet * turnRotation);
         Destroy(initMau, 1.4f);
     }
 }
