@@ -51,7 +51,7 @@ public class DailyMissionController : MonoBehaviour
         return result;
     }
 
-    public bool HasUncompleteMissionMission()
+    public bool HasUncompleteMission()
     {
         var result = false;
         foreach (var dailyMission in dailyMissions)

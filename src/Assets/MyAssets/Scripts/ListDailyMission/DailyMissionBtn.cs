@@ -27,7 +27,7 @@ public class DailyMissionBtn : MonoBehaviour {
         }
         else
         {
-            if(dailyMissonController.HasUncompleteMissionMission())
+            if(dailyMissonController.HasUncompleteMission())
             {
                 if(freshStart)
                 {
