@@ -39,7 +39,7 @@ public class LevelView : MonoBehaviour
         Debug.Log(highestUnlockedState + " ****************levelIndex :------------ " + levelIndex + "----------" + highestUnlockedlevel);
 
         countQC++;
-        if(countQC > (2)){
+        if(countQC > 2){
             countQC = 0;
             AdsCtr.loadAd(AdsCtr.INTERSTITIAL);
         }
@@ -164,7 +164,7 @@ public class LevelView : MonoBehaviour
                  suggestSprites[2].transform.parent.gameObject.SetActive(false);
             }
 
-            scroll.Value = ((float)element.transform.localPosition.x) / scroll.ContentLength;
+            scroll.Value = element.transform.localPosition.x / scroll.ContentLength;
             SetLevelsDisplay(element.levelIndex);
         }
     }
