@@ -27,8 +27,7 @@ public class ChapterRewardBox : MonoBehaviour {
             PlayerDataHandler.Instance.Data.PlayerProgress.CollectChapterConditionReward(chapterData.ID, hardness, rewardOrder);
             isCollectable = false;
             DisplayState();
-            BoxElement box = chapterData.GetReward(hardness, rewardOrder);
-            RewardTools.CollectReward(box);
+            RewardTools.CollectReward(chapterData.GetReward(hardness, rewardOrder));
         }
     }
 

@@ -16,9 +16,7 @@ public class GunStatsView : MonoBehaviour
 
     public void Show(GunCollectedData targetData)
     {
-        GunType selectedGunType = targetData.Type;
-        
-        InitMaxStats(selectedGunType);
+        InitMaxStats(targetData.Type);
         ShowStats(targetData);
     }
 

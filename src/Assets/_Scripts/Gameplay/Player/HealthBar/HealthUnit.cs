@@ -22,8 +22,7 @@ public class HealthUnit : MonoBehaviour {
 	
 
 	public void UpdateAppearance (int percent) {
-		bool show = CanShow(percent);
-		Show( show );
+		Show( CanShow(percent) );
 	}
 
 

@@ -20,9 +20,7 @@ public class ItemButtonsInitializer : MonoBehaviour {
 
 		int itemSlotId = 0;
 		for (int i = 0; i < playerItems.Length; i++) {
-			ItemType itemType = playerItems[i].Type;
-			int itemQuantity = playerItems[i].Quantity;
-			CreateItemButtonInSlot(itemType, itemQuantity, itemSlotId);
+			CreateItemButtonInSlot(playerItems[i].Type, playerItems[i].Quantity, itemSlotId);
 			itemSlotId++;
 		}
 
