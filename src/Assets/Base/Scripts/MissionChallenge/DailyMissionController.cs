@@ -51,7 +51,7 @@ public class DailyMissionController : MonoBehaviour
         return result;
     }
 
-    public bool HasUncompleteMissionMission()
+    public bool HasUncompleteMission()
     {
         var result = false;
         foreach (var dailyMission in dailyMissions)
@@ -63,12 +63,12 @@ public class DailyMissionController : MonoBehaviour
 
     public int NumMissionRemain()
     {
-        var reward = 0;
+        var count = 0;
         foreach (var dailyMission in dailyMissions)
             if (!dailyMission.isClaimed && !dailyMission.IsCompleted())
-                reward += 1;
+                count += 1;
 
-        return reward;
+        return count;
     }
 
     public static bool IsDailyMissionUnlocked()
@@ -169,7 +169,7 @@ public class DailyMissionController : MonoBehaviour
     private void UpdatePlayerData(DailyMission mission)
     {
 
-        RewardTools.CollectReward(new BoxElement() {id = 10000, quantity = mission.masteryPointReward});
+        RewardTools.CollectReward(new BoxElement() {id = (int)ItemType.EveryThing, quantity = mission.masteryPointReward});
     }
 
     private void OpenBox()

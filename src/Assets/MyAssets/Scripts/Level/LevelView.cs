@@ -39,9 +39,9 @@ public class LevelView : MonoBehaviour
         Debug.Log(highestUnlockedState + " ****************levelIndex :------------ " + levelIndex + "----------" + highestUnlockedlevel);
 
         countQC++;
-        if(countQC > (2)){
+        if(countQC > 2){
             countQC = 0;
-            AdsCtr.loadAd(0);
+            AdsCtr.loadAd(AdsCtr.INTERSTITIAL);
         }
         
     }
@@ -77,9 +77,9 @@ public class LevelView : MonoBehaviour
 
     bool IsLevelHasUnclampGift(LevelElement element)
     {
-        PlayerData.LevelState newestLevel = new PlayerData.LevelState(PlayerData.LevelState.GetLevelID(
+        PlayerData.LevelState elementLevel = new PlayerData.LevelState(PlayerData.LevelState.GetLevelID(
             PlayerDataHandler.Instance.Data.PlayerProgress.CurrentChapter, element.levelIndex), this.state);
-        ConditionState[] conds = PlayerDataHandler.Instance.Data.PlayerProgress.GetLevelConsState(newestLevel.LevelID, this.state);
+        ConditionState[] conds = PlayerDataHandler.Instance.Data.PlayerProgress.GetLevelConsState(elementLevel.LevelID, this.state);
 
         for (int i = 0; i < 3; i++)
         {
@@ -164,7 +164,7 @@ public class LevelView : MonoBehaviour
                  suggestSprites[2].transform.parent.gameObject.SetActive(false);
             }
 
-            scroll.Value = ((float)element.transform.localPosition.x) / scroll.ContentLength;
+            scroll.Value = element.transform.localPosition.x / scroll.ContentLength;
             SetLevelsDisplay(element.levelIndex);
         }
     }
