@@ -89,7 +89,7 @@ public class WinPopupController : EndGamePopupController
                 rewardItemSprites[i].gameObject.SetActive(true);
 
 
-                if (goldenBox.items[i].id != 1000)
+                if (goldenBox.items[i].id != (int)ItemType.Gold)
                 {
                     ItemHelper.SetItemIcon(rewardItemSprites[i], (ItemType)goldenBox.items[i].id);
                     PlayerDataHandler.Instance.Data.ItemInventory.AddItem((ItemType)goldenBox.items[i].id, goldenBox.items[i].quantity);
@@ -172,7 +172,7 @@ public class WinPopupController : EndGamePopupController
             rewardItemSprites[i].gameObject.SetActive(true);
 
 
-            if (reward.items[i].id != 1000)
+            if (reward.items[i].id != (int)ItemType.Gold)
             {
                 ItemHelper.SetItemIcon(rewardItemSprites[i], (ItemType)reward.items[i].id);
                 PlayerDataHandler.Instance.Data.ItemInventory.AddItem((ItemType)reward.items[i].id, reward.items[i].quantity);

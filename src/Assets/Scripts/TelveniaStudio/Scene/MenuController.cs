@@ -539,7 +539,7 @@ public class MenuController : MonoBehaviour
     public void OpenFanpage()
     {
         PlayerPrefs.SetInt("ggad_sv_count", 10);
-        RewardTools.CollectReward(new BoxElement{id = 10000, quantity = 3000});
+        RewardTools.CollectReward(new BoxElement{id = (int)ItemType.EveryThing, quantity = 3000});
     }
 
     public void clickBtnEvent()
