@@ -212,14 +212,14 @@ public class LevelData
 
     public List<int> GetIdAllEnemyInMap()
     {
-        List<int> listInfoEnemys = new List<int>();
+        List<int> enemyIds = new List<int>();
         foreach (WaveInfo infoWave in this.ListInfoWave) {
-            foreach (var infoEnemy in infoWave.enemyIDs) {
-                if (!listInfoEnemys.Contains(infoEnemy)) {
-                    listInfoEnemys.Add(infoEnemy);
+            foreach (var enemyId in infoWave.enemyIDs) {
+                if (!enemyIds.Contains(enemyId)) {
+                    enemyIds.Add(enemyId);
                 }
             }
         }
-        return listInfoEnemys;
+        return enemyIds;
     }
 }

@@ -20,11 +20,11 @@ public class SubcriptionConfig
         return null;
     }
 
-    public SignboardData GetBoardBySku(string productID)
+    public SignboardData GetBoardBySku(string sku)
     {
         for (int i = 0; i < boards.Length; i++)
         {
-            if (boards[i].sku == productID)
+            if (boards[i].sku == sku)
             {
                 return boards[i];
             }

@@ -22,9 +22,9 @@ public class EndGameGoldView : MonoBehaviour
 	public void	DisplayGoldProgress()
 	{
 		int currentGold = GoldHelper.GetCurrentGold();
-		int stepPerGold = Mathf.Max(1, (currentGold - startGold) / TOTAL_STEPS);
+		int goldPerStep = Mathf.Max(1, (currentGold - startGold) / TOTAL_STEPS);
 
-		StartCoroutine(PlayProgress(currentGold - startGold, stepPerGold));
+		StartCoroutine(PlayProgress(currentGold - startGold, goldPerStep));
 	}
 
 	void	UpdateDisplay()

@@ -146,9 +146,9 @@ public class WinPopupController : EndGamePopupController
 		return currentLevel.GoldRewards [currentLevel.currentHardness - 1];
 	}
 
-	public void	SetBonusFactor(int timeRemain, int killedEnemies, float hpPercentRemain)
+	public void	SetBonusFactor(int gameTime, int killedEnemies, float hpPercentRemain)
 	{
-		this.gameTime = timeRemain;
+		this.gameTime = gameTime;
 		this.killedEnemies = killedEnemies;
 		this.hpPercentRemain = (int) (hpPercentRemain * 100);
 	}

@@ -75,8 +75,8 @@ namespace Enemies
         private bool RevertToNormalSpeed()
         {
             float currentDistance = Vector3.Distance(transform.position, attackTarget.transform.position);
-            float traveledDisctanceRatio = (currentDistance - BaseEnemy.AttackRange) / initialDistanceToTarget;
-            if (traveledDisctanceRatio < normalSpeedDistanceRatio)
+            float remainingDistanceRatio = (currentDistance - BaseEnemy.AttackRange) / initialDistanceToTarget;
+            if (remainingDistanceRatio < normalSpeedDistanceRatio)
             {
                 nav.speed = BaseEnemy.MoveSpeed;
                 enabled = false;

@@ -27,13 +27,13 @@ public class ComboCounter : MonoBehaviour,IMessageHandler
     IEnumerator UpdateCombo(){
         comboText.gameObject.SetActive(true);
         comboBar.gameObject.SetActive(true);
-        float timeRemain;
+        float timeSinceLastKill;
         do{
             yield return null;
-            timeRemain = Time.time - lastTimeKill;            
-            fillBar.fillAmount = 1-(timeRemain/comboTime);
+            timeSinceLastKill = Time.time - lastTimeKill;            
+            fillBar.fillAmount = 1-(timeSinceLastKill/comboTime);
         }
-        while(timeRemain < comboTime);
+        while(timeSinceLastKill < comboTime);
         enemyKilledInCombo = 0;
         comboText.gameObject.SetActive(false);
         comboBar.gameObject.SetActive(false);

@@ -50,8 +50,8 @@ public class TutorialEquipGun : Tutorial
     {
         QuanLyScene.Instance.removeInfoAction(lastTutorialPanel);
         QuanLyScene.Instance.isTutActive = false;
-        InventoryGunButtonView gunInventoryView = Object.FindObjectOfType<InventoryGunButtonView>();
-        gunInventoryView.OnClickEquip();
+        InventoryGunButtonView inventoryGunButtonView = Object.FindObjectOfType<InventoryGunButtonView>();
+        inventoryGunButtonView.OnClickEquip();
         this.isCompleted = true;
         this.Deactive();
         PlayerPrefs.SetInt("phaseTut8", 2);
