@@ -54,13 +54,13 @@ namespace GlobalData
         }
 
         public int GetRandomEnemy(int tier) {
-            List<int> temps = new List<int>();
+            List<int> tierEnemyIds = new List<int>();
             for (int i = 0; i < listEnemy.Count; i++) {
                 if ((listEnemy[i].idEnemy / 100) == tier) {
-                    temps.Add(listEnemy[i].idEnemy);
+                    tierEnemyIds.Add(listEnemy[i].idEnemy);
                 }
             }
-            return temps[Random.Range(0, temps.Count)];
+            return tierEnemyIds[Random.Range(0, tierEnemyIds.Count)];
         }
     }
 }

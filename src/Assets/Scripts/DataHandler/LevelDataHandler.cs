@@ -298,11 +298,11 @@ namespace GlobalData
         // https://en.wikibooks.org/wiki/CSV_-_Comma_Separated_Values
         private static List<Dictionary<string, object>> ReadCsvFile(string file)
         {
-            List<Dictionary<string, object>> temp = new List<Dictionary<string, object>>();
+            List<Dictionary<string, object>> records = new List<Dictionary<string, object>>();
 
             try
             {
-                temp = CSVReader.Read(file);
+                records = CSVReader.Read(file);
             }
             catch (System.Exception)
             {
@@ -310,7 +310,7 @@ namespace GlobalData
                 return null;
             }
 
-            return temp;
+            return records;
         }
     }
 }
