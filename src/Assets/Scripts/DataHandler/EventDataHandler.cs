@@ -37,8 +37,7 @@ namespace GlobalData
         private T LoadConfig<T>(string path)
         {
             string jsonStr = Resources.Load<TextAsset>(path).text;
-            T config = JsonUtility.FromJson<T>(jsonStr);
-            return config;
+            return JsonUtility.FromJson<T>(jsonStr);
         }
     }
 }

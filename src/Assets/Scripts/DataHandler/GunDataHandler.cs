@@ -27,8 +27,7 @@ namespace GlobalData
         private GunConfig LoadConfig(string path)
         {
             string jsonStr = Resources.Load<TextAsset>(path).text;
-            GunConfig gunConfig = JsonUtility.FromJson<GunConfig>(jsonStr);
-            return gunConfig;
+            return JsonUtility.FromJson<GunConfig>(jsonStr);
         }
     }
 }

@@ -61,31 +61,25 @@ namespace GlobalData
 
         public static string GetConfigFileName(int levelID)
         {
-            string fileName = CHAPTERS_ROOT_FOLDER
+            return CHAPTERS_ROOT_FOLDER
                 + "/" + GetChapterFolder(levelID)
                 + "/" + GetLevelFolder(levelID)
                 + "/" + LEVEL_CONFIG_FILE;
-
-            return fileName;
         }
         public static string GetConfigKeyNameFirebase(int levelID)
         {
-            string fileName = CHAPTERS_ROOT_FOLDER
+            return CHAPTERS_ROOT_FOLDER
                 + "/" + GetChapterFolder(levelID)
                 + "/" + GetLevelFolder(levelID)
                 + "/" + LEVEL_CONFIG_FILE;
-
-            return fileName;
         }
 
 
         public static string GetChapterConfigFileName(int chapterID)
         {
-            string fileName = CHAPTERS_ROOT_FOLDER
+            return CHAPTERS_ROOT_FOLDER
                 + "/" + CHAPTER_FOLDER_PREFIX + chapterID
                 + "/" + CHAPTER_CONFIG_FILE;
-
-            return fileName;
         }
 
         /// <summary>
@@ -114,13 +108,11 @@ namespace GlobalData
                     break;
             }
 
-            string fileName = CHAPTERS_ROOT_FOLDER
+            return CHAPTERS_ROOT_FOLDER
                 + "/" + GetChapterFolder(levelID)
                 + "/" + GetLevelFolder(levelID)
                 + "/" + LEVEL_CONFIG_FILE
                 + endFix;
-
-            return fileName;
         }
 
         public static string GetWaveInfoFirebaseKey(int levelID, int difficulty)
@@ -145,13 +137,11 @@ namespace GlobalData
                     break;
             }
 
-            string fileName = CHAPTERS_ROOT_FOLDER
+            return CHAPTERS_ROOT_FOLDER
                 + "/" + GetChapterFolder(levelID)
                 + "/" + GetLevelFolder(levelID)
                 + "/" + LEVEL_CONFIG_FILE
                 + endFix;
-
-            return fileName;
         }
 
         public LevelData CurrentLevel
@@ -184,9 +174,7 @@ namespace GlobalData
         {
             TextAsset curMapData = (TextAsset)Resources.Load(firebaseKey);
 
-            LevelData levelData = JsonUtility.FromJson<LevelData>(curMapData.text);
-
-            return levelData;
+            return JsonUtility.FromJson<LevelData>(curMapData.text);
         }
 
         public static LevelData LoadLevelDataFromFirebase(int levelID, int hardness)
@@ -213,9 +201,7 @@ namespace GlobalData
         {
             string fileName = GetChapterConfigFileName(chapterID);
             string jsonStr = Resources.Load<TextAsset>(fileName).text;
-            ChapterData chapterData = JsonUtility.FromJson<ChapterData>(jsonStr);
-
-            return chapterData;
+            return JsonUtility.FromJson<ChapterData>(jsonStr);
         }
 
 

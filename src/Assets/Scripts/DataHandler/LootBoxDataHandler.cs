@@ -28,8 +28,7 @@ namespace GlobalData
         private LootBoxConfig LoadConfig(string path)
         {
             string jsonStr = Resources.Load<TextAsset>(path).text;
-            LootBoxConfig config = JsonUtility.FromJson<LootBoxConfig>(jsonStr);
-            return config;
+            return JsonUtility.FromJson<LootBoxConfig>(jsonStr);
         }
     }
 }

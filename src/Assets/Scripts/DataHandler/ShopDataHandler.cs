@@ -27,8 +27,7 @@ namespace GlobalData
         private ShopConfig LoadConfig(string path)
         {
             string jsonStr = Resources.Load<TextAsset>(path).text;
-            ShopConfig shopConfig = JsonUtility.FromJson<ShopConfig>(jsonStr);
-            return shopConfig;
+            return JsonUtility.FromJson<ShopConfig>(jsonStr);
         }
     }
 }

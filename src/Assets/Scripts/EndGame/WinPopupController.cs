@@ -130,8 +130,7 @@ public class WinPopupController : EndGamePopupController
 
 	void	CollectGold(LevelData currentLevel)
 	{
-		int add = GetTotalCollectedGold (currentLevel);
-		GoldHelper.AddGold (add);
+		GoldHelper.AddGold (GetTotalCollectedGold (currentLevel));
 	}
 
 	int		GetTotalCollectedGold(LevelData currentLevel)

@@ -139,8 +139,7 @@ namespace Enemies
 
             Vector3 localPoint = new Vector3(Mathf.Cos(rad) * BaseEnemy.AttackRange, 0,
                 Mathf.Sin(rad) * BaseEnemy.AttackRange);
-            Vector3 worldPoint = attackTarget.transform.TransformPoint(new Vector3(-localPoint.x, localPoint.y, localPoint.z));
-            return worldPoint;
+            return attackTarget.transform.TransformPoint(new Vector3(-localPoint.x, localPoint.y, localPoint.z));
         }
 
         public void Stop()

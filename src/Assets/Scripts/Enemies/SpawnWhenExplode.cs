@@ -32,8 +32,7 @@ namespace Enemies
         private IEnumerator Spawn(Vector3 position, float delay)
         {
             yield return new WaitForSeconds(delay);
-            ScaledField scales = new ScaledField(1, 1, 1);
-            GameObject enemy = GameController.Instance.EnemyFactory.SpawnChildEnemy(enemyToSpawn, scales
+            GameObject enemy = GameController.Instance.EnemyFactory.SpawnChildEnemy(enemyToSpawn, new ScaledField(1, 1, 1)
             , position, this.transform.rotation, null);
             EnemyMoveController moveController = enemy.GetComponent<EnemyMoveController>();
             moveController.MoveWithNoise = false;

@@ -81,8 +81,7 @@ namespace Enemies
             yield return new WaitForSeconds(delayTime);
 
             Vector3 spawnPos = GetSpawnPos();
-            ScaledField scaledField = new ScaledField(1, 1, 1);
-            MapManager.Instance.GameController.EnemyFactory.SpawnChildEnemy(minionPrefab, scaledField
+            MapManager.Instance.GameController.EnemyFactory.SpawnChildEnemy(minionPrefab, new ScaledField(1, 1, 1)
                 , spawnPos, transform.rotation, null);
         }
 
@@ -122,9 +121,8 @@ namespace Enemies
 
         private void SpawnMinionInSameGate(int minionPrefab)
         {
-            ScaledField scaledField = new ScaledField(1, 1, 1);
             Queue<Vector3> path = GetComponent<EnemyMoveController>().GeneratedPath;
-            gameController.EnemyFactory.SpawnChildEnemy(minionPrefab, scaledField
+            gameController.EnemyFactory.SpawnChildEnemy(minionPrefab, new ScaledField(1, 1, 1)
                 , transform.position, transform.rotation, path);
         }
     }

@@ -36,8 +36,7 @@ namespace PlayerMinions
                 return false;
             }
 
-            bool result = Vector3.Distance(enemyToAttack.transform.position, transform.position) < attackRange;
-            return result;
+            return Vector3.Distance(enemyToAttack.transform.position, transform.position) < attackRange;
         }
 
         public bool CanAttackEnemy()

@@ -55,9 +55,7 @@ public class TimelineConfigReader
 
         for (int i = 0; i < allEventsNode.Count; i++)
         {
-            var eventNode = allEventsNode[i];
-            
-            TimelineEvent timelineEvent = CreateEvent(eventNode);
+            TimelineEvent timelineEvent = CreateEvent(allEventsNode[i]);
             if(timelineEvent != null)
             {
                 timelineEvents.Add(timelineEvent);

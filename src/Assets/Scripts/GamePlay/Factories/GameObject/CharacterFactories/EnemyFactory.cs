@@ -63,8 +63,7 @@ namespace Enemies
 
             enemy.GetComponent<BaseEnemy>().isChild = false;
 
-            Queue<Vector3> path = GetPath(gateID);
-            SetupPath(enemy, path);
+            SetupPath(enemy, GetPath(gateID));
             return enemy;
         }
 
