@@ -74,7 +74,7 @@ public class WinPopupController : EndGamePopupController
 
 	void	PlayLootPointAnim()
 	{
-		mpDisplayBar.OnFinish += new System.Action (OpenBox);
+		mpDisplayBar.OnFinish += OpenBox;
 		mpDisplayBar.DisplayMPProgress ();
 	}
 
