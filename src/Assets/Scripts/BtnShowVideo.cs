@@ -25,12 +25,12 @@ public class BtnShowVideo : MonoBehaviour
     }
     public void setLacBtn()
     {
-        Sequence legalSequence = DOTween.Sequence();
-        legalSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, -10), 0.1f));
-        legalSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, 20), 0.2f));
-        legalSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, -10), 0.1f));
-        legalSequence.SetLoops(-1);
-        legalSequence.SetDelay(1.5f);
+        Sequence shakeSequence = DOTween.Sequence();
+        shakeSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, -10), 0.1f));
+        shakeSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, 20), 0.2f));
+        shakeSequence.Append(objIcon.transform.DORotate(new Vector3(0, 0, -10), 0.1f));
+        shakeSequence.SetLoops(-1);
+        shakeSequence.SetDelay(1.5f);
     }
     public void setScaleText()
     {

@@ -20,7 +20,7 @@ public class OpenBoxPopup : strange.extensions.mediation.impl.View
     public Step[] steps;
 
     tk2dSprite[] bgSprites;
-    float duration;
+    float elapsedTime;
     bool isUpgrade;
     bool isFinished;
     int rewardIndex;
@@ -78,7 +78,7 @@ public class OpenBoxPopup : strange.extensions.mediation.impl.View
 
     void Reset()
     {
-        duration = 0f;
+        elapsedTime = 0f;
         isFinished = false;
         for (int i = 0; i < steps.Length; ++i)
         {
@@ -188,10 +188,10 @@ public class OpenBoxPopup : strange.extensions.mediation.impl.View
 
     void Update()
     {
-        duration += Time.unscaledDeltaTime;
+        elapsedTime += Time.unscaledDeltaTime;
         for (int i = 0; i < steps.Length; ++i)
         {
-            if (!steps[i].isDone && steps[i].time < duration)
+            if (!steps[i].isDone && steps[i].time < elapsedTime)
             {
                 ActivateAction(i, steps[i].state);
                 break;

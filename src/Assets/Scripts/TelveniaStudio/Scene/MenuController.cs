@@ -458,18 +458,18 @@ public class MenuController : MonoBehaviour
 
     private void SetButtonAnimation(GameObject button, bool enableAnim)
     {
-        DOTweenAnimation[] animators = button.GetComponentsInChildren<DOTweenAnimation>(true);
+        DOTweenAnimation[] tweens = button.GetComponentsInChildren<DOTweenAnimation>(true);
 
-        for (int i = 0; i < animators.Length; i++)
+        for (int i = 0; i < tweens.Length; i++)
         {
             if (enableAnim)
             {
-                animators[i].DORestart();
-                animators[i].DOPlay();
+                tweens[i].DORestart();
+                tweens[i].DOPlay();
             }
             else
             {
-                animators[i].DOPause();
+                tweens[i].DOPause();
             }
         }
     }
