@@ -74,7 +74,7 @@ public class WinPopupController : EndGamePopupController
 
 	void	PlayLootPointAnim()
 	{
-		mpDisplayBar.OnFinish += new System.Action (OpenBox);
+		mpDisplayBar.OnFinish += OpenBox;
 		mpDisplayBar.DisplayMPProgress ();
 	}
 
@@ -89,7 +89,7 @@ public class WinPopupController : EndGamePopupController
                 rewardItemSprites[i].gameObject.SetActive(true);
 
 
-                if (goldenBox.items[i].id != 1000)
+                if (goldenBox.items[i].id != (int)ItemType.Gold)
                 {
                     ItemHelper.SetItemIcon(rewardItemSprites[i], (ItemType)goldenBox.items[i].id);
                     PlayerDataHandler.Instance.Data.ItemInventory.AddItem((ItemType)goldenBox.items[i].id, goldenBox.items[i].quantity);
@@ -130,8 +130,7 @@ public class WinPopupController : EndGamePopupController
 
 	void	CollectGold(LevelData currentLevel)
 	{
-		int add = GetTotalCollectedGold (currentLevel);
-		GoldHelper.AddGold (add);
+		GoldHelper.AddGold (GetTotalCollectedGold (currentLevel));
 	}
 
 	int		GetTotalCollectedGold(LevelData currentLevel)
@@ -146,9 +145,9 @@ public class WinPopupController : EndGamePopupController
 		return currentLevel.GoldRewards [currentLevel.currentHardness - 1];
 	}
 
-	public void	SetBonusFactor(int timeRemain, int killedEnemies, float hpPercentRemain)
+	public void	SetBonusFactor(int gameTime, int killedEnemies, float hpPercentRemain)
 	{
-		this.gameTime = timeRemain;
+		this.gameTime = gameTime;
 		this.killedEnemies = killedEnemies;
 		this.hpPercentRemain = (int) (hpPercentRemain * 100);
 	}
@@ -172,7 +171,7 @@ public class WinPopupController : EndGamePopupController
             rewardItemSprites[i].gameObject.SetActive(true);
 
 
-            if (reward.items[i].id != 1000)
+            if (reward.items[i].id != (int)ItemType.Gold)
             {
                 ItemHelper.SetItemIcon(rewardItemSprites[i], (ItemType)reward.items[i].id);
                 PlayerDataHandler.Instance.Data.ItemInventory.AddItem((ItemType)reward.items[i].id, reward.items[i].quantity);

@@ -1,43 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Bullets;
 using ApplicationCore;
 using Enemies;
 using ApplicationCore.HelperComponent;
 
 namespace Enemies
 {
-    public class HarmPlayerWhenCollide : BulletController
-    {
-        public int damageToPlayer;
-        private SpawnEffect explodeEffect;
-        private void Awake()
-        {
-            explodeEffect = GetComponent<SpawnEffect>();
-        }
-
-        public override void Activate()
-        {
-            base.Activate();
-        }
-
-        private void OnTriggerEnter(Collider col)
-        {
-            if (m_TargetTags.Contains(col.gameObject.tag))
-            {
-                HarmPlayer();
-                Deactivate();
-                explodeEffect.Spawn();
-                GameObject.Destroy(this.gameObject);
-            }
-        }
-
-        private void HarmPlayer()
-        {
-            MapManager.Instance.AttackTarget.TakeHarm(damageToPlayer, HarmEffects.BrokenGlass);
-        }
-    }
     public class SpawnWhenExplode : MonoBehaviour
     {
         [SerializeField]
@@ -63,8 +32,7 @@ namespace Enemies
         private IEnumerator Spawn(Vector3 position, float delay)
         {
             yield return new WaitForSeconds(delay);
-            ScaledField scales = new ScaledField(1, 1, 1);
-            GameObject enemy = GameController.Instance.EnemyFactory.SpawnChildEnemy(enemyToSpawn, scales
+            GameObject enemy = GameController.Instance.EnemyFactory.SpawnChildEnemy(enemyToSpawn, new ScaledField(1, 1, 1)
             , position, this.transform.rotation, null);
             EnemyMoveController moveController = enemy.GetComponent<EnemyMoveController>();
             moveController.MoveWithNoise = false;
