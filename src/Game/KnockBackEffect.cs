@@ -66,8 +66,8 @@ public class KnockBackEffect : MonoBehaviour
 
             knockBack.target = enemy.gameObject;
             knockBack.knockBackEffectDuration = knockBackEffectDuration;
-            var vec = new Vector3(transform.forward.x, 0, transform.forward.z).normalized;
-            knockBack.knockVector = vec * knockBackForce * this.knockBackMulitply * knockBackPercent[enemy.Type];
+            var direction = new Vector3(transform.forward.x, 0, transform.forward.z).normalized;
+            knockBack.knockVector = direction * knockBackForce * this.knockBackMulitply * knockBackPercent[enemy.Type];
 
             knockBackObject.SetActive(true);
         }

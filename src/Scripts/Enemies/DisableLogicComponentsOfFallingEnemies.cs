@@ -22,22 +22,22 @@ public class DisableLogicComponentsOfFallingEnemies : MonoBehaviour
 	}
 
 	// Disable or enable logic components
-	private void DisableComponents(bool trueValue)
+	private void DisableComponents(bool disable)
 	{
-		GetComponent<AI.DecisionMakingComponent>().enabled = !trueValue;
+		GetComponent<AI.DecisionMakingComponent>().enabled = !disable;
 
 		Rigidbody rb = GetComponent<Rigidbody>();
-		rb.useGravity = trueValue;
-		rb.isKinematic = !trueValue;
-		if (trueValue)
+		rb.useGravity = disable;
+		rb.isKinematic = !disable;
+		if (disable)
 		{
 			rb.velocity = Vector3.down;
 		}
 
-		GetComponent<GravitySimulator>().enabled = trueValue;
-		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = !trueValue;
+		GetComponent<GravitySimulator>().enabled = disable;
+		GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = !disable;
 
-		if (trueValue)
+		if (disable)
 		{
 			GetComponent<Enemies.BaseEnemy>().Deactivate();
 		}

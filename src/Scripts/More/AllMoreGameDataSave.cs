@@ -39,17 +39,17 @@ public class AllMoreGameDataSave
 
 	public void setInfoData(string strData)
 	{
-		string[] arrStrExtendSave = strData.Split(ch);
+		string[] arrStrMoreGameSave = strData.Split(ch);
 
 		if (hashExtendClipSave == null)
 		{
 			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
 		}
 
-		for (int i = 0; i < arrStrExtendSave.Length; i++)
+		for (int i = 0; i < arrStrMoreGameSave.Length; i++)
 		{
 			DataSaveMoreGame dataStat = new DataSaveMoreGame();
-			dataStat.setInfoData(arrStrExtendSave[i]);
+			dataStat.setInfoData(arrStrMoreGameSave[i]);
 			hashExtendClipSave.Add(dataStat.name, dataStat);
 		}
 	}
@@ -76,14 +76,14 @@ public class AllMoreGameDataSave
 	/// <summary>
 	/// Thêm luôn object moregame vào dòng dữ liệu nếu chưa có trước đó
 	/// </summary>
-	public void setFirstInfoData(DataSaveMoreGame[] arrExtendSave)
+	public void setFirstInfoData(DataSaveMoreGame[] arrMoreGameSave)
 	{
 		if (hashExtendClipSave == null)
 		{
 			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
 		}
 
-		foreach (DataSaveMoreGame save in arrExtendSave)
+		foreach (DataSaveMoreGame save in arrMoreGameSave)
 		{
 			//Kiểm tra 1 dòng nếu nó chưa xuất hiện trước đó mới tạo giá trị
 			if (!hashExtendClipSave.ContainsKey(save.name))

@@ -162,22 +162,22 @@ namespace PlayerData
 		//method to random an enemy ID in list of spawnableEnemy
 		private int RandomAnEnemyID() {
 			bool isSpawnElite = UnityEngine.Random.Range (0, 100) < PercentSpawnElite && Array.Exists (spawnableEnemyId, id => id / 100 == 2);
-			bool isCorrect = true;
+			bool searching = true;
 			int enemyId = 0;
 			do {
 				enemyId = spawnableEnemyId [UnityEngine.Random.Range (0, spawnableEnemyId.Length)];
 				if (isSpawnElite) {
 					//if should spawn elite, an elite enemy id is accepted - exit the loop
 					if (enemyId / 100 == 2) {
-						isCorrect = false;
+						searching = false;
 					}
 				} else {
 					//if not, a normal enemy id is accepted - exit the loop
 					if (enemyId / 100 == 1) {
-						isCorrect = false;
+						searching = false;
 					}
 				}
-			} while(isCorrect);
+			} while(searching);
 
 			return enemyId;
 		}

@@ -63,8 +63,8 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 			for (int i = 0; i < playerData.PlayerProgress.chapters.Length; i++) {
 				chapterStates [i] = playerData.PlayerProgress.chapters[i];
 			}
-			int xp = 3 - playerData.PlayerProgress.chapters.Length;
-			for (int j = 0; j < xp; j++) {
+			int missingChapters = 3 - playerData.PlayerProgress.chapters.Length;
+			for (int j = 0; j < missingChapters; j++) {
 				chapterStates[playerData.PlayerProgress.chapters.Length+j] = new ChapterState(10);
 
 				for (int k = 0; k < 10; k++) {
@@ -134,14 +134,14 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 			LanguageManager.LoadLanguageFile(result);
 
 			//tạo thông báo xin quyền android
-			GameObject prefabPopup = Instantiate(Resources.Load("UiGame/thongbaoxinquyen") as GameObject);
+			GameObject popupObject = Instantiate(Resources.Load("UiGame/thongbaoxinquyen") as GameObject);
 
-				prefabPopup.transform.position = new Vector3(240, 140, -10);
-				PopupXinQuyen script = prefabPopup.GetComponent<PopupXinQuyen>();
+				popupObject.transform.position = new Vector3(240, 140, -10);
+				PopupXinQuyen popup = popupObject.GetComponent<PopupXinQuyen>();
 
 
-				script.actionAllow += clickAllowQuyen;
-				script.actionDeny += clickDenyQuyen;
+				popup.actionAllow += clickAllowQuyen;
+				popup.actionDeny += clickDenyQuyen;
 			}
 	#endif
 

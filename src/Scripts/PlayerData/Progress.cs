@@ -265,12 +265,12 @@ public class Progress
 		this.UpdateMasteryPoint (SingletonMonoBehaviour<GlobalData.LevelDataHandler>.Instance.CurrentLevel.MasteryPointRewards[hardness - 1] * (isExtraStoryPointActivated ? STORY_POINT_MULTIPLY : 1));
 		
 		int maxUnlockChapter = PlayerDataHandler.Instance.Data.PlayerProgress.CurrentChapter;
-		LevelState getLevelChapter = PlayerDataHandler.Instance.Data.PlayerProgress.GetNewestLevel(maxUnlockChapter);
+		LevelState newestLevel = PlayerDataHandler.Instance.Data.PlayerProgress.GetNewestLevel(maxUnlockChapter);
 		
 		//if finished map boss level
 		if (levelIndex == NUM_LEVELS_IN_CHAP - 1)
 		{ 
-			if (hardness != getLevelChapter.State)
+			if (hardness != newestLevel.State)
 			{
 				return;
 			}

@@ -141,7 +141,7 @@ namespace PlayerData
         private static int PickLevelConfigRandomly(int newestPlayingLevel)
         {
             int chapter = newestPlayingLevel / NUMBER_LEVELS_PER_CHAPTER;        // E.g: Level 3105 => chapter = 3105 / 100 = 31
-			int bossChapterID = chapter * NUMBER_LEVELS_PER_CHAPTER + BOSS_CHAPTER_ID;           // E.g: ==> maxLevel = 31 * 100 + 10 = 3110
+			int maxLevel = chapter * NUMBER_LEVELS_PER_CHAPTER + BOSS_CHAPTER_ID;           // E.g: ==> maxLevel = 31 * 100 + 10 = 3110
 			int minLevel = chapter * NUMBER_LEVELS_PER_CHAPTER + FIRST_CHAPTER_ID;            // E.g: ==> minLevel = 31 * 100 + 1 = 3101
 
             int[] normalLevelIDS = new int[NUM_LEVELS_TO_PICK_RANDOMLY];
@@ -152,7 +152,7 @@ namespace PlayerData
                 --currentLevel;
                 if (currentLevel < minLevel)
                 {
-                    currentLevel = bossChapterID;
+                    currentLevel = maxLevel;
                 }
             }
 

@@ -8,10 +8,10 @@ public class CameraFocusOnFinalBoss : MonoBehaviour {
     IEnumerator Start () {
         yield return null;
 
-        GameObject UICamera = GameObject.Find("UIGroup");
-		UICamera.SetActive(false);
+        GameObject uiGroup = GameObject.Find("UIGroup");
+		uiGroup.SetActive(false);
         yield return new WaitForSeconds(focusTime);
-        UICamera.SetActive(true);
+        uiGroup.SetActive(true);
         yield return new WaitForSeconds(1f);
     }
 }
