@@ -88,14 +88,14 @@ public class DataSaveThem : MonoBehaviour
 	public static void ShowMoreGame(string name)
 	{
 		//save game
-		if (allMoreGameDataSave.hashExtendClipSave.ContainsKey(name))
+		if (allMoreGameDataSave.hashMoreGameSave.ContainsKey(name))
 		{
-			allMoreGameDataSave.hashExtendClipSave[name].showMoreGame();
+			allMoreGameDataSave.hashMoreGameSave[name].showMoreGame();
 		}
 		else
 		{
 			DataSaveMoreGame dataStat = new DataSaveMoreGame(name, true);
-			allMoreGameDataSave.hashExtendClipSave.Add(name, dataStat);
+			allMoreGameDataSave.hashMoreGameSave.Add(name, dataStat);
 		}
 		SaveMoreGame();
 	}
@@ -105,14 +105,14 @@ public class DataSaveThem : MonoBehaviour
 	/// </summary>
 	public static bool GetCheckShowMoreGame(string name)
 	{
-		if (allMoreGameDataSave.hashExtendClipSave.ContainsKey(name))
+		if (allMoreGameDataSave.hashMoreGameSave.ContainsKey(name))
 		{
-			return allMoreGameDataSave.hashExtendClipSave[name].isShow;
+			return allMoreGameDataSave.hashMoreGameSave[name].isShow;
 		}
 		else
 		{
 			DataSaveMoreGame dataStat = new DataSaveMoreGame(name, false);
-			allMoreGameDataSave.hashExtendClipSave.Add(name, dataStat);
+			allMoreGameDataSave.hashMoreGameSave.Add(name, dataStat);
 			SaveMoreGame();
 			return false;
 		}

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class AllMoreGameDataSave
 {
-	public Dictionary<string, DataSaveMoreGame> hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+	public Dictionary<string, DataSaveMoreGame> hashMoreGameSave = new Dictionary<string, DataSaveMoreGame>();
 
 	private const char ch = '!';
 
@@ -21,7 +21,7 @@ public class AllMoreGameDataSave
 	{
 		System.Text.StringBuilder builder = new System.Text.StringBuilder();
 		bool start = true;
-		foreach (string key in hashExtendClipSave.Keys)
+		foreach (string key in hashMoreGameSave.Keys)
 		{
 			if (start)
 			{
@@ -32,7 +32,7 @@ public class AllMoreGameDataSave
 				builder.Append(ch);
 
 			}
-			builder.Append(hashExtendClipSave[key].getStrData());
+			builder.Append(hashMoreGameSave[key].getStrData());
 		}
 		return builder.ToString();
 	}
@@ -41,16 +41,16 @@ public class AllMoreGameDataSave
 	{
 		string[] arrStrMoreGameSave = strData.Split(ch);
 
-		if (hashExtendClipSave == null)
+		if (hashMoreGameSave == null)
 		{
-			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+			hashMoreGameSave = new Dictionary<string, DataSaveMoreGame>();
 		}
 
 		for (int i = 0; i < arrStrMoreGameSave.Length; i++)
 		{
 			DataSaveMoreGame dataStat = new DataSaveMoreGame();
 			dataStat.setInfoData(arrStrMoreGameSave[i]);
-			hashExtendClipSave.Add(dataStat.name, dataStat);
+			hashMoreGameSave.Add(dataStat.name, dataStat);
 		}
 	}
 
@@ -62,14 +62,14 @@ public class AllMoreGameDataSave
 	public void ShowMoreGameSave(string name)
 	{
 		//save game
-		if (hashExtendClipSave.ContainsKey(name))
+		if (hashMoreGameSave.ContainsKey(name))
 		{
-			hashExtendClipSave[name].showMoreGame();
+			hashMoreGameSave[name].showMoreGame();
 		}
 		else
 		{
 			DataSaveMoreGame dataStat = new DataSaveMoreGame(name, true);
-			hashExtendClipSave.Add(name, dataStat);
+			hashMoreGameSave.Add(name, dataStat);
 		}
 	}
 
@@ -78,17 +78,17 @@ public class AllMoreGameDataSave
 	/// </summary>
 	public void setFirstInfoData(DataSaveMoreGame[] arrMoreGameSave)
 	{
-		if (hashExtendClipSave == null)
+		if (hashMoreGameSave == null)
 		{
-			hashExtendClipSave = new Dictionary<string, DataSaveMoreGame>();
+			hashMoreGameSave = new Dictionary<string, DataSaveMoreGame>();
 		}
 
 		foreach (DataSaveMoreGame save in arrMoreGameSave)
 		{
 			//Kiểm tra 1 dòng nếu nó chưa xuất hiện trước đó mới tạo giá trị
-			if (!hashExtendClipSave.ContainsKey(save.name))
+			if (!hashMoreGameSave.ContainsKey(save.name))
 			{
-				hashExtendClipSave.Add(save.name, save);
+				hashMoreGameSave.Add(save.name, save);
 			}
 		}
 	}
