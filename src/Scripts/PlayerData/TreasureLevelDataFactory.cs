@@ -77,11 +77,10 @@ namespace PlayerData
         private static WaveInfo[] LoadRandomLevelWithBoss(int newestPlayingLevel, int difficulty)
         {
             int chapter = GlobalData.LevelDataHandler.GetChapterNumber(newestPlayingLevel);
-			int bossChapterID = BOSS_CHAPTER_ID;
             int levelToPick = 0;
             do
             {
-                levelToPick = ((Random.Range(0, 1) + 1) * bossChapterID) + (chapter * 100);
+                levelToPick = ((Random.Range(0, 1) + 1) * BOSS_CHAPTER_ID) + (chapter * 100);
             } while (levelToPick > newestPlayingLevel && --chapter > 0);
 
             return GlobalData.LevelDataHandler.LoadWaveInfo(GlobalData.LevelDataHandler.GetWaveInfoFirebaseKey(levelToPick, difficulty)).ToArray();
