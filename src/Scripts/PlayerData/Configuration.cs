@@ -24,7 +24,7 @@ namespace PlayerData
         {
             this.musicVolume = 0.5f;
             this.sfxVolume = 0.5f;
-            this.CurrentSensitivityRate = 0.5f;
+            this.CurrentSensitivityRate = SENSITIVITY_RATE_DEFAULT;
             this.language = LanguageControl.defaultLanguage;
         }
 

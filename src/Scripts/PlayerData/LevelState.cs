@@ -35,7 +35,7 @@ namespace PlayerData
         {
             if (chapter == 0)
             {
-                return 0;
+                return TUTORIAL_ID;
             }
 
             return chapter * 100 + (levelIndexInArray + 1);

@@ -58,18 +58,18 @@ public class PlayerDataHandler : SingletonMonoBehaviour<PlayerDataHandler>
 	}
 	private void CheckAddNewData()
 	{
-		if (playerData.PlayerProgress.chapters.Length < 3) {
-			ChapterState[] chapterStates = new ChapterState[3];
+		if (playerData.PlayerProgress.chapters.Length < Progress.NUM_CHAP) {
+			ChapterState[] chapterStates = new ChapterState[Progress.NUM_CHAP];
 			for (int i = 0; i < playerData.PlayerProgress.chapters.Length; i++) {
 				chapterStates [i] = playerData.PlayerProgress.chapters[i];
 			}
-			int missingChapters = 3 - playerData.PlayerProgress.chapters.Length;
+			int missingChapters = Progress.NUM_CHAP - playerData.PlayerProgress.chapters.Length;
 			for (int j = 0; j < missingChapters; j++) {
-				chapterStates[playerData.PlayerProgress.chapters.Length+j] = new ChapterState(10);
+				chapterStates[playerData.PlayerProgress.chapters.Length+j] = new ChapterState(Progress.NUM_LEVELS_IN_CHAP);
 
-				for (int k = 0; k < 10; k++) {
+				for (int k = 0; k < Progress.NUM_LEVELS_IN_CHAP; k++) {
 					int LevelID = LevelState.GetLevelID(playerData.PlayerProgress.chapters.Length + j+1, k);
-					chapterStates [playerData.PlayerProgress.chapters.Length + j].SetLevel (k, new LevelState (LevelID, 0));
+					chapterStates [playerData.PlayerProgress.chapters.Length + j].SetLevel (k, new LevelState (LevelID, LevelState.LOCKED));
 				}
 			}
 			playerData.PlayerProgress.chapters = chapterStates;

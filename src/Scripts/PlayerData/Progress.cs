@@ -102,7 +102,7 @@ public class Progress
 			{
 				int levelID = LevelState.GetLevelID(i + 1, j);
 				
-				chapters[i].SetLevel(j, new LevelState(levelID, 0));
+				chapters[i].SetLevel(j, new LevelState(levelID, LevelState.LOCKED));
 			}
 		}
 		
@@ -131,7 +131,7 @@ public class Progress
 	public bool CheckEndlessCondition()
 	{
         //endless unlocks once the second level of chapter 2 is unlocked
-        if (this.chapters[1].Level(1).State > 0)
+        if (this.chapters[1].Level(1).State > LevelState.LOCKED)
         {
             return true;
         }
@@ -289,11 +289,11 @@ public class Progress
 				LevelState nextLevel = this.chapters[chapterIndex].Level(0);
 				nextLevel.UpdateLevelState(nextLevel.State + 1);
 				
-				if (nextLevel.State == 4)
+				if (nextLevel.State == LevelState.FINISHED_ALL_DIFFICULTY)
 				{
 					for (int i = 0; i < NUM_LEVELS_IN_CHAP; ++i)
 					{
-						this.chapters[chapterIndex].Level(i).UpdateLevelState(4);
+						this.chapters[chapterIndex].Level(i).UpdateLevelState(LevelState.FINISHED_ALL_DIFFICULTY);
 					}
 				}
 			}
@@ -378,7 +378,7 @@ public class Progress
 		
 		if (FinishedTutorialLevel == false)
 		{
-			return new LevelState (0, 0);
+			return new LevelState (LevelState.TUTORIAL_ID, LevelState.LOCKED);
 		}
 		
 		ChapterState chapterState = this.chapters [chapter - 1];
@@ -397,7 +397,7 @@ public class Progress
 	{
 		if (FinishedTutorialLevel == false)
 		{
-			return new LevelState (0, 0);
+			return new LevelState (LevelState.TUTORIAL_ID, LevelState.LOCKED);
 		}
 		
 		for (int chapter = NUM_CHAP - 1; chapter >= 0 ; chapter--)
@@ -428,7 +428,7 @@ public class Progress
 	{
 		if (FinishedTutorialLevel == false)
 		{
-			return new LevelState (0, 0);
+			return new LevelState (LevelState.TUTORIAL_ID, LevelState.LOCKED);
 		}
 		
 		ChapterState chapterState = this.chapters [chapter - 1];

@@ -11,7 +11,7 @@ namespace PlayerData
         public const string TREASURE_STATUS = "TREASURE_STATUS";
 		private const int WAIT_TIME_BETWEEN_UNLOCKS = 6; // hours
 		private const string TIME_FORMAT = "MM/dd/yyyyHH:mm";
-		private readonly LevelState MINIMUM_REQUIREMENT = new LevelState(110, 1);
+		private readonly LevelState MINIMUM_REQUIREMENT = new LevelState(110, LevelState.NORMAL_DIFFICULTY_UNLOCKED);
 		private static readonly bool[] UNLOCK_HOURS =
 		{
 			// 0   1      2      3     4      5      6      7      8      9     10     11

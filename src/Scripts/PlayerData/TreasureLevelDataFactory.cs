@@ -30,7 +30,7 @@ namespace PlayerData
 			}
 			LevelData result = GlobalData.LevelDataHandler.LoadLevelDataFromFirebase(GetLocalConfigFileName(type));
             Debug.Log("bo may sua cho nay roi co ma ????");
-			result.currentHardness = 1;
+			result.currentHardness = NORMAL_LEVEL;
             Debug.Log(result.currentHardness+":77777777777777777");
 			return result;
 		}
@@ -80,7 +80,7 @@ namespace PlayerData
             int levelToPick = 0;
             do
             {
-                levelToPick = ((Random.Range(0, 1) + 1) * BOSS_CHAPTER_ID) + (chapter * 100);
+                levelToPick = ((Random.Range(0, 1) + 1) * BOSS_CHAPTER_ID) + (chapter * NUMBER_LEVELS_PER_CHAPTER);
             } while (levelToPick > newestPlayingLevel && --chapter > 0);
 
             return GlobalData.LevelDataHandler.LoadWaveInfo(GlobalData.LevelDataHandler.GetWaveInfoFirebaseKey(levelToPick, difficulty)).ToArray();

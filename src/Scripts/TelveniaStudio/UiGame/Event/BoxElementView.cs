@@ -10,11 +10,11 @@ public class BoxElementView : MonoBehaviour
     public void Show(BoxElement box)
     {
         gameObject.SetActive(true);
-        if (box.id >= 10000)
+        if (box.id >= (int)ItemType.EveryThing)
         {
             icon.SetSprite(((ItemType)box.id).ToString());
         }
-        else if (box.id >= 1000)
+        else if (box.id >= ItemHelper.COIN_START_ID)
         {
             ItemHelper.SetItemIcon(icon, (ItemType)box.id);
         }
