@@ -506,7 +506,7 @@ public class Progress
         }
         else
         {
-            return currentLevel * (3 + currentLevel) * NUM_LEVELS_IN_CHAP;
+            return currentLevel * (3 + currentLevel) * 10;
         }
     }
     private int GetSurPlusXP()
@@ -537,7 +537,7 @@ public class Progress
     {
         get
         {
-            return 300 + this.CurrentLevel * NUM_LEVELS_IN_CHAP;
+            return 300 + this.CurrentLevel * 10;
         }
     }
     //--------------------------------END XP SYSTEM-----------------------------------------------
