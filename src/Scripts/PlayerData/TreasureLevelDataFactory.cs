@@ -30,7 +30,7 @@ namespace PlayerData
 			}
 			LevelData result = GlobalData.LevelDataHandler.LoadLevelDataFromFirebase(GetLocalConfigFileName(type));
             Debug.Log("bo may sua cho nay roi co ma ????");
-			result.currentHardness = 1;
+			result.currentHardness = NORMAL_LEVEL;
             Debug.Log(result.currentHardness+":77777777777777777");
 			return result;
 		}
@@ -77,11 +77,10 @@ namespace PlayerData
         private static WaveInfo[] LoadRandomLevelWithBoss(int newestPlayingLevel, int difficulty)
         {
             int chapter = GlobalData.LevelDataHandler.GetChapterNumber(newestPlayingLevel);
-			int bossChapterID = BOSS_CHAPTER_ID;
             int levelToPick = 0;
             do
             {
-                levelToPick = ((Random.Range(0, 1) + 1) * bossChapterID) + (chapter * 100);
+                levelToPick = ((Random.Range(0, 1) + 1) * BOSS_CHAPTER_ID) + (chapter * NUMBER_LEVELS_PER_CHAPTER);
             } while (levelToPick > newestPlayingLevel && --chapter > 0);
 
             return GlobalData.LevelDataHandler.LoadWaveInfo(GlobalData.LevelDataHandler.GetWaveInfoFirebaseKey(levelToPick, difficulty)).ToArray();
@@ -141,7 +140,7 @@ namespace PlayerData
         private static int PickLevelConfigRandomly(int newestPlayingLevel)
         {
             int chapter = newestPlayingLevel / NUMBER_LEVELS_PER_CHAPTER;        // E.g: Level 3105 => chapter = 3105 / 100 = 31
-			int bossChapterID = chapter * NUMBER_LEVELS_PER_CHAPTER + BOSS_CHAPTER_ID;           // E.g: ==> maxLevel = 31 * 100 + 10 = 3110
+			int maxLevel = chapter * NUMBER_LEVELS_PER_CHAPTER + BOSS_CHAPTER_ID;           // E.g: ==> maxLevel = 31 * 100 + 10 = 3110
 			int minLevel = chapter * NUMBER_LEVELS_PER_CHAPTER + FIRST_CHAPTER_ID;            // E.g: ==> minLevel = 31 * 100 + 1 = 3101
 
             int[] normalLevelIDS = new int[NUM_LEVELS_TO_PICK_RANDOMLY];
@@ -152,7 +151,7 @@ namespace PlayerData
                 --currentLevel;
                 if (currentLevel < minLevel)
                 {
-                    currentLevel = bossChapterID;
+                    currentLevel = maxLevel;
                 }
             }
 
